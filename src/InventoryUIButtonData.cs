@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class InventoryUIButtonData : MonoBehaviour
+{
+	public WeaponInfo.weaponCategory category;
+}
