@@ -1,0 +1,96 @@
+// The host's input commands, as a player's touches and the engine's events; the tests drive the scenes
+// through the same calls.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class Commands
+{
+    /// <summary>Runs one command line and returns what it did.</summary>
+    public static string Run(string line)
+    {
+        string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        switch (w[0])
+        {
+            case "tap": return Tap(w[1]);
+            case "down": return Pointer(w[1], true);
+            case "up": return Pointer(w[1], false);
+            case "key": return Key(w[1]);
+            case "send": return Send(w[1], w[2], w.Length > 3 ? w[3] : null);
+            case "wait": Wait(float.Parse(w[1], CultureInfo.InvariantCulture)); return "time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture);
+            case "show": return Show();
+            default: return "unknown command " + w[0];
+        }
+    }
+
+    public static void Wait(float seconds) { Engine.Run(seconds); }
+
+    static GameObject Active(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        if (go == null) throw new ArgumentException("no active object " + name);
+        return go;
+    }
+
+    /// <summary>Clicks the Button on the active object of that name, then runs a frame.</summary>
+    public static string Tap(string name)
+    {
+        Button button = Active(name).GetComponent<Button>();
+        if (button == null) throw new ArgumentException(name + " has no button");
+        if (!button.interactable || !button.isActiveAndEnabled) return name + " is not interactable";
+        button.OnPointerClick(new PointerEventData());
+        Engine.Step();
+        return "tapped " + name;
+    }
+
+    /// <summary>Pointer down or up on the active object of that name, then a frame.</summary>
+    public static string Pointer(string name, bool down)
+    {
+        var e = new PointerEventData();
+        foreach (Component c in Active(name).GetComponents<Component>())
+        {
+            if (down && c is IPointerDownHandler d) d.OnPointerDown(e);
+            if (!down && c is IPointerUpHandler u) u.OnPointerUp(e);
+        }
+        Engine.Step();
+        return (down ? "down " : "up ") + name;
+    }
+
+    /// <summary>A key, mouse button or input button of the engine's Input, down for one frame.</summary>
+    public static string Key(string name)
+    {
+        Input.Press(name);
+        Engine.Step();
+        return "key " + name;
+    }
+
+    /// <summary>SendMessage to the active object: with OTHER, a trigger message gets OTHER's collider and a
+    /// collision message a Collision with it; without, an animation event gets an AnimationEvent.</summary>
+    public static string Send(string name, string message, string other)
+    {
+        GameObject target = Active(name);
+        object arg = new AnimationEvent();
+        if (other != null)
+        {
+            Collider collider = Active(other).GetComponent<Collider>();
+            arg = message.StartsWith("OnCollision") ? (object)new Collision { collider = collider } : collider;
+        }
+        target.SendMessage(message, arg);
+        Engine.Step();
+        return "sent " + message + " to " + name;
+    }
+
+    /// <summary>The active scene, the open screens and the texts on screen.</summary>
+    public static string Show()
+    {
+        var sb = new StringBuilder("scene " + Engine.ActiveScene + ", time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture));
+        foreach (GameObject menu in Scenes.OpenMenus()) sb.Append("\nmenu " + menu.name);
+        foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text)))
+            sb.Append("\ntext " + t.gameObject.name + ": " + t.text);
+        return sb.ToString();
+    }
+}

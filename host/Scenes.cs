@@ -1,0 +1,40 @@
+// The scenes of the game, built as the scene files would lay them out (the scene files are not here): each
+// builder makes the GameObjects and components that the scene's scripts look up, wired as the inspector
+// would wire them, with blank placeholders for art.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    /// <summary>The splash scene, the first one the game opens.</summary>
+    public const string First = "Splash";
+
+    /// <summary>Registers every scene builder and the project's layer settings.</summary>
+    public static void RegisterAll()
+    {
+        LayerMask.layerNames[8] = "PlayerLayer";
+        LayerMask.layerNames[12] = "NPCLayer";
+        Engine.RegisterScene(First, BuildSplash);
+    }
+
+    /// <summary>The screens open now: none until a scene has a menu manager.</summary>
+    public static IEnumerable<GameObject> OpenMenus() { yield break; }
+
+    static void BuildSplash()
+    {
+        var canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas));
+        Text label = Ui<Text>("LoadingLabel", canvas.transform);
+        new GameObject("GameState").AddComponent<GameState>().loadingLabel = label;
+    }
+
+    // ---- helpers used by every builder ----------------------------------------------------------------
+
+    /// <summary>A UI object with a RectTransform and the given component, under a parent.</summary>
+    public static T Ui<T>(string name, Transform parent) where T : Component
+    {
+        var go = new GameObject(name, typeof(RectTransform));
+        go.transform.SetParent(parent, false);
+        return go.AddComponent<T>();
+    }
+}

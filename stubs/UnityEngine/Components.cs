@@ -1,0 +1,236 @@
+// Stand-in for Unity's built-in components and assets: Animator (stores its parameters and the last state or
+// trigger asked for; animation events reach the scripts only through SendMessage), AudioSource (records
+// play/stop/mute/clip), Camera, renderers, particles, lights and art assets. Plain value holders: nothing is
+// drawn, played or animated. Unity is not available here.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Sprite : Object { }
+    public class Texture : Object { }
+    public class Texture2D : Texture { }
+    public class Shader : Object { }
+    public class AudioClip : Object { public float length = 1; }
+    public class RuntimeAnimatorController : Object { }
+    public class Material : Object
+    {
+        public Texture mainTexture;
+        public Color color = Color.white;
+    }
+
+    public class Renderer : Component
+    {
+        [SerializeField] bool m_Enabled = true;
+        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
+        /// <summary>Nothing is drawn here: the host or a test says whether a camera sees it.</summary>
+        public bool isVisible;
+        public Material material, sharedMaterial;
+        public Material[] materials = new Material[0];
+    }
+    public class MeshRenderer : Renderer { }
+    public class SkinnedMeshRenderer : Renderer { }
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+    }
+    public class TextMesh : Component
+    {
+        public string text;
+        public Color color = Color.white;
+    }
+
+    public class Camera : Behaviour
+    {
+        public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000;
+        public static Camera main
+        {
+            get
+            {
+                foreach (Camera c in Object.FindObjectsOfType<Camera>())
+                    if (c.enabled && c.CompareTag("MainCamera")) return c;
+                return null;
+            }
+        }
+        float Tan { get { return (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2); } }
+        float Aspect { get { return (float)Screen.width / Screen.height; } }
+        public Ray ScreenPointToRay(Vector3 p)
+        {
+            float nx = p.x / Screen.width * 2 - 1, ny = p.y / Screen.height * 2 - 1;
+            Vector3 dir = transform.forward + transform.right * (nx * Tan * Aspect) + transform.up * (ny * Tan);
+            return new Ray(transform.position, dir);
+        }
+        public Vector3 WorldToViewportPoint(Vector3 p)
+        {
+            Vector3 local = transform.InverseTransformDirection(p - transform.position);
+            if (Math.Abs(local.z) < 1e-6f) return new Vector3(0.5f, 0.5f, local.z);
+            return new Vector3(0.5f + local.x / (local.z * Tan * Aspect) / 2, 0.5f + local.y / (local.z * Tan) / 2, local.z);
+        }
+        public Vector3 WorldToScreenPoint(Vector3 p)
+        {
+            Vector3 v = WorldToViewportPoint(p);
+            return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
+        }
+    }
+
+    public class Light : Behaviour
+    {
+        public float intensity = 1, range = 10;
+        public Color color = Color.white;
+    }
+
+    /// <summary>Draws nothing; it counts as playing for its duration from when it is made or played.</summary>
+    public class ParticleSystem : Component
+    {
+        public float duration = 1;
+        public bool loop;
+        bool playing = true;
+        double startedAt = Engine.time;
+        public bool isPlaying { get { return playing && (loop || Engine.time < startedAt + duration); } }
+        public void Play() { playing = true; startedAt = Engine.time; }
+        public void Stop() { playing = false; }
+        public bool IsAlive(bool withChildren) { return isPlaying; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool mute, loop, playOnAwake = true;
+        public float volume = 1, pitch = 1;
+        bool playing;
+        /// <summary>Every clip started on this source, for the host and the tests to read back.</summary>
+        public readonly List<AudioClip> played = new List<AudioClip>();
+        public bool isPlaying { get { return playing; } }
+        public void Play() { playing = true; played.Add(clip); }
+        public void Stop() { playing = false; }
+        public void Pause() { playing = false; }
+        public void PlayOneShot(AudioClip c) { played.Add(c); }
+        public void PlayOneShot(AudioClip c, float volumeScale) { played.Add(c); }
+    }
+
+    public class Canvas : Behaviour { }
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha = 1;
+        public bool interactable = true, blocksRaycasts = true;
+    }
+
+    // ---- Animator -------------------------------------------------------------------------------------
+
+    public enum HumanBodyBones { Hips, LeftUpperLeg, RightUpperLeg, Spine, Chest, Neck, Head, LeftHand, RightHand }
+    public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
+    public enum AvatarTarget { Root, Body, LeftFoot, RightFoot, LeftHand, RightHand }
+    public struct MatchTargetWeightMask
+    {
+        public Vector3 positionXYZWeight;
+        public float rotationWeight;
+        public MatchTargetWeightMask(Vector3 positionXYZWeight, float rotationWeight) { this.positionXYZWeight = positionXYZWeight; this.rotationWeight = rotationWeight; }
+    }
+    public struct AnimatorClipInfo { public float weight; }
+    public class AnimationEvent
+    {
+        public int intParameter;
+        public float floatParameter;
+        public string stringParameter, functionName;
+        public Object objectReferenceParameter;
+        public AnimatorClipInfo animatorClipInfo;
+    }
+    public struct AnimatorStateInfo
+    {
+        public float normalizedTime, length;
+        public int fullPathHash, shortNameHash;
+        public bool loop;
+        public bool IsName(string name) { return Animator.StringToHash(name) == shortNameHash || Animator.StringToHash(name) == fullPathHash; }
+        public bool IsTag(string tag) { return false; }
+    }
+
+    public class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+    }
+
+    /// <summary>Stores its parameters and the last state or trigger asked for; it plays nothing.</summary>
+    public class Animator : Behaviour
+    {
+        public bool applyRootMotion;
+        public float speed = 1;
+        public RuntimeAnimatorController runtimeAnimatorController;
+        readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
+        /// <summary>The last state asked for with Play or CrossFade, and the last trigger set.</summary>
+        public string lastState, lastTrigger;
+        double stateStartedAt;
+
+        public static int StringToHash(string name)
+        {
+            unchecked
+            {
+                int hash = (int)2166136261;
+                foreach (char c in name) hash = (hash ^ c) * 16777619;
+                return hash;
+            }
+        }
+
+        T Get<T>(int id) { object v; return parameters.TryGetValue(id, out v) && v is T t ? t : default(T); }
+        public void SetBool(string name, bool value) { parameters[StringToHash(name)] = value; }
+        public void SetBool(int id, bool value) { parameters[id] = value; }
+        public bool GetBool(string name) { return Get<bool>(StringToHash(name)); }
+        public bool GetBool(int id) { return Get<bool>(id); }
+        public void SetFloat(string name, float value) { parameters[StringToHash(name)] = value; }
+        public void SetFloat(int id, float value) { parameters[id] = value; }
+        public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(name, value); }
+        public void SetFloat(int id, float value, float dampTime, float deltaTime) { SetFloat(id, value); }
+        public float GetFloat(string name) { return Get<float>(StringToHash(name)); }
+        public float GetFloat(int id) { return Get<float>(id); }
+        public void SetInteger(string name, int value) { parameters[StringToHash(name)] = value; }
+        public void SetInteger(int id, int value) { parameters[id] = value; }
+        public int GetInteger(string name) { return Get<int>(StringToHash(name)); }
+        public int GetInteger(int id) { return Get<int>(id); }
+        public void SetTrigger(string name) { parameters[StringToHash(name)] = true; lastTrigger = name; }
+        public void SetTrigger(int id) { parameters[id] = true; lastTrigger = id.ToString(); }
+        public void ResetTrigger(string name) { parameters[StringToHash(name)] = false; }
+        public void ResetTrigger(int id) { parameters[id] = false; }
+
+        public void Play(string state) { Play(state, 0, 0); }
+        public void Play(string state, int layer) { Play(state, layer, 0); }
+        public void Play(string state, int layer, float normalizedTime) { lastState = state; stateStartedAt = Engine.time; }
+        public void Play(int state, int layer, float normalizedTime) { Play(state.ToString(), layer, normalizedTime); }
+        public void Play(int state) { Play(state, 0, 0); }
+        public void CrossFade(string state, float t) { Play(state); }
+        public void CrossFade(int state, float t) { Play(state); }
+        public void CrossFade(string state, float t, int layer) { Play(state); }
+        public void CrossFade(int state, float t, int layer) { Play(state); }
+        public void CrossFade(string state, float t, int layer, float normalizedTime) { Play(state); }
+        public void CrossFade(int state, float t, int layer, float normalizedTime) { Play(state); }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
+        {
+            int hash = lastState == null ? 0 : (int.TryParse(lastState, out int h) ? h : StringToHash(lastState));
+            return new AnimatorStateInfo { shortNameHash = hash, fullPathHash = hash, length = 1, normalizedTime = (float)(Engine.time - stateStartedAt) };
+        }
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) { return default(AnimatorStateInfo); }
+        public bool IsInTransition(int layer) { return false; }
+        public bool HasState(int layer, int stateId) { return true; }
+        public void SetLayerWeight(int layer, float weight) { }
+        public Transform GetBoneTransform(HumanBodyBones bone) { return FindDeep(transform, bone.ToString()); }
+        static Transform FindDeep(Transform t, string name)
+        {
+            foreach (Transform c in t.children)
+            {
+                if (c.gameObject.name == name) return c;
+                Transform found = FindDeep(c, name);
+                if (found != null) return found;
+            }
+            return null;
+        }
+        public void SetLookAtWeight(float weight, float body = 0, float head = 1, float eyes = 0, float clamp = 0.5f) { }
+        public void SetLookAtPosition(Vector3 p) { }
+        public void SetIKPosition(AvatarIKGoal goal, Vector3 p) { }
+        public void SetIKPositionWeight(AvatarIKGoal goal, float w) { }
+        public void SetIKRotation(AvatarIKGoal goal, Quaternion q) { }
+        public void SetIKRotationWeight(AvatarIKGoal goal, float w) { }
+        public void MatchTarget(Vector3 p, Quaternion q, AvatarTarget target, MatchTargetWeightMask mask, float start, float end) { }
+    }
+}

@@ -1,0 +1,119 @@
+// Stand-in for UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems and UnityEngine.SceneManagement:
+// UI components hold their values (nothing is drawn); Button.onClick is a UnityEvent whose listeners run
+// when the host taps the button; EventTrigger forwards pointer events as the inspector wires them.
+// Unity is not available here.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    /// <summary>Listeners are delegates; on Instantiate, those bound to a component of the copied tree are
+    /// bound to its copy, as Unity does for listeners set in the inspector.</summary>
+    public abstract class UnityEventBase
+    {
+        protected readonly List<Delegate> listeners = new List<Delegate>();
+        internal UnityEventBase CloneRemapped(Func<object, object> remap)
+        {
+            var copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
+            foreach (Delegate d in listeners)
+                copy.listeners.Add(d.Target is Object target && !ReferenceEquals(remap(target), target)
+                    ? Delegate.CreateDelegate(d.GetType(), remap(target), d.Method) : d);
+            return copy;
+        }
+        public void RemoveAllListeners() { listeners.Clear(); }
+        public int GetListenerCount() { return listeners.Count; }
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call) { listeners.Add(call); }
+        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
+        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
+        public void Invoke(T0 arg) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg); }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class BaseEventData { }
+    public class PointerEventData : BaseEventData { public Vector2 position, delta, pressPosition; }
+    public interface IEventSystemHandler { }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData e); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData e); }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData e); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData e); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData e); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData e); }
+
+    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag }
+
+    /// <summary>The inspector's way to send pointer events to any method: one entry per event type.</summary>
+    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
+    {
+        [Serializable] public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
+        [Serializable] public class Entry { public EventTriggerType eventID; public TriggerEvent callback = new TriggerEvent(); }
+        public List<Entry> triggers = new List<Entry>();
+        void Execute(EventTriggerType id, BaseEventData e) { foreach (Entry t in triggers.ToArray()) if (t.eventID == id) t.callback.Invoke(e); }
+        public void OnPointerDown(PointerEventData e) { Execute(EventTriggerType.PointerDown, e); }
+        public void OnPointerUp(PointerEventData e) { Execute(EventTriggerType.PointerUp, e); }
+        public void OnPointerClick(PointerEventData e) { Execute(EventTriggerType.PointerClick, e); }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour
+    {
+        public Color color = Color.white;
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
+    }
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+        public float fillAmount = 1;
+    }
+    public class RawImage : Graphic { public Texture texture; }
+    public class Text : Graphic
+    {
+        public string text = "";
+        public int fontSize = 14;
+    }
+    public class Button : Behaviour, EventSystems.IPointerClickHandler
+    {
+        [Serializable] public class ButtonClickedEvent : Events.UnityEvent { }
+        public bool interactable = true;
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        public Image image { get { return GetComponent<Image>(); } }
+        public void OnPointerClick(EventSystems.PointerEventData e) { if (isActiveAndEnabled && interactable) onClick.Invoke(); }
+    }
+    public class Slider : Behaviour { public float value, minValue, maxValue = 1; }
+    public class Toggle : Behaviour { public bool isOn; }
+    public class ScrollRect : Behaviour { }
+    public class InputField : Behaviour { public string text = ""; }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene { public string name; public int buildIndex; }
+    public class AsyncOperation { public bool isDone = true; public float progress = 1; }
+
+    public static class SceneManager
+    {
+        /// <summary>At the end of the frame: every object not kept by DontDestroyOnLoad goes, then the scene's builder runs.</summary>
+        public static void LoadScene(string name) { Engine.RequestScene(name); }
+        public static AsyncOperation LoadSceneAsync(string name) { Engine.RequestScene(name); return new AsyncOperation(); }
+        public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
+    }
+}
