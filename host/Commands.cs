@@ -19,6 +19,8 @@ public static class Commands
             case "tap": return Tap(w[1]);
             case "down": return Pointer(w[1], true);
             case "up": return Pointer(w[1], false);
+            case "stick": return Stick(Number(w[1]), Number(w[2]));
+            case "drag": return Drag(w[1], Number(w[2]), Number(w[3]));
             case "key": return Key(w[1]);
             case "send": return Send(w[1], w[2], w.Length > 3 ? w[3] : null);
             case "wait": Wait(float.Parse(w[1], CultureInfo.InvariantCulture)); return "time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture);
@@ -28,6 +30,8 @@ public static class Commands
     }
 
     public static void Wait(float seconds) { Engine.Run(seconds); }
+
+    static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
     static GameObject Active(string name)
     {
@@ -58,6 +62,29 @@ public static class Commands
         }
         Engine.Step();
         return (down ? "down " : "up ") + name;
+    }
+
+    /// <summary>Holds the scene's on-screen joystick at (x, y), then runs a frame.</summary>
+    public static string Stick(float x, float y)
+    {
+        var stick = UnityEngine.Object.FindObjectOfType<CnControls.SimpleJoystick>();
+        if (stick == null) throw new ArgumentException("no joystick on screen");
+        stick.Move(x, y);
+        Engine.Step();
+        return "stick " + x.ToString(CultureInfo.InvariantCulture) + " " + y.ToString(CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>A drag gesture of (dx, dy) on the DragRecognizer of the active object NAME, or else on the
+    /// scene's first DragRecognizer, then a frame.</summary>
+    public static string Drag(string name, float dx, float dy)
+    {
+        GameObject go = GameObject.Find(name);
+        DragRecognizer drag = go != null ? go.GetComponent<DragRecognizer>() : null;
+        if (drag == null) drag = UnityEngine.Object.FindObjectOfType<DragRecognizer>();
+        if (drag == null) throw new ArgumentException("no drag recognizer on screen");
+        drag.RaiseDrag(new Vector2(dx, dy));
+        Engine.Step();
+        return "dragged " + drag.name;
     }
 
     /// <summary>A key, mouse button or input button of the engine's Input, down for one frame.</summary>

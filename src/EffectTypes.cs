@@ -9,6 +9,16 @@ public enum EaseType
     EaseOutQuad
 }
 
+/// <summary>
+/// How a transition repeats at its end; Once is first so that it stays the default.
+/// </summary>
+public enum TweenType
+{
+    Once,
+    Loop,
+    PingPong
+}
+
 public enum FadeInOutStatus
 {
     In,
