@@ -347,8 +347,7 @@ void Start ()
 
     public void inAppM42()
     {
-        // Calls the same purchase as inAppBossSuited but logs a different event number.
-        InAppHandler.Purchase_Char3();
+        InAppHandler.Purchase_Char4();
 
         SingeltonBase<GAManager>.Instance.LogDesignEvent("ChacaterSelection:Stickman"+13+":IAP:Clicked");
         InAppHandler.InAppSuccess += () =>

@@ -244,7 +244,7 @@ public class InAppHandler : MonoBehaviour
 		}
 
 		InAppFailed();
-		InAppFailed += delegate(){};
+		InAppFailed = delegate(){};
 		MenuManager.Instance.DestroyIAPScreen();
 	}
 	

@@ -102,8 +102,8 @@ public class ModeSelectionController : MonoBehaviour
         InAppHandler.Purchase_Gems();
 
         SingeltonBase<GAManager>.Instance.LogDesignEvent("GetGems:IAP:Clicked");
-        // The handlers are added on every click and never removed. Repeated clicks make each
-        // success or failure run more than once.
+        // The handlers are added on every click; InAppHandler drops them only after a success or a
+        // failure of their own kind, so a success also runs the success handlers of failed clicks.
         InAppHandler.InAppSuccess += new Action(() =>
         {
             gemsCount.text = PreferenceManager.getGems().ToString();

@@ -1,6 +1,6 @@
 // Stand-in for Unity's static services: Time (the frame loop's game time), Debug (to the console),
 // PlayerPrefs (kept in a JSON file named by the GAME_PREFS setting), Input (set by the host's commands or a
-// test), Resources (prefabs registered by name), Application and Screen. Unity is not available here.
+// test), Resources (prefabs registered by name), Application, Screen and SystemInfo. Unity is not available here.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -174,5 +174,6 @@ namespace UnityEngine
         public static int width = 1920, height = 1080;
         public static int sleepTimeout;
     }
+    public static class SystemInfo { public static string deviceUniqueIdentifier = "local-device"; }
     public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 }
