@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using System.Linq;
+using System.Globalization;
 
 public class PlayerController : MonoBehaviour
 {
@@ -271,7 +272,14 @@ public class PlayerController : MonoBehaviour
     }
     public void ConvertToListPos(string name)
     {
-        
+        // Each Vector3 text ends at ')'. The piece after the last one pairs with the empty name that
+        // ConvertToList makes after the last comma, so PosList keeps step with weaponsList.
+        foreach (string wPos in name.Split(')'))
+        {
+            string[] xyz = wPos.TrimStart(',', '(').Split(',');
+            PosList.Add(xyz.Length < 3 ? Vector3.zero : new Vector3(float.Parse(xyz[0], CultureInfo.InvariantCulture),
+                float.Parse(xyz[1], CultureInfo.InvariantCulture), float.Parse(xyz[2], CultureInfo.InvariantCulture)));
+        }
     }
 
     [PunRPC]

@@ -530,7 +530,9 @@ namespace UnityEngine
                 return copy;
             }
             if (depth > 7) return null;
-            object clone = Activator.CreateInstance(t, true);
+            // A [Serializable] class without a parameterless constructor is made without one, as Unity's serializer does.
+            object clone = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
             CopyFields(value, clone, map, depth + 1);
             return clone;
         }
