@@ -78,6 +78,7 @@ namespace UnityEngine
             Resources.registry.Clear();
             Input.Reset();
             PlayerPrefs.Reload();
+            Social.Reset();
             Application.openedURL = null;
         }
 

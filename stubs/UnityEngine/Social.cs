@@ -35,6 +35,7 @@ namespace UnityEngine
         static readonly Dictionary<string, double> progress = new Dictionary<string, double>();
 
         public static ILocalUser localUser { get { return user; } }
+        internal static void Reset() { user.authenticated = false; best.Clear(); progress.Clear(); }
 
         public static void ReportScore(long score, string board, Action<bool> callback)
         {

@@ -16,6 +16,9 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("GAME_PREFS", prefs);
         Debug.unityLogger.logEnabled = false;
         Engine.Reset();
+        // A new run of the program: the game's static state starts over.
+        foreach (Type t in new[] { typeof(GameConstants), typeof(UnityStandardAssets.Utility.InputManager), typeof(JalriTec.HashIDs) })
+            t.TypeInitializer.Invoke(null, null);
         UnityEngine.Random.InitState(1);
         Scenes.RegisterAll();
     }
