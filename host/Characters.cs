@@ -41,16 +41,4 @@ public static partial class Scenes
         }
         return manager;
     }
-
-    /// <summary>The player character's prefab, shared by every character (each has its own material),
-    /// registered for Resources.Load and PhotonNetwork.Instantiate under its name.</summary>
-    public static GameObject PlayerPrefab()
-    {
-        var prefab = Resources.Load("Player") as GameObject;
-        if (prefab != null) return prefab;
-        prefab = Engine.Prefab("Player");
-        prefab.tag = "Player";
-        Resources.Register("Player", prefab);
-        return prefab;
-    }
 }
