@@ -22,7 +22,7 @@ public static class Commands
             case "stick": return Stick(Number(w[1]), Number(w[2]));
             case "drag": return Drag(w[1], Number(w[2]), Number(w[3]));
             case "key": return Key(w[1]);
-            case "send": return Send(w[1], w[2], w.Length > 3 ? w[3] : null);
+            case "send": return w.Length > 3 && int.TryParse(w[3], out int hit) ? Send(w[1], w[2], hit, w.Length > 4 ? Number(w[4]) : 0) : Send(w[1], w[2], w.Length > 3 ? w[3] : null);
             case "wait": Wait(float.Parse(w[1], CultureInfo.InvariantCulture)); return "time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture);
             case "show": return Show();
             default: return "unknown command " + w[0];
@@ -99,12 +99,27 @@ public static class Commands
     /// collision message a Collision with it; without, an animation event gets an AnimationEvent.</summary>
     public static string Send(string name, string message, string other)
     {
+        return Send(name, message, other, new AnimationEvent());
+    }
+
+    /// <summary>An animation event with its int and float parameters (e.g. a hit's type and damage).</summary>
+    public static string Send(string name, string message, int intParameter, float floatParameter)
+    {
+        return Send(name, message, null, new AnimationEvent { intParameter = intParameter, floatParameter = floatParameter });
+    }
+
+    static string Send(string name, string message, string other, AnimationEvent e)
+    {
         GameObject target = Active(name);
-        object arg = new AnimationEvent();
+        object arg = e;
         if (other != null)
         {
             Collider collider = Active(other).GetComponent<Collider>();
-            arg = message.StartsWith("OnCollision") ? (object)new Collision { collider = collider } : collider;
+            arg = !message.StartsWith("OnCollision") ? (object)collider : new Collision
+            {
+                collider = collider,
+                contacts = new[] { new ContactPoint { point = collider.transform.position, otherCollider = collider, thisCollider = target.GetComponent<Collider>() } },
+            };
         }
         target.SendMessage(message, arg);
         Engine.Step();

@@ -25,7 +25,13 @@ public static partial class Scenes
     public static GameObject HoldButton(string name, Transform parent, UnityAction down, UnityAction up)
     {
         GameObject go = Ui<Image>(name, parent).gameObject;
-        go.AddComponent<TransitionScale>().enabled = false;
+        TransitionScale pulse = go.AddComponent<TransitionScale>();
+        pulse.from = Vector3.one;
+        pulse.to = Vector3.one * 1.2f;
+        pulse.type = TweenType.PingPong;
+        pulse.oneTime = false;
+        pulse.completeAction = new UnityEvent();
+        pulse.enabled = false;
         EventTrigger trigger = go.AddComponent<EventTrigger>();
         foreach (var pair in new[] { (EventTriggerType.PointerDown, down), (EventTriggerType.PointerUp, up) })
         {

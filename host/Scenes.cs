@@ -16,6 +16,8 @@ public static partial class Scenes
         LayerMask.layerNames[8] = "PlayerLayer";
         LayerMask.layerNames[12] = "NPCLayer";
         Engine.RegisterScene(First, BuildSplash);
+        Engine.RegisterScene("TutorialMode", BuildTutorial);
+        Engine.RegisterScene("OffLineMode", BuildOffLine);
     }
 
     /// <summary>The screens open now: none until a scene has a menu manager.</summary>
