@@ -22,7 +22,10 @@ public static class Commands
             case "stick": return Stick(Number(w[1]), Number(w[2]));
             case "drag": return Drag(w[1], Number(w[2]), Number(w[3]));
             case "key": return Key(w[1]);
-            case "send": return Send(w[1], w[2], w.Length > 3 ? w[3] : null);
+            case "axis": Input.SetAxis(w[1], Number(w[2])); Engine.Step(); return "axis " + w[1] + " " + w[2];
+            case "mouse": Input.mousePosition = new Vector3(Number(w[1]), Number(w[2]), 0); Engine.Step(); return "mouse " + w[1] + " " + w[2];
+            case "send": return Send(w[1], w[2], w.Length > 3 ? w[3] : null, w.Length > 4 ? w[4] : null);
+            case "load": Engine.LoadScene(w[1]); Engine.Step(); return "scene " + Engine.ActiveScene;
             case "wait": Wait(float.Parse(w[1], CultureInfo.InvariantCulture)); return "time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture);
             case "show": return Show();
             default: return "unknown command " + w[0];
@@ -96,12 +99,18 @@ public static class Commands
     }
 
     /// <summary>SendMessage to the active object: with OTHER, a trigger message gets OTHER's collider and a
-    /// collision message a Collision with it; without, an animation event gets an AnimationEvent.</summary>
-    public static string Send(string name, string message, string other)
+    /// collision message a Collision with it; without, or with numbers, an animation event of a clip playing at
+    /// full weight gets an AnimationEvent with those int and float parameters.</summary>
+    public static string Send(string name, string message, string other, string number = null)
     {
         GameObject target = Active(name);
-        object arg = new AnimationEvent();
-        if (other != null)
+        var e = new AnimationEvent { animatorClipInfo = new AnimatorClipInfo { weight = 1 } };
+        object arg = e;
+        if (int.TryParse(other, out e.intParameter))
+        {
+            if (number != null) e.floatParameter = Number(number);
+        }
+        else if (other != null)
         {
             Collider collider = Active(other).GetComponent<Collider>();
             arg = message.StartsWith("OnCollision") ? (object)new Collision { collider = collider } : collider;

@@ -16,10 +16,15 @@ public class SmoothFollow2 : JalriTec.BaseCamera
 
 	public override bool additiveRotation { get; set; }
 
+	// Target stays the camera's own, so that the kit's players can switch back to it.
 	public override void switchTargets(Transform newTarget, float speed = 1.0F)
 	{
-		Target = newTarget;
 		target = newTarget;
+	}
+
+	void Awake()
+	{
+		initialize();
 	}
 
 	void LateUpdate()

@@ -24,6 +24,12 @@ namespace JalriTec
             animator.SetFloat(HashIDs.ForwardFloat, v);
             animator.SetFloat(HashIDs.SideFloat, h);
             animator.SetBool(HashIDs.DiveRollBool, dive);
+            if (dive)
+            {
+                // The roll takes the input until its end event.
+                character.isDiving = true;
+                disableInput = true;
+            }
         }
 
         public void stop()

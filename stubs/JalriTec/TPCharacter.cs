@@ -1,7 +1,8 @@
 // Stand-in for the character kit's TPCharacter, its root-motion character motor (movement, physics,
 // ledges, IK, target matching): a plain stand-in, as the motor would outgrow all of its callers. Its
-// members hold their values; lerpToTransform moves to the target at once and raises OnLerpEnd. The
-// other methods do nothing here.
+// members hold their values; lerpToTransform moves to the target at once and raises OnLerpEnd; physics is
+// switched on and off on the body and capsule; a dive lasts until the roll's end event. The other methods do
+// nothing here.
 using UnityEngine;
 
 namespace JalriTec
@@ -67,7 +68,23 @@ namespace JalriTec
 
         public void overridePhysicMaterial(PhysicMaterial material) { }
         public void turnTransformToDirection(Vector3 direction) { }
-        public void enablePhysics() { }
-        public void disablePhysics(bool kinematic, bool noCollisions, bool noCapsule) { }
+
+        public void enablePhysics()
+        {
+            disablePhysics(false, false, false);
+        }
+
+        public void disablePhysics(bool kinematic, bool noCollisions, bool noCapsule)
+        {
+            rigidBody.isKinematic = kinematic;
+            rigidBody.detectCollisions = !noCollisions;
+            capsule.enabled = !noCapsule;
+        }
+
+        // The dive roll's clip ends.
+        void OnDiveRollEndEvent(AnimationEvent e)
+        {
+            isDiving = false;
+        }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for Unity's built-in components and assets: Animator (stores its parameters and the last state or
-// trigger asked for; animation events reach the scripts only through SendMessage), AudioSource (records
-// play/stop/mute/clip), Camera, renderers, particles, lights and art assets. Plain value holders: nothing is
-// drawn, played or animated. Unity is not available here.
+// trigger asked for, enters and exits its states' behaviours; animation events reach the scripts only through
+// SendMessage), AudioSource (records play/stop/mute/clip), Camera, renderers, particles, lights and art assets.
+// Plain value holders: nothing is drawn, played or animated. Unity is not available here.
 using System;
 using System.Collections.Generic;
 
@@ -161,6 +161,12 @@ namespace UnityEngine
         readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
         /// <summary>The last state asked for with Play or CrossFade, and the last trigger set.</summary>
         public string lastState, lastTrigger;
+        /// <summary>What IK was last asked to look at (the IK pass sends OnAnimatorIK each frame).</summary>
+        public Vector3 lookAtPosition;
+        /// <summary>The state machine behaviours of the controller's states, by state name: entered when Play or
+        /// CrossFade starts the state, exited when another starts or the state's one-second clip is over.</summary>
+        public readonly Dictionary<string, StateMachineBehaviour[]> behaviours = new Dictionary<string, StateMachineBehaviour[]>();
+        string current;
         double stateStartedAt;
 
         public static int StringToHash(string name)
@@ -195,7 +201,34 @@ namespace UnityEngine
 
         public void Play(string state) { Play(state, 0, 0); }
         public void Play(string state, int layer) { Play(state, layer, 0); }
-        public void Play(string state, int layer, float normalizedTime) { lastState = state; stateStartedAt = Engine.time; }
+        public void Play(string state, int layer, float normalizedTime)
+        {
+            Leave();
+            lastState = current = state;
+            stateStartedAt = Engine.time;
+            foreach (StateMachineBehaviour b in Behaviours(state)) b.OnStateEnter(this, GetCurrentAnimatorStateInfo(layer), layer);
+        }
+        void Leave()
+        {
+            if (current == null) return;
+            AnimatorStateInfo info = GetCurrentAnimatorStateInfo(0);
+            StateMachineBehaviour[] left = Behaviours(current);
+            current = null;
+            foreach (StateMachineBehaviour b in left) b.OnStateExit(this, info, 0);
+        }
+        static int Hash(string state) { int h; return state == null ? 0 : int.TryParse(state, out h) ? h : StringToHash(state); }
+        StateMachineBehaviour[] Behaviours(string state)
+        {
+            foreach (KeyValuePair<string, StateMachineBehaviour[]> b in behaviours)
+                if (StringToHash(b.Key) == Hash(state)) return b.Value;
+            return new StateMachineBehaviour[0];
+        }
+        /// <summary>The loop's animation pass, after Update: the state's clip ends, then the IK pass.</summary>
+        internal void Evaluate()
+        {
+            if (current != null && Engine.time - stateStartedAt + 1e-6 >= 1) Leave();
+            gameObject.SendMessage("OnAnimatorIK", 0);
+        }
         public void Play(int state, int layer, float normalizedTime) { Play(state.ToString(), layer, normalizedTime); }
         public void Play(int state) { Play(state, 0, 0); }
         public void CrossFade(string state, float t) { Play(state); }
@@ -207,7 +240,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
         {
-            int hash = lastState == null ? 0 : (int.TryParse(lastState, out int h) ? h : StringToHash(lastState));
+            int hash = Hash(current);
             return new AnimatorStateInfo { shortNameHash = hash, fullPathHash = hash, length = 1, normalizedTime = (float)(Engine.time - stateStartedAt) };
         }
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) { return default(AnimatorStateInfo); }
@@ -226,7 +259,7 @@ namespace UnityEngine
             return null;
         }
         public void SetLookAtWeight(float weight, float body = 0, float head = 1, float eyes = 0, float clamp = 0.5f) { }
-        public void SetLookAtPosition(Vector3 p) { }
+        public void SetLookAtPosition(Vector3 p) { lookAtPosition = p; }
         public void SetIKPosition(AvatarIKGoal goal, Vector3 p) { }
         public void SetIKPositionWeight(AvatarIKGoal goal, float w) { }
         public void SetIKRotation(AvatarIKGoal goal, Quaternion q) { }

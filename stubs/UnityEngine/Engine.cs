@@ -94,6 +94,7 @@ namespace UnityEngine
             ForEachActive("FixedUpdate");
             Resume(c => c.waitFor is WaitForFixedUpdate);
             ForEachActive("Update");
+            foreach (Animator a in FindAll(typeof(Animator)).ToList()) if (a.enabled) a.Evaluate();
             Resume(c => !(c.waitFor is WaitForEndOfFrame || c.waitFor is WaitForFixedUpdate)
                         && (!(c.waitFor is WaitForSeconds) || time + 1e-6 >= c.resumeAt)
                         && (!(c.waitFor is Coroutine) || ((Coroutine)c.waitFor).done));

@@ -1,6 +1,7 @@
 // Stand-in for Unity's physics (colliders, Rigidbody, Physics queries, layers): no dynamics. Queries test the
 // enabled colliders of the scene's active objects by simple axis-aligned bounds around their transforms;
-// trigger and collision messages are sent by the host or a test. Unity is not available here.
+// a body's sweep passes through the layers the collision matrix ignores; trigger and collision messages are sent
+// by the host or a test. Unity is not available here.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -94,7 +95,7 @@ namespace UnityEngine
         public void MoveRotation(Quaternion q) { transform.rotation = q; }
         public bool SweepTest(Vector3 direction, out RaycastHit hit, float distance, QueryTriggerInteraction q)
         {
-            return Physics.Raycast(position, direction, out hit, distance, Physics.DefaultRaycastLayers, q);
+            return Physics.Raycast(position, direction, out hit, distance, Physics.DefaultRaycastLayers & ~Physics.ignoredLayers[gameObject.layer], q);
         }
     }
 
@@ -147,6 +148,14 @@ namespace UnityEngine
         public const int AllLayers = ~0;
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         public static bool queriesHitTriggers = true;
+        /// <summary>The project's layer collision matrix: for each layer, the layers its bodies pass through.</summary>
+        internal static readonly int[] ignoredLayers = new int[32];
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            ignoredLayers[layer1] = ignore ? ignoredLayers[layer1] | 1 << layer2 : ignoredLayers[layer1] & ~(1 << layer2);
+            ignoredLayers[layer2] = ignore ? ignoredLayers[layer2] | 1 << layer1 : ignoredLayers[layer2] & ~(1 << layer1);
+        }
 
         static IEnumerable<Collider> Colliders(int mask, QueryTriggerInteraction q)
         {
