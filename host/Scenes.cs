@@ -16,10 +16,16 @@ public static partial class Scenes
         LayerMask.layerNames[8] = "PlayerLayer";
         LayerMask.layerNames[12] = "NPCLayer";
         Engine.RegisterScene(First, BuildSplash);
+        Engine.RegisterScene("Menu", BuildMenu);
     }
 
-    /// <summary>The screens open now: none until a scene has a menu manager.</summary>
-    public static IEnumerable<GameObject> OpenMenus() { yield break; }
+    /// <summary>The screens open now: the active children of the menu manager, if the scene has one.</summary>
+    public static IEnumerable<GameObject> OpenMenus()
+    {
+        if (Object.FindObjectOfType<MenuManager>() == null) yield break;
+        foreach (Transform screen in SingeltonBase<MenuManager>.Instance.transform)
+            if (screen.gameObject.activeSelf) yield return screen.gameObject;
+    }
 
     static void BuildSplash()
     {

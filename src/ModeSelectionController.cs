@@ -97,6 +97,11 @@ public class ModeSelectionController : MonoBehaviour
         }
     }
 
+    private void DisableText()
+    {
+        AdBtnText.text = string.Empty;
+    }
+
     public void InAppBtn()
     {
         InAppHandler.Purchase_Gems();

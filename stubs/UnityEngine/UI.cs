@@ -1,10 +1,12 @@
 // Stand-in for UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems and UnityEngine.SceneManagement:
-// UI components hold their values (nothing is drawn); Button.onClick is a UnityEvent whose listeners run
+// UI components hold their values (nothing is drawn); Button.onClick is a UnityEvent whose listeners and persistent calls run
 // when the host taps the button; EventTrigger forwards pointer events as the inspector wires them.
 // Unity is not available here.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 
 namespace UnityEngine.Events
 {
@@ -12,17 +14,41 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
 
     /// <summary>Listeners are delegates; on Instantiate, those bound to a component of the copied tree are
-    /// bound to its copy, as Unity does for listeners set in the inspector.</summary>
+    /// bound to its copy, as Unity does for listeners set in the inspector. Persistent calls are the
+    /// inspector's own: a public method of an object by name, with the argument the inspector gave it, if
+    /// any; they run first, are bound to the copy of their object on Instantiate and are kept by
+    /// RemoveAllListeners, as in Unity.</summary>
     public abstract class UnityEventBase
     {
         protected readonly List<Delegate> listeners = new List<Delegate>();
+        readonly List<KeyValuePair<Object, MethodInfo>> calls = new List<KeyValuePair<Object, MethodInfo>>();
+        readonly List<object[]> arguments = new List<object[]>();
         internal UnityEventBase CloneRemapped(Func<object, object> remap)
         {
             var copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
             foreach (Delegate d in listeners)
                 copy.listeners.Add(d.Target is Object target && !ReferenceEquals(remap(target), target)
                     ? Delegate.CreateDelegate(d.GetType(), remap(target), d.Method) : d);
+            for (int i = 0; i < calls.Count; i++)
+            {
+                copy.calls.Add(new KeyValuePair<Object, MethodInfo>((Object)remap(calls[i].Key), calls[i].Value));
+                copy.arguments.Add(arguments[i]);
+            }
             return copy;
+        }
+        public void AddPersistentListener(Object target, string method, params object[] argument)
+        {
+            calls.Add(new KeyValuePair<Object, MethodInfo>(target, target.GetType().GetMethods().First(m => m.Name == method && m.GetParameters().Length == argument.Length)));
+            arguments.Add(argument);
+        }
+        protected void InvokePersistent()
+        {
+            for (int i = 0; i < calls.Count; i++)
+            {
+                if (calls[i].Key == null) continue;
+                try { calls[i].Value.Invoke(calls[i].Key, arguments[i]); }
+                catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            }
         }
         public void RemoveAllListeners() { listeners.Clear(); }
         public int GetListenerCount() { return listeners.Count; }
@@ -33,7 +59,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+        public void Invoke() { InvokePersistent(); foreach (UnityAction a in listeners.ToArray()) a(); }
     }
 
     [Serializable]
@@ -41,7 +67,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-        public void Invoke(T0 arg) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg); }
+        public void Invoke(T0 arg) { InvokePersistent(); foreach (UnityAction<T0> a in listeners.ToArray()) a(arg); }
     }
 }
 

@@ -7,7 +7,6 @@ public class StartTests : GameTest
     [Fact]
     public void SplashCountsUpThenLoadsTheMenuAfterFiveSeconds()
     {
-        Engine.RegisterScene("Menu", () => { });
         Engine.LoadScene(Scenes.First);
         Text label = GameObject.Find("LoadingLabel").GetComponent<Text>();
         Commands.Wait(1);
