@@ -12,15 +12,6 @@ public static partial class Scenes
     /// <summary>Which match the HUD serves: its pause, quit and cancel buttons call that mode's handlers.</summary>
     public enum Mode { Tutorial, Offline, Online }
 
-    /// <summary>A button whose click runs a handler, named for the host's `tap`.</summary>
-    public static Button TapButton(string name, Transform parent, UnityAction onClick)
-    {
-        Button button = Ui<Button>(name, parent);
-        button.gameObject.AddComponent<Image>();
-        if (onClick != null) button.onClick.AddListener(onClick);
-        return button;
-    }
-
     /// <summary>A HUD button that acts on pointer down and up (an EventTrigger, for the host's `down`/`up`).</summary>
     public static GameObject HoldButton(string name, Transform parent, UnityAction down, UnityAction up)
     {
@@ -33,13 +24,8 @@ public static partial class Scenes
         pulse.completeAction = new UnityEvent();
         pulse.enabled = false;
         EventTrigger trigger = go.AddComponent<EventTrigger>();
-        foreach (var pair in new[] { (EventTriggerType.PointerDown, down), (EventTriggerType.PointerUp, up) })
-        {
-            var entry = new EventTrigger.Entry { eventID = pair.Item1 };
-            UnityAction call = pair.Item2;
-            entry.callback.AddListener(e => call());
-            trigger.triggers.Add(entry);
-        }
+        trigger.triggers.Add(Trigger(EventTriggerType.PointerDown, (Object)down.Target, down.Method.Name));
+        trigger.triggers.Add(Trigger(EventTriggerType.PointerUp, (Object)up.Target, up.Method.Name));
         return go;
     }
 
@@ -83,24 +69,19 @@ public static partial class Scenes
         };
         HoldButton("GlideButton", h, hud.OnGlideDown, hud.OnGlideUp);
         HoldButton("ParachuteButton", h, hud.OnParachuteDown, hud.OnParachuteUp);
-        hud.upBtn = TapButton("UpButton", h, hud.MoveUp).gameObject;
-        hud.downBtn = TapButton("DownButton", h, hud.MoveDown).gameObject;
+        hud.upBtn = Btn("UpButton", h, hud.MoveUp).gameObject;
+        hud.downBtn = Btn("DownButton", h, hud.MoveDown).gameObject;
         hud.upBtn.SetActive(false);
         hud.downBtn.SetActive(false);
         Child<CnControls.SimpleJoystick>(h, "Joystick");
         menu.joyStick = Ui<Image>("FireJoystick", h).gameObject;
         menu.joyStick.SetActive(false);
-        TapButton("QuitButton", h, mode == Mode.Online ? (UnityAction)menu.OnQuit : menu.OnQuitOffLineMode);
+        Btn("QuitButton", h, mode == Mode.Online ? (UnityAction)menu.OnQuit : menu.OnQuitOffLineMode);
         var touch = Ui<TouchController>("TouchArea", h);
         touch.drag = touch.gameObject.AddComponent<DragRecognizer>();
         EventTrigger touchTrigger = touch.gameObject.AddComponent<EventTrigger>();
-        foreach (var pair in new[] { (EventTriggerType.PointerDown, (UnityAction)touch.PlayerTouchStart), (EventTriggerType.PointerUp, touch.PlayerTouchEnd) })
-        {
-            var entry = new EventTrigger.Entry { eventID = pair.Item1 };
-            UnityAction call = pair.Item2;
-            entry.callback.AddListener(e => call());
-            touchTrigger.triggers.Add(entry);
-        }
+        touchTrigger.triggers.Add(Trigger(EventTriggerType.PointerDown, touch, "PlayerTouchStart"));
+        touchTrigger.triggers.Add(Trigger(EventTriggerType.PointerUp, touch, "PlayerTouchEnd"));
 
         // The inventory: four slots, and the fire button shown when a gun is selected
         InventoryUIController inventory = Ui<InventoryUIController>("InventoryPanel", h);
@@ -110,7 +91,7 @@ public static partial class Scenes
         inventory.inventoryButtons = new InventoryButtonData[4];
         for (int i = 0; i < inventory.inventoryButtons.Length; i++)
         {
-            InventoryButtonData slot = TapButton("Slot" + i, inventory.transform, null).gameObject.AddComponent<InventoryButtonData>();
+            InventoryButtonData slot = Btn("Slot" + i, inventory.transform, null).gameObject.AddComponent<InventoryButtonData>();
             slot.GetComponent<Button>().onClick.AddListener(slot.onSelect);
             slot.image = slot.GetComponent<Image>();
             slot.defaultImage = new Sprite { name = "EmptySlot" };
@@ -133,7 +114,7 @@ public static partial class Scenes
         menu.map = menu.miniMap = Child<bl_MiniMap>(canvas, "MiniMap").gameObject;
         menu.killMessage = Label("KillMessage", canvas);
         menu.spectatingMsg = Label("SpectatingMessage", canvas);
-        menu.cancelBtn = TapButton("CancelButton", canvas, mode == Mode.Online ? (UnityAction)menu.onCancelSpectating : menu.OnCancelSpectatingOfLineMode).gameObject;
+        menu.cancelBtn = Btn("CancelButton", canvas, mode == Mode.Online ? (UnityAction)menu.onCancelSpectating : menu.OnCancelSpectatingOfLineMode).gameObject;
         menu.cancelBtn.SetActive(false);
         menu.WinScreen = Ui<LevelWinScreen>("WinScreen", canvas);
         menu.WinScreen.rank = Label("Rank", menu.WinScreen.transform);
@@ -143,24 +124,14 @@ public static partial class Scenes
         // The pause pop-up, and the leaderboard shown at the match's end
         PopUpController popUp = Ui<PopUpController>("PopUp", canvas);
         popUp.transform.localPosition = new Vector3(-2068, 0, 0);
-        TapButton("ContinueButton", popUp.transform, mode == Mode.Online ? (UnityAction)popUp.OnContinue
+        Btn("ContinueButton", popUp.transform, mode == Mode.Online ? (UnityAction)popUp.OnContinue
             : mode == Mode.Offline ? (UnityAction)popUp.OnContinueOffLine : popUp.OnContinueTutorialMode);
-        TapButton("CancelPopUpButton", popUp.transform, mode == Mode.Online ? (UnityAction)popUp.OnCancel : popUp.OnCancelOffLine);
+        Btn("CancelPopUpButton", popUp.transform, mode == Mode.Online ? (UnityAction)popUp.OnCancel : popUp.OnCancelOffLine);
         menu.popUpScreen = popUp.gameObject;
         popUp.gameObject.SetActive(false);
-        LeaderBoardController board = Ui<LeaderBoardController>("LeaderBoard", canvas);
-        board.LoadingLB = Label("Loading", board.transform);
-        board.LeaderBoardBody = Child(board.transform, "Body");
-        board.LBData = hud.LBData = board.LeaderBoardBody.AddComponent<LeaderBoardData>();
-        board.LBData.dataRows = new RankData[5];
-        for (int i = 0; i < board.LBData.dataRows.Length; i++)
-        {
-            RankData row = Ui<RankData>("Row" + i, board.LeaderBoardBody.transform);
-            row.RankNumber = Label("Rank", row.transform);
-            row.Name = Label("Name", row.transform);
-            row.Score = Label("Score", row.transform);
-            board.LBData.dataRows[i] = row;
-        }
+        LeaderBoardController board = Object.Instantiate(LeaderBoardScreen(), canvas).GetComponent<LeaderBoardController>();
+        board.name = "LeaderBoard";
+        hud.LBData = board.LBData;
         menu.LeaderBoard = board.gameObject;
         board.gameObject.SetActive(false);
         return menu;

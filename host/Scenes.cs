@@ -16,12 +16,19 @@ public static partial class Scenes
         LayerMask.layerNames[8] = "PlayerLayer";
         LayerMask.layerNames[12] = "NPCLayer";
         Engine.RegisterScene(First, BuildSplash);
+        Engine.RegisterScene(JalriTecExample, BuildJalriTecExample);
+        Engine.RegisterScene("Menu", BuildMenu);
         Engine.RegisterScene("TutorialMode", BuildTutorial);
         Engine.RegisterScene("OffLineMode", BuildOffLine);
     }
 
-    /// <summary>The screens open now: none until a scene has a menu manager.</summary>
-    public static IEnumerable<GameObject> OpenMenus() { yield break; }
+    /// <summary>The screens open now: the active children of the menu manager, if the scene has one.</summary>
+    public static IEnumerable<GameObject> OpenMenus()
+    {
+        if (Object.FindObjectOfType<MenuManager>() == null) yield break;
+        foreach (Transform screen in SingeltonBase<MenuManager>.Instance.transform)
+            if (screen.gameObject.activeSelf) yield return screen.gameObject;
+    }
 
     static void BuildSplash()
     {

@@ -17,7 +17,6 @@ public static partial class Scenes
     static void BuildTutorial()
     {
         MenuManager();
-        Characters();
         new GameObject("LoadGamePlayScreens").AddComponent<LoadGamePlayScreens>();
         SmoothFollow2 camera = FollowCamera();
         MainMenuManger menu = Hud(Mode.Tutorial);

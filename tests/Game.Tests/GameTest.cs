@@ -13,10 +13,6 @@ using Xunit;
 
 public abstract class GameTest : IDisposable
 {
-    static readonly Dictionary<FieldInfo, object> StartValues = new[] { typeof(GameConstants), typeof(UnityStandardAssets.Utility.InputManager), typeof(JalriTec.HashIDs) }
-        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-        .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
-
     readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
 
     protected GameTest()
@@ -24,12 +20,27 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("GAME_PREFS", prefs);
         Debug.unityLogger.logEnabled = false;
         Engine.Reset();
-        // A new run of the program: the game's static state starts over (the runtime runs a type
-        // initializer only once, so the values it gave are put back; a list starts empty again).
-        foreach (KeyValuePair<FieldInfo, object> f in StartValues)
-            f.Key.SetValue(null, f.Value is IList ? Activator.CreateInstance(f.Value.GetType()) : f.Value);
+        // A new run of the program: the game's static state starts over, from the values it had before the
+        // first test (the runtime does not run a type initializer twice).
+        if (start == null)
+            start = new[] { typeof(GameConstants), typeof(UnityStandardAssets.Utility.InputManager), typeof(JalriTec.HashIDs),
+                            typeof(InAppHandler), typeof(PreferenceManager) }
+                .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => Copy(f.GetValue(null)));
+        foreach (var field in start) field.Key.SetValue(null, Copy(field.Value));
+        GameAnalyticsSDK.GameAnalytics.events.Clear();
+        Prime31.GoogleIAB.answerPaid = false;
         UnityEngine.Random.InitState(1);
         Scenes.RegisterAll();
+    }
+
+    static Dictionary<FieldInfo, object> start;
+
+    static object Copy(object value)
+    {
+        if (value is Array array) return array.Clone();
+        if (value is IList list) return Activator.CreateInstance(list.GetType(), list);
+        return value;
     }
 
     public void Dispose() { File.Delete(prefs); }

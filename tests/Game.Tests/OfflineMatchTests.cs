@@ -9,6 +9,7 @@ public class OfflineMatchTests : BattleTest
     public void J47_KnockingDownAllTenBotsWinsTheOfflineMatch()
     {
         Engine.LoadScene("OffLineMode");
+        PlayerController player = Find("Player(Clone)").GetComponent<PlayerController>();
         Run("wait 2.1");
         Assert.True(GameConstants.isOffLineMode);
         Assert.Equal(10, GameConstants.aliveCount);
@@ -22,7 +23,7 @@ public class OfflineMatchTests : BattleTest
         Run("wait 1");
         Assert.Null(Find("HUD"));
         Assert.NotNull(Find("LeaderBoard"));
-        Assert.Equal(1, Find("Player(Clone)").GetComponent<PlayerController>().playerData.pRank);
+        Assert.Equal(1, player.playerData.pRank);
         Assert.Equal(MenuManager.MenuStates.VICTORY, Menu());
         Assert.Equal(1, Achieved(AchievementInfo.AchievementType.ONLINEBATTLEWON));
     }

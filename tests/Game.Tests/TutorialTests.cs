@@ -29,12 +29,12 @@ public abstract class BattleTest : GameTest
 
     protected static MenuManager.MenuStates Menu() { return MenuManager.Instance.GetCurrentMenuState(); }
 
-    /// <summary>The steps reported so far to the achievements of that type.</summary>
+    /// <summary>The steps reported so far to the achievements of that type (each of them gets them all).</summary>
     protected static double Achieved(AchievementInfo.AchievementType type)
     {
         string[] keys = AchievementsManager.Instance.achievements.Where(a => a.achievementType == type).Select(a => a.googleKey).ToArray();
         double sum = 0;
-        Social.LoadAchievements(all => sum = all.Where(a => keys.Contains(a.id)).Sum(a => a.percentCompleted));
+        Social.LoadAchievements(all => sum = all.Where(a => keys.Contains(a.id)).Select(a => a.percentCompleted).DefaultIfEmpty().Max());
         return sum;
     }
 
