@@ -190,8 +190,8 @@ public static partial class Scenes
         GameObject screen = Engine.Prefab("LevelSelection");
         Transform t = screen.transform;
         var c = screen.AddComponent<LevelSelectionController>();
-        c.lockBtn = new GameObject[10];
-        c.lvlNum = new GameObject[10];
+        c.lockBtn = new GameObject[11];
+        c.lvlNum = new GameObject[11];
         for (int i = 0; i < 10; i++)
         {
             Button level = Btn("Level" + (i + 1) + "Btn", t, c, "SelectedLvl", i + 1);
@@ -205,6 +205,9 @@ public static partial class Scenes
         c.infinityLockBtn = Node("InfinityLock", infinite.transform);
         c.InfinityTest = Node("InfinityText", infinite.transform);
         c.InfinityTest.SetActive(false);
+        // The endless button comes after the ten levels in both lists: ten played levels unlock it too.
+        c.lockBtn[10] = c.infinityLockBtn;
+        c.lvlNum[10] = c.InfinityTest;
         c.LoadingImage = Node("LoadingImage", t);
         c.LoadingImage.SetActive(false);
         Btn("LevelBackBtn", t, c.OnBack);

@@ -29,9 +29,9 @@ public static partial class Scenes
         hud.inventoryPanel.SetActive(false);
         Text kills = menu.killCount, enemies = Label("EnemyCount", h, "0");
 
-        // The tutorial's prompts on their own canvas
+        // The tutorial's prompts on their own canvas, which the shooting lesson's end hides
         Transform canvas = new GameObject("TutorialCanvas", typeof(RectTransform), typeof(Canvas)).transform;
-        TutorialScript tutorial = Ui<TutorialScript>("Tutorial", canvas);
+        TutorialScript tutorial = new GameObject("Tutorial").AddComponent<TutorialScript>();
         tutorial.tutorialTextObject = Ui<Image>("TutorialPanel", canvas).gameObject;
         tutorial.tutorialText = Label("TutorialText", tutorial.tutorialTextObject.transform);
         tutorial.tutorialTextObject.SetActive(false);
@@ -46,7 +46,7 @@ public static partial class Scenes
         tutorial.LeaderBoard = menu.LeaderBoard;
         tutorial.hud = menu.hud;
         tutorial.InventoryPanel = hud.inventoryPanel;
-        ButtonController buttons = Ui<ButtonController>("ButtonController", canvas);
+        ButtonController buttons = tutorial.gameObject.AddComponent<ButtonController>();
         buttons.punchButton = hud.buttons[0];
         buttons.jumpButton = hud.buttons[1];
         buttons.rollButton = hud.buttons[2];

@@ -54,6 +54,39 @@ public abstract class BattleTest : GameTest
 public class TutorialTests : BattleTest
 {
     [Fact]
+    public void J32_TheLevelsPlayedAreOpenAndPickingOneStartsIt()
+    {
+        PreferenceManager.setLevelsPlayed(2);
+        Engine.LoadScene("Menu");
+        Run("wait 0.1", "tap PlayOfflineBtn", "wait 0.1");
+        Assert.Null(Find("Level3Btn/Lock"));
+        Assert.NotNull(Find("Level3Btn/Number"));
+        Assert.NotNull(Find("Level4Btn/Lock"));
+        Assert.NotNull(Find("InfinityLock"));
+
+        Run("tap Level4Btn");
+        Assert.Equal("Menu", Engine.ActiveScene);
+        Run("tap Level3Btn");
+        Assert.Equal("TutorialMode", Engine.ActiveScene);
+        Run("wait 0.1");
+        Assert.Equal(3, GameConstants.selectedLevel);
+        Assert.NotNull(Find("Level3/Enemy2"));
+    }
+
+    [Fact]
+    public void J33_AfterReplayingAnEarlyLevelTheLoadingScreenStartsTheFirstUnplayedOne()
+    {
+        PreferenceManager.setLevelsPlayed(3);
+        Level(1);
+        Run("wait 2", "send VictoryTrigger OnTriggerEnter Player(Clone)", "wait 1", "tap NextBattleBtn");
+        Assert.Equal(2, GameConstants.selectedLevel);
+        Run("wait 0.1");
+        Assert.Equal(4, GameConstants.selectedLevel);
+        Assert.NotNull(Find("Level4/Enemy2"));
+        Assert.Null(Find("Loading(Clone)"));
+    }
+
+    [Fact]
     public void J34_AStoryLevelPutsTheChosenCharacterAtItsStartAndHandsOverTheControlsAfterTwoSeconds()
     {
         PreferenceManager.setLevelsPlayed(5);
@@ -108,6 +141,44 @@ public class TutorialTests : BattleTest
         Assert.Equal(1, Object.FindObjectOfType<LevelController>().playerController.playerData.pRank);
         Assert.Equal(1, Achieved(AchievementInfo.AchievementType.LEVELS));
         Assert.True(Logged("Missions:Mission3Success"));
+    }
+
+    [Fact]
+    public void J37_TheResultScreenPaysTheBonusesOnceAndShowsThemAgainWhenReopened()
+    {
+        PlayerPrefs.SetInt("TotalCoins", 50);
+        Level(3);
+        Run("wait 2");
+        KnockDown("Enemy1");
+        KnockDown("Enemy2");
+        Run("wait 3.1");
+        int time = (int)Object.FindObjectOfType<LevelController>().MinTime;
+        Run("wait 7");
+        Assert.Equal(new[] { "100", "100", time.ToString(), "2", (200 + time).ToString(), "2" },
+            new[] { "LevelBonus", "HealthBonus", "TimeBonus", "KillBonus", "TotalCoins", "TotalKills" }.Select(Text));
+        Assert.Equal(2, PlayerPrefs.GetInt("TotalKills"));
+        Assert.Equal(250 + time, PlayerPrefs.GetInt("TotalCoins"));
+
+        Run("tap RateUsBtn", "wait 0.1", "tap MayBeBtn", "wait 0.1");
+        Assert.Equal(MenuManager.MenuStates.LEVELCOMPLETE, Menu());
+        Assert.Equal((200 + time).ToString(), Text("TotalCoins"));
+        Assert.Equal(250 + time, PlayerPrefs.GetInt("TotalCoins"));
+        Assert.Equal(2, PlayerPrefs.GetInt("PlayerScore"));
+    }
+
+    [Fact]
+    public void J38_WinningTheFifthLevelOpensOnlinePlayAndLeadsToCharacterSelection()
+    {
+        PreferenceManager.setLevelsPlayed(4);
+        Level(5);
+        Run("wait 2");
+        foreach (string enemy in new[] { "Enemy1", "Enemy2", "Enemy3" }) KnockDown(enemy);
+        Run("wait 4", "tap NextBattleBtn", "wait 0.1");
+        Assert.Equal(5, PreferenceManager.getLevelsPlayed());
+        Assert.Equal(1, PreferenceManager.getIsOnlineMode());
+        Assert.Equal(6, GameConstants.selectedLevel);
+        Assert.Equal(MenuManager.MenuStates.CHARACTERSELECTION, Menu());
+        Assert.Null(Find("LeaderBoard"));
     }
 
     [Fact]
@@ -220,6 +291,21 @@ public class TutorialTests : BattleTest
         Run("wait 2", "send Gun OnTriggerEnter Player(Clone)", "wait 1.5");
         Assert.True(Find("FireButton").GetComponent<TransitionScale>().enabled);
         Assert.Equal(Color.red, Find("FireButton").GetComponent<Image>().color);
+    }
+
+    [Fact]
+    public void J45_TheTutorialOverScreenShowsAnAdThenTheLoadingScreen()
+    {
+        PreferenceManager.setLevelsPlayed(3);
+        Level(2);
+        MenuManager.Instance.LoadMenu(MenuManager.MenuStates.TUTORIALOVER);
+        Run("wait 0.1", "tap TutorialNextBtn");
+        Assert.Contains("Progression:Start:USM:Start:Tutorial1Next:0", GameAnalytics.events);
+        Run("wait 1.9");
+        Assert.Equal(MenuManager.MenuStates.TUTORIALOVER, Menu());
+        Run("wait 0.2");
+        Assert.Equal(4, GameConstants.selectedLevel);
+        Assert.NotNull(Find("Level4/Gun"));
     }
 
     [Fact]
