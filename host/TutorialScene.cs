@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    // Each story level: its enemies (true: a gunner) and the pickups on its way.
+    // Each story level's enemies (true: a gunner), the first straight behind the player's start.
     static readonly bool[][] LevelEnemies =
     {
         new bool[0], new[] { false, false }, new[] { false, false }, new[] { false, false }, new[] { false, false, false },
