@@ -69,9 +69,7 @@ public class LevelSelectionController : MonoBehaviour
 	{
 		// Infinite mode plays the level after the highest one played.
 		GameConstants.selectedLevel = PreferenceManager.getLevelsPlayed()+1;
-		// The Menu scene has no battle HUD, so its leaderboard is hidden only in the level scene.
-		if (FindObjectOfType<TutorialScript>() != null)
-			FindObjectOfType<TutorialScript>().LeaderBoard.SetActive(false);
+		FindObjectOfType<TutorialScript>().LeaderBoard.SetActive(false);
 		SingeltonBase<MenuManager>.Instance.LoadMenu(MenuManager.MenuStates.LOADING);
         stopBgMusic();
     }
