@@ -153,6 +153,14 @@ public static partial class Scenes
         Effect("particleEffects/CFX2_BloodHeavy");
 
         Animator anim = prefab.AddComponent<Animator>();
+        // Each weapon's reload trigger starts its reload state, which goes back to firing when its clip ends.
+        foreach (string weapon in new[] { "a", "p", "c", "r", "g", "f" })
+        {
+            anim.transitions[weapon + "Reload"] = weapon + "ReloadState";
+            anim.transitions[weapon + "ReloadState"] = "Firing";
+            anim.behaviours[weapon + "ReloadState"] = new StateMachineBehaviour[] { ScriptableObject.CreateInstance<ReloadBehaviour>() };
+        }
+        anim.behaviours["Firing"] = new StateMachineBehaviour[] { ScriptableObject.CreateInstance<FiringStart>() };
         Rigidbody body = prefab.AddComponent<Rigidbody>();
         body.constraints = RigidbodyConstraints.FreezeRotation;
         CapsuleCollider capsule = prefab.AddComponent<CapsuleCollider>();
@@ -188,6 +196,8 @@ public static partial class Scenes
         for (int i = 0; i < player.p_materials.Length; i++) player.p_materials[i] = new Material { name = "Stickman " + (i + 1) };
         player.MainPlayerMaterial = player.p_materials[0];
         TextMesh nameText = Child<TextMesh>(t, "Name");
+        nameText.gameObject.AddComponent<LookAtCam>();
+        Child(t, "HealParticle").AddComponent<ParticleSystem>().gameObject.AddComponent<DisableHealParticle>();
         Child(t, "Chest");
         GameObject healthCanvas = Child(t, "HealthCanvas", false);
         healthCanvas.tag = "HealthBars";
@@ -328,6 +338,7 @@ public static partial class Scenes
         behaviour.name = nameText;
         behaviour.orbitCamera = Child<Camera>(t, "OrbitCamera");
         behaviour.orbitCamera.enabled = false;
+        behaviour.orbitCamera.gameObject.AddComponent<MouseLook>();
         behaviour.playerMovementController = move;
         behaviour.npc = npc;
         behaviour.miniMapItem = mapItem;

@@ -37,8 +37,18 @@ public static partial class Scenes
         tutorial.tutorialTextObject.SetActive(false);
         tutorial.moveForwardHand = Ui<Image>("MoveForwardHand", canvas).gameObject;
         tutorial.swipeHand = Ui<Image>("SwipeHand", canvas).gameObject;
+        // The hands point the way: one slides forward and back over the stick, the other flips its frames.
+        MoveOnPath slide = tutorial.moveForwardHand.AddComponent<MoveOnPath>();
+        slide.path = new[] { Vector3.zero, new Vector3(0, 100, 0) };
+        slide.looptype = iTween.LoopType.pingPong;
+        SpriteAnimation swipe = tutorial.swipeHand.AddComponent<SpriteAnimation>();
+        swipe.animationFrames = new[] { new Sprite { name = "Hand0" }, new Sprite { name = "Hand1" } };
         tutorial.moveForwardHand.SetActive(false);
         tutorial.swipeHand.SetActive(false);
+        TransitionAlpha fade = tutorial.tutorialTextObject.AddComponent<TransitionAlpha>();
+        fade.from = 0;
+        fade.to = 1;
+        fade.completeAction = new UnityEngine.Events.UnityEvent();
         tutorial.PunchBtn = hud.buttons[0];
         tutorial.joystick = h.GetComponentInChildren<CnControls.SimpleJoystick>();
         tutorial.MainCanvas = canvas.gameObject;
@@ -57,6 +67,11 @@ public static partial class Scenes
         buttons.firingLevel = 4;
         buttons.blockButtonLevel = 4;
         buttons.healthLevel = 6;
+        AudioScript click = h.gameObject.AddComponent<AudioScript>();
+        click.click = Sound(click.gameObject, "Click");
+        quit.GetComponent<Button>().onClick.AddListener(click.PlayClickSound);
+        Text fps = Label("FPS", h);
+        fps.gameObject.AddComponent<FPS>().print = fps;
         GameObject hint = Ui<Image>("ButtonHint", canvas).gameObject;
         buttons.buttonText = Label("ButtonHintText", hint.transform);
         hint.SetActive(false);
@@ -102,6 +117,18 @@ public static partial class Scenes
         enable.collider3 = tutorial.Gun = Pickup(levels.levels[3].transform, "Gun", WeaponInfo.weaponName.AK47, new Vector3(0, 0, 5), false).gameObject;
         Pickup(levels.levels[5].transform, "HealthKit", WeaponInfo.weaponName.HealthKit, new Vector3(2, 0, 5), true);
         for (int i = 6; i < levels.levels.Length; i++) Pickup(levels.levels[i].transform, "Pistol", WeaponInfo.weaponName.Pistol, new Vector3(0, 0, 5), true);
+        Pickup(levels.levels[7].transform, "RocketLauncher", WeaponInfo.weaponName.RocketLauncher, new Vector3(3, 0, 5), true);
+        Pickup(levels.levels[8].transform, "Gernade", WeaponInfo.weaponName.Gernade, new Vector3(3, 0, 5), true);
+        Pickup(levels.levels[8].transform, "CrossBow", WeaponInfo.weaponName.CrossBow, new Vector3(-3, 0, 5), true);
+        Pickup(levels.levels[9].transform, "FireExtinguisher", WeaponInfo.weaponName.FireExtinguisher, new Vector3(3, 0, 5), true);
+
+        // The first level's arrow points the way to the escape point.
+        NewGuidingArrow arrow = Child<NewGuidingArrow>(level1, "GuidingArrow");
+        arrow.targetObj = level1.Find("VictoryTrigger").gameObject;
+        arrow.agent = arrow.gameObject.AddComponent<UnityEngine.AI.NavMeshAgent>();
+        arrow.arrowSprite = Child<MeshRenderer>(arrow.transform, "ArrowSprite");
+        arrow.arrowSprite.material = new Material { name = "Arrow" };
+        arrow.startingDistance = arrow.targetObj.transform.localPosition.magnitude;
 
         levels.playerProgressiveLevelPos = new GameObject("PlayerSpawnPoints").AddComponent<PlanPoints>();
         levels.playerProgressiveLevelPos.points = new Transform[3];
@@ -122,6 +149,9 @@ public static partial class Scenes
         GameObject prefab = Engine.Prefab(name);
         Enemy(prefab, gunner);
         prefab.GetComponent<bl_MiniMapItem>().enabled = false;
+        PlayVocalSounds vocal = prefab.AddComponent<PlayVocalSounds>();
+        vocal.playerBlastSource = Sound(prefab, "Blast");
+        vocal.PlayerBlastClips = Clips("Blast", 5);
         return prefab;
     }
 
@@ -149,6 +179,7 @@ public static partial class Scenes
         info.category = weapon == WeaponInfo.weaponName.HealthKit ? WeaponInfo.weaponCategory.Health : WeaponInfo.weaponCategory.Gun;
         info.weaponSprite = new Sprite { name = name };
         info.fireController = go.AddComponent<FireController>();
+        go.AddComponent<Rotate>().isFirstAidBag = weapon == WeaponInfo.weaponName.HealthKit;
         return info;
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in for Unity's built-in components and assets: Animator (stores its parameters and the last state or
-// trigger asked for, enters and exits its states' behaviours; animation events reach the scripts only through
-// SendMessage), AudioSource (records play/stop/mute/clip), Camera, renderers, particles, lights and art assets.
-// Plain value holders: nothing is drawn, played or animated. Unity is not available here.
+// trigger asked for, enters and exits its states' behaviours, follows its triggers' and states' transitions;
+// animation events reach the scripts only through SendMessage), AudioSource (records play/stop/mute/clip),
+// Camera, renderers, particles, lights and art assets. Plain value holders: nothing is drawn, played or
+// animated. Unity is not available here.
 using System;
 using System.Collections.Generic;
 
@@ -165,7 +166,17 @@ namespace UnityEngine
         public Vector3 lookAtPosition;
         /// <summary>The state machine behaviours of the controller's states, by state name: entered when Play or
         /// CrossFade starts the state, exited when another starts or the state's one-second clip is over.</summary>
-        public readonly Dictionary<string, StateMachineBehaviour[]> behaviours = new Dictionary<string, StateMachineBehaviour[]>();
+        public Dictionary<string, StateMachineBehaviour[]> behaviours { get { return machine.behaviours; } }
+        /// <summary>The controller's transitions: a trigger's name to the state that it starts, a state's name to the
+        /// state that follows when its clip is over.</summary>
+        public Dictionary<string, string> transitions { get { return machine.transitions; } }
+        [SerializeField] StateMachine machine = new StateMachine();
+        /// <summary>The states, as the controller asset holds them: an instantiated copy shares its original's.</summary>
+        class StateMachine : Object
+        {
+            public readonly Dictionary<string, StateMachineBehaviour[]> behaviours = new Dictionary<string, StateMachineBehaviour[]>();
+            public readonly Dictionary<string, string> transitions = new Dictionary<string, string>();
+        }
         string current;
         double stateStartedAt;
 
@@ -194,7 +205,13 @@ namespace UnityEngine
         public void SetInteger(int id, int value) { parameters[id] = value; }
         public int GetInteger(string name) { return Get<int>(StringToHash(name)); }
         public int GetInteger(int id) { return Get<int>(id); }
-        public void SetTrigger(string name) { parameters[StringToHash(name)] = true; lastTrigger = name; }
+        public void SetTrigger(string name)
+        {
+            parameters[StringToHash(name)] = true;
+            lastTrigger = name;
+            string state;
+            if (transitions.TryGetValue(name, out state)) Play(state);
+        }
         public void SetTrigger(int id) { parameters[id] = true; lastTrigger = id.ToString(); }
         public void ResetTrigger(string name) { parameters[StringToHash(name)] = false; }
         public void ResetTrigger(int id) { parameters[id] = false; }
@@ -226,7 +243,13 @@ namespace UnityEngine
         /// <summary>The loop's animation pass, after Update: the state's clip ends, then the IK pass.</summary>
         internal void Evaluate()
         {
-            if (current != null && Engine.time - stateStartedAt + 1e-6 >= 1) Leave();
+            if (current != null && Engine.time - stateStartedAt + 1e-6 >= 1)
+            {
+                string next;
+                transitions.TryGetValue(current, out next);
+                Leave();
+                if (next != null) Play(next);
+            }
             gameObject.SendMessage("OnAnimatorIK", 0);
         }
         public void Play(int state, int layer, float normalizedTime) { Play(state.ToString(), layer, normalizedTime); }
