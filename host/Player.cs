@@ -191,6 +191,7 @@ public static partial class Scenes
 
         // Looks and name
         SkinnedMeshRenderer skin = Child<SkinnedMeshRenderer>(t, "Body");
+        skin.isVisible = true; // in the follow camera's view
         player.mainMeshRederer = new[] { skin, Child<SkinnedMeshRenderer>(t, "Head") };
         player.p_materials = new Material[15];
         for (int i = 0; i < player.p_materials.Length; i++) player.p_materials[i] = new Material { name = "Stickman " + (i + 1) };

@@ -121,6 +121,7 @@ public static partial class Scenes
         Pickup(levels.levels[8].transform, "Gernade", WeaponInfo.weaponName.Gernade, new Vector3(3, 0, 5), true);
         Pickup(levels.levels[8].transform, "CrossBow", WeaponInfo.weaponName.CrossBow, new Vector3(-3, 0, 5), true);
         Pickup(levels.levels[9].transform, "FireExtinguisher", WeaponInfo.weaponName.FireExtinguisher, new Vector3(3, 0, 5), true);
+        Pickup(levels.levels[9].transform, "SparePistol", WeaponInfo.weaponName.Pistol, new Vector3(-3, 0, 5), true);
 
         // The first level's arrow points the way to the escape point.
         NewGuidingArrow arrow = Child<NewGuidingArrow>(level1, "GuidingArrow");
@@ -128,7 +129,7 @@ public static partial class Scenes
         arrow.agent = arrow.gameObject.AddComponent<UnityEngine.AI.NavMeshAgent>();
         arrow.arrowSprite = Child<MeshRenderer>(arrow.transform, "ArrowSprite");
         arrow.arrowSprite.material = new Material { name = "Arrow" };
-        arrow.startingDistance = arrow.targetObj.transform.localPosition.magnitude;
+        arrow.startingDistance = 20;
 
         levels.playerProgressiveLevelPos = new GameObject("PlayerSpawnPoints").AddComponent<PlanPoints>();
         levels.playerProgressiveLevelPos.points = new Transform[3];
