@@ -81,6 +81,7 @@ public static partial class Scenes
         levels.hud = hud;
         levels.camFollow = camera;
         levels.follow = new GameObject("MiniMapCamera").AddComponent<Follow>();
+        levels.follow.target = camera.transform;
         levels.mainMenuManager = menu;
         levels.enemyCount = enemies;
         levels.playerKillCount = kills;

@@ -217,7 +217,7 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J72_AGunnersBulletsHurtThePlayerAndTheFourthEndsTheLevel()
+    public void J72_AGunnersBulletsHurtThePlayerAndTheFourthEndsTheLevelOnce()
     {
         Level(7);
         Run("wait 2", "send Enemy2 StartFiring", "wait 2.9");
@@ -229,7 +229,10 @@ public class WeaponJobTests : BattleTest
         Assert.Equal(70, Health("Player(Clone)"));
         Assert.Null(Find("Bullet(Clone)"));
         Assert.NotNull(Find("CFX2_BloodHeavy(Clone)"));
-        for (int i = 0; i < 3; i++) Run("send Enemy2 StartFiring", "send Bullet(Clone) OnCollisionEnter Player(Clone)");
+        for (int i = 0; i < 2; i++) Run("send Enemy2 StartFiring", "send Bullet(Clone) OnCollisionEnter Player(Clone)");
+        Run("send Enemy2 StartFiring", "send Enemy2 StartFiring");
+        Run("send Bullet(Clone) OnCollisionEnter Player(Clone)", "send Bullet(Clone) OnCollisionEnter Player(Clone)");
+        Assert.Single(Player().GetComponent<PlayerController>().death.played);
         Assert.Equal(0, Health("Player(Clone)"));
         Assert.Null(Find("HUD"));
         Assert.Equal(MenuManager.MenuStates.LEVELFAILED, Menu());
