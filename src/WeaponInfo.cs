@@ -114,23 +114,23 @@ public class WeaponInfo : MonoBehaviour
 			{
 				if (name == weaponName.AK47)
 				{
-					col.GetComponent<AmmoController>().AmmoCount += col.GetComponent<AmmoController>().AmmoIncrement;
+					col.GetComponentInParent<AmmoController>().AmmoCount += col.GetComponentInParent<AmmoController>().AmmoIncrement;
 				}
 				if (name == weaponName.Pistol)
 				{
-					col.GetComponent<AmmoController>().pistleAmmo += col.GetComponent<AmmoController>().pistleAmmoIncrement;
+					col.GetComponentInParent<AmmoController>().pistleAmmo += col.GetComponentInParent<AmmoController>().pistleAmmoIncrement;
 				}
 				if (name == weaponName.RocketLauncher)
 				{
-					col.GetComponent<AmmoController>().RocketAmmo += col.GetComponent<AmmoController>().RocketAmmoIncrement;
+					col.GetComponentInParent<AmmoController>().RocketAmmo += col.GetComponentInParent<AmmoController>().RocketAmmoIncrement;
 				}
 				if (name == weaponName.Gernade)
 				{
-					col.GetComponent<AmmoController>().GernadeAmmo += col.GetComponent<AmmoController>().GernadeAmmoIncrement;
+					col.GetComponentInParent<AmmoController>().GernadeAmmo += col.GetComponentInParent<AmmoController>().GernadeAmmoIncrement;
 				}
 				if (name == weaponName.CrossBow)
 				{
-					col.GetComponent<AmmoController>().CrossBowAmmo += col.GetComponent<AmmoController>().CrossBowAmmoIncrement;
+					col.GetComponentInParent<AmmoController>().CrossBowAmmo += col.GetComponentInParent<AmmoController>().CrossBowAmmoIncrement;
 				}
 				if (name == weaponName.HealthKit || name == weaponName.FireExtinguisher)
 				{

@@ -48,7 +48,7 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J62_WalkingIntoAWeaponTakesItWithItsAmmoAndAnEnemyOnlyKnocksItAway()
+    public void J62_WalkingIntoAWeaponTakesItWithItsAmmoAnEnemyOnlyKnocksItAwayAFriendlyBodyTakesTheAmmo()
     {
         Armed(7, "Pistol");
         Assert.Null(Find("Level7/Pistol"));
@@ -58,10 +58,15 @@ public class WeaponJobTests : BattleTest
         Assert.NotNull(Find("pickUp(Clone)"));
         Assert.Equal(1, Achieved(AchievementInfo.AchievementType.PICKUPS));
 
-        Armed(8);
-        Run("send Level8/RocketLauncher OnTriggerEnter Enemy1/Reach");
-        Assert.Null(Find("Level8/RocketLauncher"));
-        Assert.Equal(0, Ammo().RocketAmmo);
+        Armed(9);
+        Run("send Level9/Gernade OnTriggerEnter Enemy1/Reach");
+        Assert.Null(Find("Level9/Gernade"));
+        Assert.Equal(0, Ammo().GernadeAmmo);
+        // A friendly body (a player's enemy collider) takes the ammo without a slot.
+        Run("send Level9/CrossBow OnTriggerEnter Player(Clone)/EnemyCollider");
+        Assert.Null(Find("Level9/CrossBow"));
+        Assert.Equal(30, Ammo().CrossBowAmmo);
+        Assert.Single(Player().GetComponent<PlayerController>().gunPickUp.played);
         Assert.Equal("EmptySlot", Slot(0));
     }
 
