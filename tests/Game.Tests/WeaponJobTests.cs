@@ -244,7 +244,7 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J73_AGrenadeBurstsAfterItsFuseAndItsGrowingBlastTakesDownWhatItReaches()
+    public void J73_AGrenadeOrRocketBurstsAfterItsFuseAndItsGrowingBlastTakesDownWhatItReaches()
     {
         Armed(9, "Gernade");
         Fire();
@@ -263,6 +263,11 @@ public class WeaponJobTests : BattleTest
         Assert.Equal(0, player.health);
         Run("wait 1.5");
         Assert.Null(Find("Grenade(Clone)"));
+
+        Armed(8, "RocketLauncher");
+        Fire();
+        Run("up FireButton", "wait 2.75", "send Rocket(Clone) OnTriggerEnter Enemy2");
+        Assert.Equal(0, Health("Enemy2"));
     }
 
     [Fact]
