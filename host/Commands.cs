@@ -96,12 +96,18 @@ public static class Commands
     }
 
     /// <summary>SendMessage to the active object: with OTHER, a trigger message gets OTHER's collider and a
-    /// collision message a Collision with it; without, an animation event gets an AnimationEvent.</summary>
+    /// collision message a Collision with it; without, or with a number as OTHER, an animation event gets an
+    /// AnimationEvent (the number is its float parameter, as a clip's event would carry it).</summary>
     public static string Send(string name, string message, string other)
     {
         GameObject target = Active(name);
         object arg = new AnimationEvent();
-        if (other != null)
+        float number;
+        if (other != null && float.TryParse(other, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+        {
+            arg = new AnimationEvent { floatParameter = number };
+        }
+        else if (other != null)
         {
             Collider collider = Active(other).GetComponent<Collider>();
             arg = message.StartsWith("OnCollision") ? (object)new Collision { collider = collider } : collider;

@@ -56,14 +56,16 @@ public static partial class Scenes
         return follow;
     }
 
-    /// <summary>The battle HUD on its canvas, with the MainMenuManger that runs it.</summary>
+    /// <summary>The battle HUD on its canvas, with the MainMenuManger that runs it. HudContol sits on the
+    /// canvas, so that the scripts still find it while the HUD panel is hidden (spectating, death).</summary>
     public static MainMenuManger Hud(Mode mode)
     {
         Transform canvas = new GameObject("HUDCanvas", typeof(RectTransform), typeof(Canvas)).transform;
         MainMenuManger menu = canvas.gameObject.AddComponent<MainMenuManger>();
-        HudContol hud = Ui<HudContol>("HUD", canvas);
-        menu.hud = hud.gameObject;
-        Transform h = hud.transform;
+        HudContol hud = canvas.gameObject.AddComponent<HudContol>();
+        menu.hud = new GameObject("HUD", typeof(RectTransform));
+        Transform h = menu.hud.transform;
+        h.SetParent(canvas, false);
 
         hud.playerHealth = (RectTransform)Ui<Image>("PlayerHealth", h).transform;
         hud.playerHealthImage = hud.playerHealth.GetComponent<Image>();

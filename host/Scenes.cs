@@ -16,6 +16,7 @@ public static partial class Scenes
         LayerMask.layerNames[8] = "PlayerLayer";
         LayerMask.layerNames[12] = "NPCLayer";
         Engine.RegisterScene(First, BuildSplash);
+        Engine.RegisterScene("Photon", BuildPhoton);
     }
 
     /// <summary>The screens open now: none until a scene has a menu manager.</summary>

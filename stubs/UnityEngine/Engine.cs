@@ -259,6 +259,7 @@ namespace UnityEngine
             if (o is GameObject go)
             {
                 foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
+                // Every OnDestroy still finds the object's other components, as in Unity.
                 foreach (Component c in go.components.ToArray())
                     if (c is MonoBehaviour mb) EndBehaviour(mb);
                 foreach (Component c in go.components) c.destroyed = true;
@@ -286,7 +287,6 @@ namespace UnityEngine
             Deactivate(mb);
             invokes.RemoveAll(i => i.owner == (object)mb);
             if (mb.awoken) CallMessage(mb, "OnDestroy", null);
-            mb.destroyed = true;
         }
 
         // ---- method calls by name -----------------------------------------------------------------------

@@ -2,6 +2,7 @@
 // builders, as the program starts.
 using System;
 using System.IO;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -16,9 +17,16 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("GAME_PREFS", prefs);
         Debug.unityLogger.logEnabled = false;
         Engine.Reset();
-        // A new run of the program: the game's static state starts over.
+        // A new run of the program: the game's static state starts over. (Invoking a type initializer by
+        // reflection does not run it again once it has run; a call from IL does.)
         foreach (Type t in new[] { typeof(GameConstants), typeof(UnityStandardAssets.Utility.InputManager), typeof(JalriTec.HashIDs) })
-            t.TypeInitializer.Invoke(null, null);
+        {
+            var rerun = new DynamicMethod("Rerun" + t.Name, null, Type.EmptyTypes, t.Module, true);
+            ILGenerator il = rerun.GetILGenerator();
+            il.Emit(OpCodes.Call, t.TypeInitializer);
+            il.Emit(OpCodes.Ret);
+            rerun.Invoke(null, null);
+        }
         UnityEngine.Random.InitState(1);
         Scenes.RegisterAll();
     }
