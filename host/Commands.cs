@@ -22,7 +22,10 @@ public static class Commands
             case "stick": return Stick(Number(w[1]), Number(w[2]));
             case "drag": return Drag(w[1], Number(w[2]), Number(w[3]));
             case "key": return Key(w[1]);
-            case "send": return Send(w[1], w[2], w.Length > 3 ? w[3] : null);
+            case "axis": Input.SetAxis(w[1], Number(w[2])); Engine.Step(); return "axis " + w[1] + " " + w[2];
+            case "mouse": Input.mousePosition = new Vector3(Number(w[1]), Number(w[2]), 0); Engine.Step(); return "mouse " + w[1] + " " + w[2];
+            case "send": return Send(w[1], w[2], w.Length > 3 ? w[3] : null, w.Length > 4 ? w[4] : null);
+            case "load": Engine.LoadScene(w[1]); Engine.Step(); return "scene " + Engine.ActiveScene;
             case "wait": Wait(float.Parse(w[1], CultureInfo.InvariantCulture)); return "time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture);
             case "show": return Show();
             default: return "unknown command " + w[0];
@@ -96,16 +99,16 @@ public static class Commands
     }
 
     /// <summary>SendMessage to the active object: with OTHER, a trigger message gets OTHER's collider and a
-    /// collision message a Collision with it; without, or with a number as OTHER, an animation event gets an
-    /// AnimationEvent (the number is its float parameter, as a clip's event would carry it).</summary>
-    public static string Send(string name, string message, string other)
+    /// collision message a Collision with it; without, or with numbers, an animation event of a clip playing at
+    /// full weight gets an AnimationEvent with those int and float parameters.</summary>
+    public static string Send(string name, string message, string other, string number = null)
     {
         GameObject target = Active(name);
-        object arg = new AnimationEvent();
-        float number;
-        if (other != null && float.TryParse(other, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+        var e = new AnimationEvent { animatorClipInfo = new AnimatorClipInfo { weight = 1 } };
+        object arg = e;
+        if (int.TryParse(other, out e.intParameter))
         {
-            arg = new AnimationEvent { floatParameter = number };
+            if (number != null) e.floatParameter = Number(number);
         }
         else if (other != null)
         {

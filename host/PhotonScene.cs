@@ -60,7 +60,6 @@ public static partial class Scenes
     static void BuildPhoton()
     {
         MenuManager();
-        Characters();
         new GameObject("PhotonConnectionManager").AddComponent<PhotonConnectionManager>();
         var gameController = new GameObject("GameController");
         gameController.tag = "GameController";
@@ -82,8 +81,8 @@ public static partial class Scenes
         muc.connectedCount = Label("AliveCount", h);
         muc.timeUpdater = Label("TimeUpdater", canvas);
         muc.playerName = Label("PlayerName", h);
-        muc.ConnectButton = TapButton("ConnectButton", canvas, muc.onConnect).gameObject;
-        muc.DisconnectButton = TapButton("DisconnectButton", canvas, muc.onDisconnect).gameObject;
+        muc.ConnectButton = Btn("ConnectButton", canvas, muc.onConnect).gameObject;
+        muc.DisconnectButton = Btn("DisconnectButton", canvas, muc.onDisconnect).gameObject;
         muc.DisconnectButton.SetActive(false);
         muc.miniMap = menu.miniMap.GetComponent<bl_MiniMap>();
         muc.miniMapUI = menu.miniMap;

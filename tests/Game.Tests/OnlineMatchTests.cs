@@ -438,7 +438,7 @@ public class OnlineMatchTests : GameTest
         Commands.Wait(2);
         BotBehaviorController bot = Object.FindObjectOfType<BotBehaviorController>();
         Commands.Send("NormalRange", "OnTriggerEnter", "Reach");
-        Commands.Send("Player(Clone)", "AttackHitEvent", "100");
+        Commands.Send("Player(Clone)", "AttackHitEvent", "1", "100");
 
         Assert.Single(bot.deathSound.played);
         Assert.True(bot.vocalSound.mute);
@@ -463,11 +463,11 @@ public class OnlineMatchTests : GameTest
         // The player has come down beside a bot, which turns to him.
         player.transform.position = GameObject.Find("Bot(Clone)").transform.position + new Vector3(0, 0, 2);
         Commands.Send("NormalRange", "OnTriggerEnter", "Reach");
-        Commands.Send("Bot(Clone)", "AttackHitEvent", "100");
+        Commands.Send("Bot(Clone)", "AttackHitEvent", "1", "100");
         Assert.Equal(0, player.GetComponent<Stats>().health);
         Assert.False(player.AmIDead);
 
-        Commands.Send("Bot(Clone)", "AttackHitEvent", "100");
+        Commands.Send("Bot(Clone)", "AttackHitEvent", "1", "100");
         Commands.Wait(0.6f);
         Assert.Equal("Fail(Clone)", Menu());
         Assert.Equal("3", Rank());
@@ -499,7 +499,7 @@ public class OnlineMatchTests : GameTest
         Match();
         Commands.Wait(2);
         Commands.Send("NormalRange", "OnTriggerEnter", "Reach");
-        Commands.Send("Player(Clone)", "AttackHitEvent", "100");
+        Commands.Send("Player(Clone)", "AttackHitEvent", "1", "100");
         Commands.Wait(4.2f);
         Assert.Equal(1, GameConstants.aliveCount);
         Assert.Null(GameObject.Find("Victory(Clone)"));
@@ -516,7 +516,7 @@ public class OnlineMatchTests : GameTest
         Match(3);
         Commands.Wait(2);
         Commands.Send("NormalRange", "OnTriggerEnter", "Reach");
-        Commands.Send("Player(Clone)", "AttackHitEvent", "100");
+        Commands.Send("Player(Clone)", "AttackHitEvent", "1", "100");
         Commands.Wait(4.2f);
         int gems = PreferenceManager.getGems();
 
@@ -525,12 +525,12 @@ public class OnlineMatchTests : GameTest
         Engine.Step();
         Assert.Equal("Fail(Clone)", Menu());
         Assert.Equal("2", Rank());
-        Assert.Equal("+40", Text("Gems"));
+        Assert.Equal("+40", Text("GemsWon"));
         Assert.Equal(gems + 40, PreferenceManager.getGems());
         Assert.Equal(5, PlayerPrefs.GetInt("PlayerScore"));
         Assert.Equal(5, PlayerPrefs.GetInt("TotalKills"));
 
-        Commands.Tap("BattleButton");
+        Commands.Tap("BattleBtn");
         Assert.Equal(MenuManager.MenuStates.CHARACTERSELECTION, SingeltonBase<MenuManager>.Instance.GetCurrentMenuState());
     }
 
