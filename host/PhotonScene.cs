@@ -60,6 +60,7 @@ public static partial class Scenes
     static void BuildPhoton()
     {
         MenuManager();
+        new GameObject("LoadGamePlayScreens").AddComponent<LoadGamePlayScreens>();
         new GameObject("PhotonConnectionManager").AddComponent<PhotonConnectionManager>();
         var gameController = new GameObject("GameController");
         gameController.tag = "GameController";
@@ -69,10 +70,12 @@ public static partial class Scenes
         CameraFade fade = follow.gameObject.AddComponent<CameraFade>();
         new GameObject("Ground").AddComponent<BoxCollider>().size = new Vector3(400, 1, 400);
 
-        // The HUD, and the lobby's texts and buttons on its canvas
+        // The HUD, hidden with the map until the room is joined (the touch area stays, for the spawn to find),
+        // and the lobby's texts and buttons on its canvas
         MainMenuManger menu = Hud(Mode.Online);
         HudContol hud = menu.GetComponent<HudContol>();
         Transform canvas = menu.transform, h = menu.hud.transform;
+        h.Find("TouchArea").SetParent(canvas, false);
         var muc = new GameObject("MultiplayerController").AddComponent<MultiplayerUIController>();
         muc.gameObject.AddComponent<PhotonView>();
         menu.mulUI = muc;
@@ -255,6 +258,8 @@ public static partial class Scenes
             door.doorOpenSound = Sound(door.gameObject, "VaultDoor");
             door.LockerOpenSound = Sound(door.gameObject, "VaultLock");
         }
+        menu.hud.SetActive(false);
+        menu.map.SetActive(false);
         var environment = new GameObject("Environment");
         environment.SetActive(false);
         new GameObject("EnableEnvironment").AddComponent<EnableEnvironment>().env = environment;

@@ -23,14 +23,14 @@ public class OnlineMatchTests : GameTest
         return Player();
     }
 
-    /// <summary>A match of that many places that starts as the room is joined: the player has been on the
-    /// plane for a second (and reads the HUD's input); the bots come 2 s later.</summary>
+    /// <summary>A match of that many places that starts a second after the room is joined: the player has
+    /// been on the plane for a second (and reads the HUD's input); the bots come 2 s later.</summary>
     static PlayerController Match(int places = 2)
     {
-        GameConstants.gameStartResetTime = 1;
+        GameConstants.gameStartResetTime = 2;
         GameConstants.maxPlayersInRoom = places;
         Engine.LoadScene("Photon");
-        Commands.Wait(5.2f);
+        Commands.Wait(6.2f);
         return Player();
     }
 
@@ -415,7 +415,7 @@ public class OnlineMatchTests : GameTest
     }
 
     [Fact]
-    public void ABotThatLeftAliveComesBackWhereItWasWithItsTarget()
+    public void ABotThatLeftAliveIsBuiltAgainWithItsTargetOnceTheWeaponsAreOut()
     {
         PlayerController player = Match(3);
         Commands.Wait(2);
