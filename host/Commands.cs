@@ -113,7 +113,11 @@ public static class Commands
         else if (other != null)
         {
             Collider collider = Active(other).GetComponent<Collider>();
-            arg = message.StartsWith("OnCollision") ? (object)new Collision { collider = collider } : collider;
+            arg = !message.StartsWith("OnCollision") ? (object)collider : new Collision
+            {
+                collider = collider,
+                contacts = new[] { new ContactPoint { point = collider.transform.position, otherCollider = collider, thisCollider = target.GetComponent<Collider>() } },
+            };
         }
         target.SendMessage(message, arg);
         Engine.Step();

@@ -16,7 +16,13 @@ public static partial class Scenes
     public static GameObject HoldButton(string name, Transform parent, UnityAction down, UnityAction up)
     {
         GameObject go = Ui<Image>(name, parent).gameObject;
-        go.AddComponent<TransitionScale>().enabled = false;
+        TransitionScale pulse = go.AddComponent<TransitionScale>();
+        pulse.from = Vector3.one;
+        pulse.to = Vector3.one * 1.2f;
+        pulse.type = TweenType.PingPong;
+        pulse.oneTime = false;
+        pulse.completeAction = new UnityEvent();
+        pulse.enabled = false;
         EventTrigger trigger = go.AddComponent<EventTrigger>();
         trigger.triggers.Add(Trigger(EventTriggerType.PointerDown, (Object)down.Target, down.Method.Name));
         trigger.triggers.Add(Trigger(EventTriggerType.PointerUp, (Object)up.Target, up.Method.Name));
@@ -42,16 +48,14 @@ public static partial class Scenes
         return follow;
     }
 
-    /// <summary>The battle HUD on its canvas, with the MainMenuManger that runs it. HudContol sits on the
-    /// canvas, so that the scripts still find it while the HUD panel is hidden (spectating, death).</summary>
+    /// <summary>The battle HUD on its canvas, with the MainMenuManger that runs it.</summary>
     public static MainMenuManger Hud(Mode mode)
     {
         Transform canvas = new GameObject("HUDCanvas", typeof(RectTransform), typeof(Canvas)).transform;
         MainMenuManger menu = canvas.gameObject.AddComponent<MainMenuManger>();
-        HudContol hud = canvas.gameObject.AddComponent<HudContol>();
-        menu.hud = new GameObject("HUD", typeof(RectTransform));
-        Transform h = menu.hud.transform;
-        h.SetParent(canvas, false);
+        HudContol hud = Ui<HudContol>("HUD", canvas);
+        menu.hud = hud.gameObject;
+        Transform h = hud.transform;
 
         hud.playerHealth = (RectTransform)Ui<Image>("PlayerHealth", h).transform;
         hud.playerHealthImage = hud.playerHealth.GetComponent<Image>();

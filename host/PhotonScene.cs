@@ -2,6 +2,7 @@
 // connection and lobby, the bots and their prefab, the weapon pickups, the plane drop with its zones, the
 // storm eye, the lifts and vaults, the HUD with its MainMenuManger, and the MenuManager. Wired as the
 // inspector would, with blank placeholders for art and sound.
+using System.Linq;
 using JalriTec;
 using UnityEngine;
 using UnityEngine.UI;
@@ -70,11 +71,16 @@ public static partial class Scenes
         CameraFade fade = follow.gameObject.AddComponent<CameraFade>();
         new GameObject("Ground").AddComponent<BoxCollider>().size = new Vector3(400, 1, 400);
 
-        // The HUD, hidden with the map until the room is joined (the touch area stays, for the spawn to find),
-        // and the lobby's texts and buttons on its canvas
+        // The HUD. Here its controls are a panel of their own (MainMenuManger.hud) under HudContol's object,
+        // which stays on while they are hidden (spectating, death) for the scripts that look it up. The panel
+        // and the map are hidden till the room is joined; the touch area stays on, for the spawn to find.
         MainMenuManger menu = Hud(Mode.Online);
-        HudContol hud = menu.GetComponent<HudContol>();
-        Transform canvas = menu.transform, h = menu.hud.transform;
+        HudContol hud = menu.hud.GetComponent<HudContol>();
+        hud.name = "HudControl";
+        Transform canvas = menu.transform, h = new GameObject("HUD", typeof(RectTransform)).transform;
+        foreach (Transform control in hud.transform.Cast<Transform>().ToArray()) control.SetParent(h, false);
+        h.SetParent(hud.transform, false);
+        menu.hud = h.gameObject;
         h.Find("TouchArea").SetParent(canvas, false);
         var muc = new GameObject("MultiplayerController").AddComponent<MultiplayerUIController>();
         muc.gameObject.AddComponent<PhotonView>();

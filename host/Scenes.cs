@@ -18,6 +18,8 @@ public static partial class Scenes
         Engine.RegisterScene(First, BuildSplash);
         Engine.RegisterScene(JalriTecExample, BuildJalriTecExample);
         Engine.RegisterScene("Menu", BuildMenu);
+        Engine.RegisterScene("TutorialMode", BuildTutorial);
+        Engine.RegisterScene("OffLineMode", BuildOffLine);
         Engine.RegisterScene("Photon", BuildPhoton);
     }
 

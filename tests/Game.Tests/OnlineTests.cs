@@ -49,7 +49,7 @@ public class OnlineTests : GameTest
 
         Assert.True(GameConstants.isOffLineMode);
         Assert.Equal(gems + 100, PreferenceManager.getGems());
-        Assert.Contains("Design:Photon:Disconnected:OffLineMode", GameAnalyticsSDK.GameAnalytics.events);
+        Assert.Equal("OffLineMode", Engine.ActiveScene);
     }
 
     [Fact]
