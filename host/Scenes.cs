@@ -10,9 +10,11 @@ public static partial class Scenes
     /// <summary>The splash scene, the first one the game opens.</summary>
     public const string First = "Splash";
 
-    /// <summary>Registers every scene builder and the project's layer settings.</summary>
+    /// <summary>Registers every scene builder and the project's layer settings, and starts the stand-in of
+    /// the game's web server where its setting points at this machine.</summary>
     public static void RegisterAll()
     {
+        GameWebServer.StartIfLocal(ServerConstants.SERVER_URL);
         LayerMask.layerNames[8] = "PlayerLayer";
         LayerMask.layerNames[12] = "NPCLayer";
         Engine.RegisterScene(First, BuildSplash);

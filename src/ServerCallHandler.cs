@@ -17,7 +17,6 @@ public static class ServerCallHandler
 	/// </summary>
 	public static void VerifyInappPurchase(MonoBehaviour owner, string purchaseData, string signature, Action<ServerConstants.ResponceStatusCodes, string, string> callback)
 	{
-		GameWebServer.StartIfLocal(ServerConstants.SERVER_URL);
 		string orderID = (string)JObject.Parse(purchaseData)["orderId"];
 		owner.StartCoroutine(Post(RequestBuilder.GetInAppVerifyRequestObject(1, purchaseData, signature, orderID), callback));
 	}

@@ -1,7 +1,7 @@
 // Stand-in for the game's web server, for its in-app receipt verification: a plain server stand-in on this
 // machine (HTTP on the loopback address that ServerConstants.SERVER_URL names) that refuses every
 // verification. It answers each form post with {"status":"Failure","message":...,"sku":<the receipt's
-// productId>}. Nothing starts it but StartIfLocal, which ServerCallHandler calls before each call.
+// productId>}. The host starts it (Scenes.RegisterAll, which the tests run too).
 using System;
 using System.IO;
 using System.Net;
