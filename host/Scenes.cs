@@ -10,9 +10,11 @@ public static partial class Scenes
     /// <summary>The splash scene, the first one the game opens.</summary>
     public const string First = "Splash";
 
-    /// <summary>Registers every scene builder and the project's layer settings.</summary>
+    /// <summary>Registers every scene builder and the project's layer settings, and starts the stand-in of
+    /// the game's web server where its setting points at this machine.</summary>
     public static void RegisterAll()
     {
+        GameWebServer.StartIfLocal(ServerConstants.SERVER_URL);
         LayerMask.layerNames[8] = "PlayerLayer";
         LayerMask.layerNames[12] = "NPCLayer";
         Engine.RegisterScene(First, BuildSplash);
@@ -20,6 +22,7 @@ public static partial class Scenes
         Engine.RegisterScene("Menu", BuildMenu);
         Engine.RegisterScene("TutorialMode", BuildTutorial);
         Engine.RegisterScene("OffLineMode", BuildOffLine);
+        Engine.RegisterScene("Photon", BuildPhoton);
     }
 
     /// <summary>The screens open now: the active children of the menu manager, if the scene has one.</summary>
