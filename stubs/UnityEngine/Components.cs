@@ -11,7 +11,6 @@ namespace UnityEngine
     public class Sprite : Object { }
     public class Texture : Object { }
     public class Texture2D : Texture { }
-    public class Shader : Object { }
     public class AudioClip : Object { public float length = 1; }
     public class RuntimeAnimatorController : Object { }
     public class Material : Object
@@ -27,7 +26,6 @@ namespace UnityEngine
         /// <summary>Nothing is drawn here: the host or a test says whether a camera sees it.</summary>
         public bool isVisible;
         public Material material, sharedMaterial;
-        public Material[] materials = new Material[0];
     }
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
@@ -77,7 +75,7 @@ namespace UnityEngine
 
     public class Light : Behaviour
     {
-        public float intensity = 1, range = 10;
+        public float range = 10;
         public Color color = Color.white;
     }
 
@@ -98,14 +96,12 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool mute, loop, playOnAwake = true;
-        public float volume = 1, pitch = 1;
         bool playing;
         /// <summary>Every clip started on this source, for the host and the tests to read back.</summary>
         public readonly List<AudioClip> played = new List<AudioClip>();
         public bool isPlaying { get { return playing; } }
         public void Play() { playing = true; played.Add(clip); }
         public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
         public void PlayOneShot(AudioClip c) { played.Add(c); }
         public void PlayOneShot(AudioClip c, float volumeScale) { played.Add(c); }
     }
@@ -120,21 +116,12 @@ namespace UnityEngine
     // ---- Animator -------------------------------------------------------------------------------------
 
     public enum HumanBodyBones { Hips, LeftUpperLeg, RightUpperLeg, Spine, Chest, Neck, Head, LeftHand, RightHand }
-    public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
     public enum AvatarTarget { Root, Body, LeftFoot, RightFoot, LeftHand, RightHand }
-    public struct MatchTargetWeightMask
-    {
-        public Vector3 positionXYZWeight;
-        public float rotationWeight;
-        public MatchTargetWeightMask(Vector3 positionXYZWeight, float rotationWeight) { this.positionXYZWeight = positionXYZWeight; this.rotationWeight = rotationWeight; }
-    }
     public struct AnimatorClipInfo { public float weight; }
     public class AnimationEvent
     {
         public int intParameter;
         public float floatParameter;
-        public string stringParameter, functionName;
-        public Object objectReferenceParameter;
         public AnimatorClipInfo animatorClipInfo;
     }
     public struct AnimatorStateInfo
@@ -143,20 +130,17 @@ namespace UnityEngine
         public int fullPathHash, shortNameHash;
         public bool loop;
         public bool IsName(string name) { return Animator.StringToHash(name) == shortNameHash || Animator.StringToHash(name) == fullPathHash; }
-        public bool IsTag(string tag) { return false; }
     }
 
     public class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
     /// <summary>Stores its parameters and the last state or trigger asked for; it plays nothing.</summary>
     public class Animator : Behaviour
     {
-        public bool applyRootMotion;
         public float speed = 1;
         public RuntimeAnimatorController runtimeAnimatorController;
         readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
@@ -201,10 +185,6 @@ namespace UnityEngine
         public void SetFloat(int id, float value, float dampTime, float deltaTime) { SetFloat(id, value); }
         public float GetFloat(string name) { return Get<float>(StringToHash(name)); }
         public float GetFloat(int id) { return Get<float>(id); }
-        public void SetInteger(string name, int value) { parameters[StringToHash(name)] = value; }
-        public void SetInteger(int id, int value) { parameters[id] = value; }
-        public int GetInteger(string name) { return Get<int>(StringToHash(name)); }
-        public int GetInteger(int id) { return Get<int>(id); }
         public void SetTrigger(string name)
         {
             parameters[StringToHash(name)] = true;
@@ -213,8 +193,6 @@ namespace UnityEngine
             if (transitions.TryGetValue(name, out state)) Play(state);
         }
         public void SetTrigger(int id) { parameters[id] = true; lastTrigger = id.ToString(); }
-        public void ResetTrigger(string name) { parameters[StringToHash(name)] = false; }
-        public void ResetTrigger(int id) { parameters[id] = false; }
 
         public void Play(string state) { Play(state, 0, 0); }
         public void Play(string state, int layer) { Play(state, layer, 0); }
@@ -266,10 +244,7 @@ namespace UnityEngine
             int hash = Hash(current);
             return new AnimatorStateInfo { shortNameHash = hash, fullPathHash = hash, length = 1, normalizedTime = (float)(Engine.time - stateStartedAt) };
         }
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) { return default(AnimatorStateInfo); }
-        public bool IsInTransition(int layer) { return false; }
         public bool HasState(int layer, int stateId) { return true; }
-        public void SetLayerWeight(int layer, float weight) { }
         public Transform GetBoneTransform(HumanBodyBones bone) { return FindDeep(transform, bone.ToString()); }
         static Transform FindDeep(Transform t, string name)
         {
@@ -283,10 +258,5 @@ namespace UnityEngine
         }
         public void SetLookAtWeight(float weight, float body = 0, float head = 1, float eyes = 0, float clamp = 0.5f) { }
         public void SetLookAtPosition(Vector3 p) { lookAtPosition = p; }
-        public void SetIKPosition(AvatarIKGoal goal, Vector3 p) { }
-        public void SetIKPositionWeight(AvatarIKGoal goal, float w) { }
-        public void SetIKRotation(AvatarIKGoal goal, Quaternion q) { }
-        public void SetIKRotationWeight(AvatarIKGoal goal, float w) { }
-        public void MatchTarget(Vector3 p, Quaternion q, AvatarTarget target, MatchTargetWeightMask mask, float start, float end) { }
     }
 }

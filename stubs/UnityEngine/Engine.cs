@@ -35,7 +35,6 @@ namespace UnityEngine
         // ---- scenes -------------------------------------------------------------------------------------
 
         public static void RegisterScene(string name, Action builder) { sceneBuilders[name] = builder; }
-        public static bool HasScene(string name) { return sceneBuilders.ContainsKey(name); }
         public static string ActiveScene { get { return activeScene; } }
 
         /// <summary>Loads a scene at once: every object not kept by DontDestroyOnLoad goes, then the builder runs.</summary>

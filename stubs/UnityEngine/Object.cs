@@ -33,12 +33,10 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return o != null; }
         public override bool Equals(object o) { return o is Object other ? this == other : (o == null && !IsAlive); }
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-        public int GetInstanceID() { return GetHashCode(); }
         public override string ToString() { return (name ?? "") + " (" + GetType().Name + ")"; }
 
         public static void Destroy(Object o) { Engine.Destroy(o, 0); }
         public static void Destroy(Object o, float t) { Engine.Destroy(o, t); }
-        public static void DestroyImmediate(Object o) { Engine.DestroyNow(o); }
         public static void DontDestroyOnLoad(Object o)
         {
             GameObject go = o as GameObject ?? (o as Component)?.gameObject;
@@ -124,11 +122,7 @@ namespace UnityEngine
     public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float f) { } }
     public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string s) { } }
     public class RangeAttribute : PropertyAttribute { public RangeAttribute(float a, float b) { } }
-    public class TextAreaAttribute : PropertyAttribute { }
     public class AddComponentMenu : Attribute { public AddComponentMenu(string s) { } }
-    public class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
-    public class ExecuteInEditMode : Attribute { }
-    public class DisallowMultipleComponent : Attribute { }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {

@@ -55,7 +55,6 @@ namespace UnityEngine
         }
     }
 
-    public class MeshCollider : Collider { }
 
     public class PhysicMaterial : Object { }
 
@@ -64,9 +63,7 @@ namespace UnityEngine
         public Collider collider;
         public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
         public ContactPoint[] contacts = new ContactPoint[0];
-        public Vector3 relativeVelocity;
     }
 
     public struct ContactPoint { public Vector3 point, normal; public Collider otherCollider, thisCollider; }
@@ -91,8 +88,6 @@ namespace UnityEngine
             velocity += mode == ForceMode.Force ? force * Time.fixedDeltaTime / mass
                       : mode == ForceMode.Impulse ? force / mass : force;
         }
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion q) { transform.rotation = q; }
         public bool SweepTest(Vector3 direction, out RaycastHit hit, float distance, QueryTriggerInteraction q)
         {
             return Physics.Raycast(position, direction, out hit, distance, Physics.DefaultRaycastLayers & ~Physics.ignoredLayers[gameObject.layer], q);
@@ -115,7 +110,6 @@ namespace UnityEngine
                 return body != null ? body.transform : collider.transform;
             }
         }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
 
     public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
@@ -131,7 +125,6 @@ namespace UnityEngine
         }
         public int value;
         public static int NameToLayer(string name) { return Array.IndexOf(layerNames, name); }
-        public static string LayerToName(int layer) { return layerNames[layer] ?? ""; }
         public static int GetMask(params string[] names)
         {
             int mask = 0;
@@ -232,10 +225,6 @@ namespace UnityEngine
         public static Collider[] OverlapSphere(Vector3 position, float radius, int mask)
         {
             return Colliders(mask, QueryTriggerInteraction.UseGlobal).Where(c => c.bounds.SqrDistance(position) <= radius * radius).ToArray();
-        }
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit)
-        {
-            return Raycast(start, end - start, out hit, Vector3.Distance(start, end));
         }
     }
 }

@@ -12,9 +12,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get { return (float)Engine.time; } }
-        public static float timeSinceLevelLoad { get { return (float)Engine.time; } }
         public static float realtimeSinceStartup { get { return (float)Engine.realtime; } }
-        public static int frameCount { get { return Engine.frame; } }
         public static float deltaTime = Engine.FrameTime;
         public static float unscaledDeltaTime = Engine.FrameTime;
         public static float fixedDeltaTime = Engine.FrameTime;
@@ -39,9 +37,6 @@ namespace UnityEngine
         public static void LogException(Exception e) { Write("Exception: ", e); }
         public static void DrawLine(Vector3 a, Vector3 b) { }
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 d) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
-        public static void Break() { }
     }
 
     /// <summary>Kept in the JSON file that the GAME_PREFS setting names (default: prefs.json in the working folder).
@@ -101,7 +96,6 @@ namespace UnityEngine
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position, deltaPosition;
         public TouchPhase phase;
     }
@@ -128,14 +122,10 @@ namespace UnityEngine
         internal static void Reset() { down.Clear(); held.Clear(); up.Clear(); axes.Clear(); current = new Touch[0]; mousePosition = Vector3.zero; }
 
         public static bool GetKeyDown(KeyCode k) { return down.Contains(k.ToString()); }
-        public static bool GetKey(KeyCode k) { return held.Contains(k.ToString()); }
-        public static bool GetKeyUp(KeyCode k) { return up.Contains(k.ToString()); }
         public static bool GetButtonDown(string name) { return down.Contains(name); }
         public static bool GetButton(string name) { return held.Contains(name); }
-        public static bool GetButtonUp(string name) { return up.Contains(name); }
         public static bool GetMouseButtonDown(int b) { return down.Contains("Mouse" + b); }
         public static bool GetMouseButton(int b) { return held.Contains("Mouse" + b); }
-        public static bool GetMouseButtonUp(int b) { return up.Contains("Mouse" + b); }
         public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0; }
         public static float GetAxisRaw(string name) { return GetAxis(name); }
         public static int touchCount { get { return current.Length; } }
@@ -152,17 +142,12 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object { return Load(path) as T; }
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum RuntimePlatform { Android = 11, IPhonePlayer = 8 }
 
     public static class Application
     {
         public static string identifier = "com.example.game";
         public static int targetFrameRate = -1;
         public static bool isPlaying = true;
-        public static RuntimePlatform platform = RuntimePlatform.Android;
-        public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static string persistentDataPath = Path.GetTempPath();
         /// <summary>The last URL that OpenURL was asked to open; nothing is opened here.</summary>
         public static string openedURL;
         public static void OpenURL(string url) { openedURL = url; Debug.Log("OpenURL " + url); }
@@ -172,8 +157,6 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width = 1920, height = 1080;
-        public static int sleepTimeout;
     }
     public static class SystemInfo { public static string deviceUniqueIdentifier = "local-device"; }
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 }

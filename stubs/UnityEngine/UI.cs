@@ -51,14 +51,12 @@ namespace UnityEngine.Events
             }
         }
         public void RemoveAllListeners() { listeners.Clear(); }
-        public int GetListenerCount() { return listeners.Count; }
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void Invoke() { InvokePersistent(); foreach (UnityAction a in listeners.ToArray()) a(); }
     }
 
@@ -66,7 +64,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
         public void Invoke(T0 arg) { InvokePersistent(); foreach (UnityAction<T0> a in listeners.ToArray()) a(arg); }
     }
 }
@@ -79,9 +76,6 @@ namespace UnityEngine.EventSystems
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData e); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData e); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData e); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData e); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData e); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData e); }
 
     public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag }
 
@@ -103,18 +97,15 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color = Color.white;
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
     public class Image : Graphic
     {
         public Sprite sprite;
         public float fillAmount = 1;
     }
-    public class RawImage : Graphic { public Texture texture; }
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
     public class Button : Behaviour, EventSystems.IPointerClickHandler
     {
@@ -124,22 +115,14 @@ namespace UnityEngine.UI
         public Image image { get { return GetComponent<Image>(); } }
         public void OnPointerClick(EventSystems.PointerEventData e) { if (isActiveAndEnabled && interactable) onClick.Invoke(); }
     }
-    public class Slider : Behaviour { public float value, minValue, maxValue = 1; }
-    public class Toggle : Behaviour { public bool isOn; }
-    public class ScrollRect : Behaviour { }
-    public class InputField : Behaviour { public string text = ""; }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene { public string name; public int buildIndex; }
-    public class AsyncOperation { public bool isDone = true; public float progress = 1; }
 
     public static class SceneManager
     {
         /// <summary>At the end of the frame: every object not kept by DontDestroyOnLoad goes, then the scene's builder runs.</summary>
         public static void LoadScene(string name) { Engine.RequestScene(name); }
-        public static AsyncOperation LoadSceneAsync(string name) { Engine.RequestScene(name); return new AsyncOperation(); }
-        public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
     }
 }
