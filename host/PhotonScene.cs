@@ -25,19 +25,6 @@ public static partial class Scenes
         return go;
     }
 
-    /// <summary>A weapon lying on the ground: its WeaponInfo is picked up when the player walks into it.</summary>
-    static WeaponInfo Pickup(WeaponInfo.weaponName name)
-    {
-        GameObject prefab = Engine.Prefab(name + "Pickup");
-        Trigger<BoxCollider>(prefab, 1);
-        WeaponInfo info = prefab.AddComponent<WeaponInfo>();
-        info.name = name;
-        info.category = name == WeaponInfo.weaponName.HealthKit ? WeaponInfo.weaponCategory.Health : WeaponInfo.weaponCategory.Gun;
-        info.weaponSprite = new Sprite { name = name.ToString() };
-        info.fireController = prefab.AddComponent<FireController>();
-        return info;
-    }
-
     /// <summary>The online bot: the offline enemy with its network parts, registered for PhotonNetwork.Instantiate.</summary>
     static GameObject BotPrefab()
     {
@@ -118,7 +105,7 @@ public static partial class Scenes
         };
         muc.weapons = new WeaponInfo[kinds.Length];
         weapons.weapons = new GameObject[kinds.Length];
-        for (int i = 0; i < kinds.Length; i++) weapons.weapons[i] = (muc.weapons[i] = Pickup(kinds[i])).gameObject;
+        for (int i = 0; i < kinds.Length; i++) weapons.weapons[i] = (muc.weapons[i] = Pickup(Engine.Prefab(kinds[i] + "Pickup"), kinds[i])).gameObject;
         weapons.points = new GameObject[10];
         for (int i = 0; i < weapons.points.Length; i++)
         {

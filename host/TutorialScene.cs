@@ -170,16 +170,21 @@ public static partial class Scenes
         return zone;
     }
 
-    /// <summary>A weapon or health kit lying on the ground, picked up by walking into it (WeaponInfo).</summary>
     static WeaponInfo Pickup(Transform parent, string name, WeaponInfo.weaponName weapon, Vector3 at, bool active)
     {
         GameObject go = Child(parent, name, active);
         go.transform.localPosition = at;
+        return Pickup(go, weapon);
+    }
+
+    /// <summary>A weapon or health kit lying on the ground, picked up by walking into it (WeaponInfo).</summary>
+    static WeaponInfo Pickup(GameObject go, WeaponInfo.weaponName weapon)
+    {
         Trigger<BoxCollider>(go, 1);
         WeaponInfo info = go.AddComponent<WeaponInfo>();
         info.name = weapon;
         info.category = weapon == WeaponInfo.weaponName.HealthKit ? WeaponInfo.weaponCategory.Health : WeaponInfo.weaponCategory.Gun;
-        info.weaponSprite = new Sprite { name = name };
+        info.weaponSprite = new Sprite { name = weapon.ToString() };
         info.fireController = go.AddComponent<FireController>();
         go.AddComponent<Rotate>().isFirstAidBag = weapon == WeaponInfo.weaponName.HealthKit;
         return info;
