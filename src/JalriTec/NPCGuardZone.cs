@@ -11,7 +11,7 @@ namespace JalriTec
     {
         public List<NPCScript> npc_list = new List<NPCScript>();
 
-        public void addIntoNPC(MonoBehaviour bot)
+        public void addIntoNPC(BotBehaviorController bot)
         {
             NPCScript npc = bot.GetComponent<NPCScript>();
             if (npc)
@@ -20,7 +20,7 @@ namespace JalriTec
             }
         }
 
-        public void removeFromNPC(MonoBehaviour bot)
+        public void removeFromNPC(BotBehaviorController bot)
         {
             npc_list.Remove(bot.GetComponent<NPCScript>());
         }
