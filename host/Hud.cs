@@ -137,6 +137,19 @@ public static partial class Scenes
         return menu;
     }
 
+    /// <summary>Hands an AiController the parts of its own object that it uses, as the inspector would.</summary>
+    static void WireAi(AiController ai, CharacterRenderInCamera culling)
+    {
+        ai.botRigidBody = ai.GetComponent<Rigidbody>();
+        ai.botAnim = ai.GetComponent<Animator>();
+        ai.healthUI = ai.GetComponent<HealthUI>();
+        ai.botStats = ai.GetComponent<Stats>();
+        ai.ragDoll = ai.GetComponent<RagdollManager>();
+        ai.m_AudioMan = ai.GetComponent<AudioManagerGAME>();
+        ai.mapItem = ai.GetComponent<bl_MiniMapItem>();
+        ai.characterRenderInCam = culling;
+    }
+
     /// <summary>An offline enemy (AiController with OffLineBotController), built on a scene object or a
     /// prefab's root; a gunner also shoots (EnemyWithGun) when its animation says so.</summary>
     public static AiController Enemy(GameObject go, bool gunner)
@@ -149,29 +162,23 @@ public static partial class Scenes
         body.constraints = RigidbodyConstraints.FreezeRotation;
         go.AddComponent<CapsuleCollider>().center = new Vector3(0, 1, 0);
         Trigger<SphereCollider>(go, 10);
-        Stats stats = go.AddComponent<Stats>();
+        go.AddComponent<Stats>();
         HealthUI health = go.AddComponent<HealthUI>();
         GameObject canvas = Child(t, "HealthCanvas");
         canvas.tag = "HealthBars";
         HealthBar(health, canvas.transform);
         AudioManagerGAME audio = go.AddComponent<AudioManagerGAME>();
         audio.attackHitSounds = Clips("Hit", 2);
-        RagdollManager ragdoll = go.AddComponent<RagdollManager>();
+        go.AddComponent<RagdollManager>();
         go.AddComponent<NPCScript>().isEnemy = true;
         bl_MiniMapItem mapItem = go.AddComponent<bl_MiniMapItem>();
         AiController ai = go.AddComponent<AiController>();
         ai.isEnemy = true;
-        ai.botRigidBody = body;
-        ai.botAnim = anim;
-        ai.healthUI = health;
-        ai.botStats = stats;
-        ai.ragDoll = ragdoll;
-        ai.m_AudioMan = audio;
-        ai.mapItem = mapItem;
-        ai.characterRenderInCam = Child<CharacterRenderInCamera>(t, "RenderInCam");
-        ai.characterRenderInCam.meshRender = Child<SkinnedMeshRenderer>(t, "Body");
-        ai.characterRenderInCam.animator = anim;
-        ai.characterRenderInCam.enemiesInRange = new System.Collections.Generic.List<GameObject>();
+        CharacterRenderInCamera culling = Child<CharacterRenderInCamera>(t, "RenderInCam");
+        culling.meshRender = Child<SkinnedMeshRenderer>(t, "Body");
+        culling.animator = anim;
+        culling.enemiesInRange = new System.Collections.Generic.List<GameObject>();
+        WireAi(ai, culling);
         OffLineBotController offline = go.AddComponent<OffLineBotController>();
         offline.vocalSound = Sound(go, "Vocal");
         offline.deathSound = Sound(go, "Death");

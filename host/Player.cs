@@ -354,15 +354,8 @@ public static partial class Scenes
         network.health = health;
         network.gunController = guns;
         network.inputController = input;
-        npc.botRigidBody = body;
-        npc.botAnim = anim;
-        npc.healthUI = health;
-        npc.botStats = stats;
-        npc.ragDoll = ragdoll;
+        WireAi(npc, culling);
         npc.pl_Controller = player;
-        npc.m_AudioMan = audio;
-        npc.mapItem = mapItem;
-        npc.characterRenderInCam = culling;
         return prefab;
     }
 }
