@@ -236,10 +236,11 @@ public static partial class Scenes
             liftButtons.lifts[i] = lift;
         }
         var vaults = new GameObject("VaultController").AddComponent<VaultController>();
-        vaults.vaults = new GameObject[2];
-        vaults.envWalls = new GameObject[2];
-        vaults.vaultPos = new GameObject[2];
-        for (int i = 0; i < 2; i++)
+        // The master draws the vault to open from 0 to 3.
+        vaults.vaults = new GameObject[4];
+        vaults.envWalls = new GameObject[4];
+        vaults.vaultPos = new GameObject[4];
+        for (int i = 0; i < 4; i++)
         {
             vaults.vaultPos[i] = Point(vaults.transform, "VaultPos" + i, new Vector3(60, 0, 40 * i - 20)).gameObject;
             vaults.envWalls[i] = Child(vaults.vaultPos[i].transform, "Wall");

@@ -41,13 +41,17 @@ public class LevelCompleteController : MonoBehaviour {
             GameConstants.Distance = 0;
             GameConstants.isLevelcomplete = false;
             DeatroyHealthBars();
-            // Health left on the player is paid out as coins one to one.
-            healthBonusValue = FindObjectOfType<LevelController>().playerInScene.GetComponent<JalriTec.Stats>().health;
-			// A MinTime of zero or less leaves the time bonus at 0.
-			if (FindObjectOfType<LevelController>().MinTime>0)
-			{
-				timeBonusValue = (int)FindObjectOfType<LevelController>().MinTime;
-			}
+            // Health left on the player is paid out as coins one to one. Without a LevelController
+            // (the offline match) there is no health or time bonus.
+            if (FindObjectOfType<LevelController>() != null)
+            {
+                healthBonusValue = FindObjectOfType<LevelController>().playerInScene.GetComponent<JalriTec.Stats>().health;
+				// A MinTime of zero or less leaves the time bonus at 0.
+				if (FindObjectOfType<LevelController>().MinTime>0)
+				{
+					timeBonusValue = (int)FindObjectOfType<LevelController>().MinTime;
+				}
+            }
 			killBonusValue = GameConstants.playerKillCount;
 			int previousKillCount = PlayerPrefs.GetInt("PlayerScore", 0);
 			// Kills are added to the running total before it is read back, so currentKills already
@@ -224,12 +228,12 @@ public class LevelCompleteController : MonoBehaviour {
         // straight to the loading screen.
         if(PreferenceManager.getLevelsPlayed() >= 5)
         {
-            FindObjectOfType<TutorialScript>().LeaderBoard.SetActive(false);
+            HideLeaderBoard();
             SingeltonBase<MenuManager>.Instance.LoadMenu(MenuManager.MenuStates.CHARACTERSELECTION);
         }
         else
         {
-            FindObjectOfType<TutorialScript>().LeaderBoard.SetActive(false);
+            HideLeaderBoard();
             SingeltonBase<MenuManager>.Instance.LoadMenu(MenuManager.MenuStates.LOADING);
             SingeltonBase<MenuManager>.Instance.stopBgSound();
         }
@@ -238,9 +242,21 @@ public class LevelCompleteController : MonoBehaviour {
 	public void OnMenu()
 	{
         SingeltonBase<Admanager>.Instance.showAd();
-        FindObjectOfType<TutorialScript>().LeaderBoard.SetActive(false);
+        HideLeaderBoard();
 		SingeltonBase<MenuManager>.Instance.LoadMenu(MenuManager.MenuStates.MAINMENU);
 	}
+
+    /// <summary>
+    /// The battle's leaderboard is there only in the levels, not in the offline match.
+    /// </summary>
+    void HideLeaderBoard()
+    {
+        TutorialScript tutorial = FindObjectOfType<TutorialScript>();
+        if (tutorial != null)
+        {
+            tutorial.LeaderBoard.SetActive(false);
+        }
+    }
 
     public void DeatroyHealthBars()
     {

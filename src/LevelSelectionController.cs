@@ -19,9 +19,9 @@ public class LevelSelectionController : MonoBehaviour
     // Use this for initialization
 	void Start ()
     {
-        int n = PreferenceManager.getLevelsPlayed();
-        // Starts at 1, so level 1 at index 0 is never unlocked here. lockBtn needs more than
-        // getLevelsPlayed() entries.
+        // Past the last button (endless levels played), every button is unlocked.
+        int n = Mathf.Min(PreferenceManager.getLevelsPlayed(), lockBtn.Length - 1);
+        // Starts at 1, so level 1 at index 0 is never unlocked here.
         for(int i=1; i<=n;i++)
         {
             lockBtn[i].SetActive(false);
@@ -69,7 +69,12 @@ public class LevelSelectionController : MonoBehaviour
 	{
 		// Infinite mode plays the level after the highest one played.
 		GameConstants.selectedLevel = PreferenceManager.getLevelsPlayed()+1;
-		FindObjectOfType<TutorialScript>().LeaderBoard.SetActive(false);
+		// The battle's leaderboard is there only when this opens over a level.
+		TutorialScript tutorial = FindObjectOfType<TutorialScript>();
+		if (tutorial != null)
+		{
+			tutorial.LeaderBoard.SetActive(false);
+		}
 		SingeltonBase<MenuManager>.Instance.LoadMenu(MenuManager.MenuStates.LOADING);
         stopBgMusic();
     }

@@ -142,8 +142,8 @@ public class MenuManager : SingeltonBase<MenuManager>
     }
 
     /// <summary>
-    /// On the main menu, back opens the quit screen rather than popping. Elsewhere the pop needs at
-    /// least two entries, because OnBackActions peeks the new top.
+    /// On the main menu, back opens the quit screen rather than popping. Elsewhere it pops only when a
+    /// screen lies below, because OnBackActions peeks the new top; on the only screen it does nothing.
     /// </summary>
     public void OnBack()
     {
@@ -151,7 +151,7 @@ public class MenuManager : SingeltonBase<MenuManager>
         {
             LoadMenu(MenuStates.QUIT);
         }
-        else
+        else if (menuStack.Count >= 2)
         {
             // Unlike LoadMenu, this has no null check, so every screen reachable by back must
             // carry a DestoryWithAnimation component.

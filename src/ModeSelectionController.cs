@@ -129,7 +129,11 @@ public class ModeSelectionController : MonoBehaviour
     public void OnBack(bool flag = false)
     {
         LeanTween.moveLocalY(gameObject, -1227f, 1.0f);
-        FindObjectOfType<CharacterSelectionController>().OnlineBtn.GetComponent<Button>().interactable = true;
+        CharacterSelectionController characterSelection = FindObjectOfType<CharacterSelectionController>();
+        if (characterSelection != null)
+        {
+            characterSelection.OnlineBtn.GetComponent<Button>().interactable = true;
+        }
 
         if (!flag)
         {
@@ -146,7 +150,11 @@ public class ModeSelectionController : MonoBehaviour
         PlayerPrefs.SetInt("WatchAdd", 1);
         PreferenceManager.setGems(PreferenceManager.getGems()+100);
        
-        FindObjectOfType<CharacterSelectionController>().UpdateGems();
+        CharacterSelectionController characterSelection = FindObjectOfType<CharacterSelectionController>();
+        if (characterSelection != null)
+        {
+            characterSelection.UpdateGems();
+        }
         SingeltonBase<TapdaqManager>.Instance.LoadAd(AdTypes.Rewarded);
         SingeltonBase<MenuManager>.Instance.LoadRewardScreen();
         OnBack(true);

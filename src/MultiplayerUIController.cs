@@ -364,6 +364,7 @@ public class MultiplayerUIController : MonoBehaviour
                 string _d = JsonController.GetJSONFromObject(UnityEngine.Random.Range(0, 4).ToString());
 
                 PhotonView pp_view = p1.GetComponent<PhotonView>();
+                pp_view.RPC("EnvironmentVaultEnable", PhotonTargets.AllBuffered, _d);
             }
         }
         else

@@ -58,12 +58,20 @@ namespace JalriTec
         }
 
         /// <summary>
-        /// A rocket takes 100 health, a full bar.
+        /// A rocket takes 100 health, a full bar. A game's enemy takes it as its AiController takes a
+        /// grenade, so its death is counted.
         /// </summary>
         public void EnemyHitWithGernade(GameObject attacker)
         {
             if (isDead)
             {
+                return;
+            }
+
+            AiController bot = GetComponent<AiController>();
+            if (bot != null)
+            {
+                bot.EnemyHitWithGernade(attacker);
                 return;
             }
 

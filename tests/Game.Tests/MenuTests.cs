@@ -43,6 +43,8 @@ public class MenuTests : MenuTest
     {
         Open();
         Assert.Equal(new[] { "CharacterSelection" }, Menus());
+        Tap("BackBtn");
+        Assert.Equal(new[] { "CharacterSelection" }, Menus());
         Tap("BattleBtn");
         Assert.Equal(new[] { "ModeSelection" }, Menus());
         GameObject mode = Scenes.OpenMenus().Single();

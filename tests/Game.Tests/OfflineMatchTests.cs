@@ -1,5 +1,6 @@
 // The offline match against ten bots (J47) and an offline enemy's death (J48), through the scenes as the
 // host builds them, driven as a player would.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -26,6 +27,20 @@ public class OfflineMatchTests : BattleTest
         Assert.Equal(1, player.playerData.pRank);
         Assert.Equal(MenuManager.MenuStates.VICTORY, Menu());
         Assert.Equal(1, Achieved(AchievementInfo.AchievementType.ONLINEBATTLEWON));
+    }
+
+    [Fact]
+    public void J16_LeavingTheOfflineMatchFillsTheFailedScreenWhoseButtonsLeadOn()
+    {
+        Engine.LoadScene("OffLineMode");
+        Run("wait 2.1");
+        KnockDown("Bot1");
+        Run("tap QuitButton", "wait 1", "tap ContinueButton", "wait 7");
+        Assert.Equal(MenuManager.MenuStates.LEVELFAILED, Menu());
+        Assert.Equal(new[] { "0", "0", "0", "1", "1" },
+            new[] { "LevelBonus", "HealthBonus", "TimeBonus", "KillBonus", "TotalKills" }.Select(Text));
+        Run("tap MenuBtn", "wait 0.1");
+        Assert.Equal(MenuManager.MenuStates.MAINMENU, Menu());
     }
 
     [Fact]

@@ -227,15 +227,16 @@ public class OnlineMatchTests : GameTest
     }
 
     [Fact]
-    public void AVaultRevealedByItsRpcStandsInPlaceOfItsWall()
+    public void AtTheDropTheMasterRevealsOneVaultInPlaceOfItsWall()
     {
-        PlayerController player = Lobby();
-        player.p_view.RPC("EnvironmentVaultEnable", PhotonTargets.All, "\"1\"");
+        Match();
         VaultController vaults = Object.FindObjectOfType<VaultController>();
-        Assert.True(vaults.vaults[1].activeSelf);
-        Assert.False(vaults.envWalls[1].activeSelf);
-        Assert.False(vaults.vaults[0].activeSelf);
-        Assert.True(vaults.envWalls[0].activeSelf);
+        Assert.InRange(vaults.vaultToOpen, 0, 3);
+        for (int i = 0; i < 4; i++)
+        {
+            Assert.Equal(i == vaults.vaultToOpen, vaults.vaults[i].activeSelf);
+            Assert.Equal(i != vaults.vaultToOpen, vaults.envWalls[i].activeSelf);
+        }
     }
 
     [Fact]

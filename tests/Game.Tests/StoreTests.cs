@@ -134,6 +134,21 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
+    public void J25_OnTheModeScreenAVideoGivesAHundredGemsAndThePanelSlidesOut()
+    {
+        Open();
+        PreferenceManager.setGems(50);
+        Tap("BattleBtn");
+        Tap("ModePlayBtn");
+        Tap("WatchAdBtn");
+        Tap("WatchAdBtn");
+        Assert.Equal(150, PreferenceManager.getGems());
+        Assert.Equal("+100", Text("RewardGems"));
+        Commands.Wait(1);
+        Assert.Equal(-1227, GameObject.Find("GemsScreen").transform.localPosition.y);
+    }
+
+    [Fact]
     public void J26_TheBattlesInterstitialShowsShortlyAfterTheResultScreen()
     {
         GameConstants.isOffLineMode = true;

@@ -74,6 +74,21 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
+    public void J32_AfterAnEndlessLevelEveryLevelIsOpenAndEndlessStartsFromTheMenu()
+    {
+        PreferenceManager.setLevelsPlayed(11);
+        Engine.LoadScene("Menu");
+        Run("wait 0.1", "tap PlayOfflineBtn", "wait 0.1");
+        Assert.Null(Find("Level10Btn/Lock"));
+        Assert.Null(Find("InfinityLock"));
+        Run("tap InfiniteBtn", "wait 0.1");
+        Assert.Equal("TutorialMode", Engine.ActiveScene);
+        Run("wait 2");
+        Assert.Equal(12, GameConstants.selectedLevel);
+        Assert.NotNull(Find("MeleeEnemy(Clone)"));
+    }
+
+    [Fact]
     public void J33_AfterReplayingAnEarlyLevelTheLoadingScreenStartsTheFirstUnplayedOne()
     {
         PreferenceManager.setLevelsPlayed(3);

@@ -268,6 +268,10 @@ public class WeaponJobTests : BattleTest
         Fire();
         Run("up FireButton", "wait 2.75", "send Rocket(Clone) OnTriggerEnter Enemy2");
         Assert.Equal(0, Health("Enemy2"));
+        Assert.Equal(1, GameConstants.playerKillCount);
+        Assert.Equal(2, GameConstants.aliveCount);
+        Run("wait 2");
+        Assert.Null(Find("Enemy2"));
     }
 
     [Fact]
