@@ -25,7 +25,8 @@ public static partial class Scenes
         return go;
     }
 
-    /// <summary>The online bot: the offline enemy with its network parts, registered for PhotonNetwork.Instantiate.</summary>
+    /// <summary>The online bot: the offline enemy with its network parts and a character's lift and vault parts,
+    /// registered for PhotonNetwork.Instantiate.</summary>
     static GameObject BotPrefab()
     {
         var prefab = Resources.Load("Bot") as GameObject;
@@ -42,6 +43,9 @@ public static partial class Scenes
         bot.mapItem = ai.mapItem;
         bot.mapItem.enabled = false;
         prefab.AddComponent<BotSFX>().vocal = sounds.vocalSound;
+        // The parts of a character that the lifts and vaults look up on whoever enters: the kit's motor and the lift rider
+        prefab.AddComponent<TPCharacter>();
+        prefab.AddComponent<PlayerLiftController>().doorSound = Sound(prefab, "Door");
         return prefab;
     }
 

@@ -227,6 +227,22 @@ public class OnlineMatchTests : GameTest
     }
 
     [Fact]
+    public void ALiftOpensAndClosesItsDoorsForABotWithoutShowingThePlayersButtons()
+    {
+        Match();
+        Commands.Wait(2);
+        LiftController lift = GameObject.Find("Lift1").GetComponent<LiftController>();
+        Commands.Send("Lift1", "OnTriggerEnter", "Bot(Clone)");
+        Assert.Same(lift.gameObject, GameObject.Find("Bot(Clone)").GetComponent<PlayerLiftController>().Lift);
+        Commands.Wait(2);
+        Assert.False(lift.doorCloseCol.enabled);
+        Commands.Wait(2);
+        Assert.True(lift.doorCloseCol.enabled);
+        Assert.Single(lift.LiftClose.played);
+        Assert.False(lift.upBtn.activeSelf || lift.downBtn.activeSelf);
+    }
+
+    [Fact]
     public void AVaultRevealedByItsRpcStandsInPlaceOfItsWall()
     {
         PlayerController player = Lobby();
@@ -256,6 +272,16 @@ public class OnlineMatchTests : GameTest
         Commands.Wait(0.2f);
         Assert.Single(vault.doorOpenSound.played);
         Assert.True(vault.door.transform.localRotation.y > 0);
+    }
+
+    [Fact]
+    public void ABotAtAnOpenVaultTakesTheOpeningAnimation()
+    {
+        PlayerController player = Match();
+        Commands.Wait(2);
+        player.p_view.RPC("EnvironmentVaultEnable", PhotonTargets.All, "\"0\"");
+        Commands.Send("Vault", "OnTriggerEnter", "Bot(Clone)");
+        Assert.Equal("openVault", GameObject.Find("Bot(Clone)").GetComponent<Animator>().lastTrigger);
     }
 
     // ---- lobby ----------------------------------------------------------------------------------------
