@@ -26,6 +26,7 @@ public static class Commands
             case "mouse": Input.mousePosition = new Vector3(Number(w[1]), Number(w[2]), 0); Engine.Step(); return "mouse " + w[1] + " " + w[2];
             case "send": return Send(w[1], w[2], w.Length > 3 ? w[3] : null, w.Length > 4 ? w[4] : null);
             case "load": Engine.LoadScene(w[1]); Engine.Step(); return "scene " + Engine.ActiveScene;
+            case "join": return Join(w[1]);
             case "wait": Wait(float.Parse(w[1], CultureInfo.InvariantCulture)); return "time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture);
             case "show": return Show();
             default: return "unknown command " + w[0];
@@ -122,6 +123,21 @@ public static class Commands
         target.SendMessage(message, arg);
         Engine.Step();
         return "sent " + message + " to " + name;
+    }
+
+    /// <summary>Another player NAME in the room (a room of one here): another client's copy of the local player's
+    /// networked object, not owned here, which the buffered RPCs and the observed state reach as they reach any
+    /// copy. Runs frames till the player's values (sent 2 s after it spawns) have reached it, then names it.</summary>
+    public static string Join(string name)
+    {
+        PlayerController player = UnityEngine.Object.FindObjectsOfType<PlayerController>().FirstOrDefault(p => p.p_view.isMine);
+        if (player == null) throw new ArgumentException("no player of this client in the room");
+        GameObject copy = PhotonNetwork.InstantiateCopy(player.gameObject);
+        copy.name = name;
+        for (float end = Time.time + 2.1f; copy.CompareTag("Player") && Time.time < end;) Engine.Step();
+        PlayerController other = copy.GetComponent<PlayerController>();
+        other.playerData.playerName = other.infoUI.text = name;
+        return "joined " + name;
     }
 
     /// <summary>The active scene, the open screens and the texts on screen.</summary>

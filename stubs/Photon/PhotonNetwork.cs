@@ -85,6 +85,20 @@ public static class PhotonNetwork
         return go;
     }
 
+    /// <summary>Another client's copy of an object of this client, as a player who joins now makes it: the same
+    /// view ids, not owned here; the room's buffered RPCs of those views reach it in the next frame.</summary>
+    public static GameObject InstantiateCopy(GameObject original)
+    {
+        GameObject copy = (GameObject)UnityEngine.Object.Instantiate(original);
+        foreach (PhotonView view in copy.GetComponentsInChildren<PhotonView>(true))
+        {
+            view.isMine = false;
+            foreach (KeyValuePair<int, Action<PhotonView>> rpc in room.buffered)
+                if (rpc.Key == view.viewID) Reply(() => { if (view != null) rpc.Value(view); });
+        }
+        return copy;
+    }
+
     public static void Destroy(PhotonView view) { UnityEngine.Object.Destroy(view.gameObject); }
 
     internal static void Reply(Action reply) { handler.incoming.Add(reply); }
@@ -102,6 +116,8 @@ public class Room
     public int MaxPlayers;
     public int PlayerCount { get { return 1; } }
     public int playerCount { get { return PlayerCount; } }
+    /// <summary>The RPCs sent to AllBuffered or OthersBuffered, by view id, for the players who join later.</summary>
+    internal readonly List<KeyValuePair<int, Action<PhotonView>>> buffered = new List<KeyValuePair<int, Action<PhotonView>>>();
 }
 
 public class PhotonPlayer

@@ -1,8 +1,8 @@
 // Stand-in for Photon PUN classic's PhotonView, Photon.MonoBehaviour, PhotonTargets, PunRPC, PhotonStream and
 // PhotonMessageInfo: a plain stand-in, no server (see PhotonNetwork.cs). An RPC calls the [PunRPC] methods of
 // that name on the view's object. Other clients' copies of an object are views with the same view id: in
-// the room of one there are none, so "Others" reaches nobody and nothing is sent to observe, unless a test
-// makes such a copy.
+// the room of one there are none, so "Others" reaches nobody and nothing is sent to observe, unless the
+// host's join command makes such a copy (PhotonNetwork.InstantiateCopy), which the buffered RPCs reach too.
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -67,6 +67,8 @@ public class PhotonView : Photon.MonoBehaviour
             Execute(methodName, parameters);
         if (target == PhotonTargets.AllViaServer)
             PhotonNetwork.Reply(() => { if (this != null) Execute(methodName, parameters); });
+        if (target == PhotonTargets.AllBuffered || target == PhotonTargets.OthersBuffered)
+            PhotonNetwork.room.buffered.Add(new KeyValuePair<int, System.Action<PhotonView>>(viewID, view => view.Execute(methodName, parameters)));
         if (target != PhotonTargets.MasterClient)
             foreach (PhotonView copy in Copies())
                 PhotonNetwork.Reply(() => { if (copy != null) copy.Execute(methodName, parameters); });

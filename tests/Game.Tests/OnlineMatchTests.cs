@@ -375,15 +375,15 @@ public class OnlineMatchTests : GameTest
     [Fact]
     public void AnotherClientsPlayerBecomesARedEnemyCountedAmongTheLiving()
     {
-        PlayerController player = Lobby();
-        GameObject remote = Object.Instantiate(player.gameObject);
-        remote.GetComponent<PhotonView>().isMine = false;
-        Commands.Wait(2.1f);
+        PlayerController player = Match();
+        Commands.Run("join Rival");
+        GameObject remote = GameObject.Find("Rival");
 
         Assert.Equal("NPC", remote.tag);
         Assert.Equal(LayerMask.NameToLayer("NPCLayer"), remote.layer);
         Assert.True(remote.GetComponent<AiController>().enabled);
         Assert.Equal(Color.red, remote.GetComponent<PlayerController>().infoUI.color);
+        Assert.Equal("Rival", remote.GetComponent<PlayerController>().infoUI.text);
         Assert.True(remote.GetComponent<PlayerBehaviorController>().healthCanvas.activeSelf);
         Assert.Equal("Player", player.tag);
         Assert.Equal(2, GameConstants.aliveCount);
@@ -403,11 +403,9 @@ public class OnlineMatchTests : GameTest
     [Fact]
     public void TheOwnersInputReachesItsCopyOnTheOtherClients()
     {
-        PlayerController player = Lobby();
-        GameObject remote = Object.Instantiate(player.gameObject);
-        remote.GetComponent<PhotonView>().isMine = false;
-        Commands.Wait(1.1f);
-        PlayerInputController input = remote.GetComponent<PlayerInputController>();
+        Lobby();
+        Commands.Run("join Rival");
+        PlayerInputController input = GameObject.Find("Rival").GetComponent<PlayerInputController>();
 
         Commands.Pointer("JumpButton", true);
         Commands.Stick(1, 0);
@@ -517,6 +515,28 @@ public class OnlineMatchTests : GameTest
         Assert.Null(GameObject.Find("HUD"));
         Commands.Wait(3);
         Assert.Equal("", Text("KillMessage"));
+    }
+
+    [Fact]
+    public void APlayerKilledByAnotherPlayerWatchesHimTillHeCancelsToTheFailScreen()
+    {
+        Match();
+        Commands.Send("Plane", "OnTriggerEnter", "HeliEnter");
+        Commands.Pointer("LeavePlaneButton", true);
+        Commands.Run("join Rival");
+        Commands.Wait(2);
+        Commands.Send("NormalRange", "OnTriggerEnter", "Rival/EnemyCollider");
+        Commands.Send("Rival", "AttackHitEvent", "1", "100");
+        Commands.Send("Rival", "AttackHitEvent", "1", "100");
+        Commands.Wait(0.6f);
+
+        Assert.Equal("Rival eliminated LocalPlayer", Text("KillMessage"));
+        Assert.Equal("Spectating: Rival", Text("SpectatingMessage"));
+        Assert.Same(GameObject.Find("Rival").transform, Object.FindObjectOfType<SmoothFollow2>().target);
+        Assert.Empty(Engine.Errors);
+        Commands.Tap("CancelButton");
+        Engine.Step();
+        Assert.Equal("Fail(Clone)", Menu());
     }
 
     [Fact]

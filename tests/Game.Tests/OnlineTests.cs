@@ -75,10 +75,8 @@ public class OnlineTests : GameTest
     [Fact]
     public void ADeadPlayersWeaponsAreDroppedAtTheirPlacesOnTheOtherClients()
     {
-        PlayerController victim = JoinRoom();
-        // The victim's object as another client sees it: the same view id, owned elsewhere.
-        GameObject copy = Object.Instantiate(victim.gameObject);
-        copy.GetComponent<PhotonView>().isMine = false;
+        JoinRoom();
+        Commands.Run("join Rival");
         InventoryButtonData[] slots = Object.FindObjectOfType<MainMenuManger>().inventoryController.inventoryButtons;
         slots[0].onWeaponSelected(WeaponInfo.weaponCategory.Gun, WeaponInfo.weaponName.AK47, new Sprite());
         slots[1].onWeaponSelected(WeaponInfo.weaponCategory.Gun, WeaponInfo.weaponName.Pistol, new Sprite());
