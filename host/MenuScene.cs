@@ -23,14 +23,15 @@ public static partial class Scenes
 
     /// <summary>The MenuManager prefab's instance, with what its menus need: the characters, billing, the ad,
     /// analytics and leaderboard managers and the music. Every scene with menus holds them; the first of
-    /// each is kept across scenes and later duplicates destroy themselves (SingeltonBase).</summary>
+    /// each is kept across scenes and later duplicates destroy themselves (SingeltonBase). Billing keeps
+    /// itself but is no SingeltonBase, so it is built only where none is kept yet.</summary>
     public static MenuManager MenuManager()
     {
         var music = new GameObject("BackgroundSound").AddComponent<BackgroundSound>();
         music.BGSound = music.gameObject.AddComponent<AudioSource>();
         music.BGSound.loop = true;
         Characters();
-        new GameObject("InAppHandler").AddComponent<InAppHandler>();
+        if (Object.FindObjectOfType<InAppHandler>() == null) new GameObject("InAppHandler").AddComponent<InAppHandler>();
         new GameObject("GAManager").AddComponent<GAManager>();
         new GameObject("TapdaqManager").AddComponent<TapdaqManager>();
         new GameObject("NORRELIATapdaqHandler").AddComponent<NORRELIATapdaqHandler>();

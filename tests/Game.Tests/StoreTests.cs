@@ -46,9 +46,8 @@ public class StoreTests : MenuTest
         Assert.Contains("InAppHandler: billingSupportedEvent", start);
         Assert.Contains("queryInventorySucceededEvent. total purchases: 0", start);
 
-        string again = Log(Open);
-        Assert.Contains("InAppHandler: InApp Already initialized.", again);
-        Assert.DoesNotContain("after init", again);
+        // The handler kept across scenes is the only one: the menu opened again builds no other.
+        Assert.DoesNotContain("InAppHandler", Log(Open));
     }
 
     [Fact]
@@ -86,11 +85,12 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
-    public void J23_EachUnpaidGemPurchaseFailsOnce()
+    public void J23_EachUnpaidGemPurchaseFailsOnceAlsoInAMenuOpenedAgain()
     {
         Open();
+        Open();
         Tap("GemsBtn");
-        Tap("BuyGemsBtn");
+        Assert.Single(Log(() => Tap("BuyGemsBtn")).Split('\n'), line => line.Contains("purchaseFailedEvent"));
         Tap("BuyGemsBtn");
         Assert.Equal(2, Logged("Design:GetGems:IAP:Failed"));
         Assert.Equal(500, PreferenceManager.getGems());
