@@ -23,6 +23,7 @@ public static partial class Scenes
         Engine.RegisterScene("TutorialMode", BuildTutorial);
         Engine.RegisterScene("OffLineMode", BuildOffLine);
         Engine.RegisterScene("Photon", BuildPhoton);
+        Engine.RegisterScene("TapdaqDemo", BuildTapdaqDemo);
     }
 
     /// <summary>The screens open now: the active children of the menu manager, if the scene has one.</summary>

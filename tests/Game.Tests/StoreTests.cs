@@ -147,20 +147,19 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
-    public void J27_TheDemosRewardedVideoPaysOnlyOnceLoadedAndOncePerLoad()
+    public void J27_TheDemosRewardedVideoPaysOnlyOnceLoadedAndItsLevelAdsReachTheGamesPlacements()
     {
-        Open();
-        var demo = new GameObject("TapdaqDemo").AddComponent<TapdaqDemoGUI>();
-        demo.rewardtxt = Scenes.Ui<Text>("RewardText", demo.transform);
-        Commands.Wait(0.02f);
-        demo.ShowRewardedVideo();
-        Assert.Equal("", demo.rewardtxt.text);
-        demo.LoadRewardedVideo();
-        demo.ShowRewardedVideo();
-        Assert.Equal("Reward:==100", demo.rewardtxt.text);
-        demo.rewardtxt.text = "";
-        demo.ShowRewardedVideo();
-        Assert.Equal("", demo.rewardtxt.text);
+        Commands.Run("load TapdaqDemo");
+        Tap("ShowRewardedVideoBtn");
+        Assert.Equal("", Text("RewardText"));
+        Tap("LoadRewardedVideoBtn");
+        Tap("ShowRewardedVideoBtn");
+        Assert.Equal("Reward:==100", Text("RewardText"));
+        Assert.False(AdManager.IsReady(TDAdType.RewardedVideo, "Rewarded"));
+        Assert.Contains("battle 2", Log(() => { Tap("LoadAdBtn"); Tap("LoadAdBtn"); }));
+        Assert.True(AdManager.IsReady(TDAdType.Interstitial, "Interstitial"));
+        Tap("ShowAdBtn");
+        Assert.False(AdManager.IsReady(TDAdType.Interstitial, "Interstitial"));
     }
 
     [Fact]
