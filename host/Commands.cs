@@ -20,9 +20,10 @@ public static class Commands
             case "down": return Pointer(w[1], true);
             case "up": return Pointer(w[1], false);
             case "stick": return Stick(Number(w[1]), Number(w[2]));
+            case "touch": return Finger(w[1], w.Length > 3 ? new Vector2(Number(w[2]), Number(w[3])) : Vector2.zero);
             case "drag": return Drag(w[1], Number(w[2]), Number(w[3]));
             case "key": return Key(w[1]);
-            case "axis": Input.SetAxis(w[1], Number(w[2])); Engine.Step(); return "axis " + w[1] + " " + w[2];
+            case "axis": Input.SetAxis(string.Join(" ", w, 1, w.Length - 2), Number(w[w.Length - 1])); Engine.Step(); return string.Join(" ", w);
             case "mouse": Input.mousePosition = new Vector3(Number(w[1]), Number(w[2]), 0); Engine.Step(); return "mouse " + w[1] + " " + w[2];
             case "send": return Send(w[1], w[2], w.Length > 3 ? w[3] : null, w.Length > 4 ? w[4] : null);
             case "load": Engine.LoadScene(w[1]); Engine.Step(); return "scene " + Engine.ActiveScene;
@@ -75,6 +76,16 @@ public static class Commands
         stick.Move(x, y);
         Engine.Step();
         return "stick " + x.ToString(CultureInfo.InvariantCulture) + " " + y.ToString(CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>One finger on the screen in that phase (Began, Moved, Stationary, Ended) at a point (pixels from the
+    /// bottom left), held until the next touch; "none" lifts it. Then a frame.</summary>
+    public static string Finger(string phase, Vector2 point)
+    {
+        if (phase == "none") Input.SetTouches();
+        else Input.SetTouches(new Touch { phase = (TouchPhase)Enum.Parse(typeof(TouchPhase), phase), position = point });
+        Engine.Step();
+        return "touch " + phase;
     }
 
     /// <summary>A drag gesture of (dx, dy) on the DragRecognizer of the active object NAME, or else on the

@@ -57,17 +57,15 @@ public class HudEffectJobTests : BattleTest
         Level(3);
         SmoothFollow2 camera = Object.FindObjectOfType<SmoothFollow2>();
         float start = camera.RotationY;
-        Input.SetTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(500, 500) });
-        Run("wait 0.02");
-        Input.SetTouches(new Touch { phase = TouchPhase.Moved, position = new Vector2(600, 500) });
-        Run("wait 0.02");
+        Run("touch Began 500 500", "touch Moved 600 510");
         Assert.Equal(start, camera.RotationY);
-        Input.SetTouches(new Touch { phase = TouchPhase.Moved, position = new Vector2(700, 500) });
-        Run("wait 0.1");
-        Assert.True(camera.RotationY > start);
+        Run("touch Moved 700 510");
         float turned = camera.RotationY;
-        Input.SetTouches(new Touch { phase = TouchPhase.Moved, position = new Vector2(500, 800) });
+        Assert.True(turned > start);
         Run("wait 0.1");
+        Assert.True(camera.RotationY > turned);
+        turned = camera.RotationY;
+        Run("touch Moved 500 800", "wait 0.1");
         Assert.Equal(turned, camera.RotationY);
     }
 
@@ -75,15 +73,11 @@ public class HudEffectJobTests : BattleTest
     public void J111_TheMouseTurnsTheOrbitCameraTheMinimapFollowsAndTheNameFacesTheCamera()
     {
         Level(3);
-        Run("wait 2");
-        Input.SetAxis("Mouse Y", 10);
-        Run("wait 0.02");
+        Run("wait 2", "axis Mouse Y 10");
         Transform orbit = Find("Player(Clone)/OrbitCamera").transform;
         Assert.Equal(300, orbit.localEulerAngles.x, 1);
-        Input.SetAxis("Mouse Y", 0);
-        Input.SetAxis("Mouse X", 1);
-        Run("wait 0.04");
-        Assert.Equal(30, orbit.localEulerAngles.y, 1);
+        Run("axis Mouse Y 0", "axis Mouse X 1");
+        Assert.Equal(15, orbit.localEulerAngles.y, 1);
 
         Transform minimap = Find("MiniMapCamera").transform, camera = Camera.main.transform;
         Assert.True(Vector3.Distance(minimap.position, camera.position) < 0.1f);
