@@ -222,14 +222,25 @@ public static partial class Scenes
         return Screen(screen);
     }
 
+    /// <summary>The rate-us dialog: when it closes, its panel slides down off screen, and the screen goes when
+    /// the slide ends.</summary>
     static GameObject RateUs()
     {
         GameObject screen = Engine.Prefab("RateUs");
         var c = screen.AddComponent<RateUsController>();
-        Btn("YesBtn", screen.transform, c.OnYes);
-        Btn("MayBeBtn", screen.transform, c.OnMayBe);
-        Btn("DontShowBtn", screen.transform, c.OnDontShow);
-        return Screen(screen);
+        Transform panel = Ui<Image>("RateUsPanel", screen.transform).transform;
+        Btn("YesBtn", panel, c.OnYes);
+        Btn("MayBeBtn", panel, c.OnMayBe);
+        Btn("DontShowBtn", panel, c.OnDontShow);
+        var slide = panel.gameObject.AddComponent<TransitionMove2>();
+        slide.to = new Vector2(0, -1227);
+        slide.duration = 0.5f;
+        slide.runOnStart = false;
+        slide.completeAction = new UnityEvent();
+        var close = Screen(screen).GetComponent<DestoryWithAnimation>();
+        close.animations = new[] { slide };
+        slide.completeAction.AddPersistentListener(close, "DestoryOnAnimationComplete");
+        return screen;
     }
 
     static GameObject PopUp()
@@ -311,11 +322,24 @@ public static partial class Scenes
         return screen;
     }
 
+    /// <summary>The reward overlay: a shine turning behind the gems won, whose label pulses in colour.</summary>
     static GameObject RewardScreen()
     {
         GameObject screen = Engine.Prefab("RewardScreen");
         var c = screen.AddComponent<RewardScreenController>();
+        var shine = Ui<Image>("Shine", screen.transform).gameObject.AddComponent<TransitionRotate>();
+        shine.to = -360;
+        shine.duration = 2;
+        shine.type = TweenType.Loop;
+        shine.oneTime = false;
+        shine.completeAction = new UnityEvent();
         c.gemsText = Label("RewardGems", screen.transform);
+        var pulse = c.gemsText.gameObject.AddComponent<TransitionColor>();
+        pulse.to = Color.yellow;
+        pulse.duration = 0.5f;
+        pulse.type = TweenType.PingPong;
+        pulse.oneTime = false;
+        pulse.completeAction = new UnityEvent();
         Btn("ThanksBtn", screen.transform, c.onThanks);
         return screen;
     }
@@ -358,7 +382,8 @@ public static partial class Scenes
 
     // ---- helpers --------------------------------------------------------------------------------------
 
-    /// <summary>A menu screen closes at once when the next one opens (it has no closing animation).</summary>
+    /// <summary>A menu screen closes at once when the next one opens, unless its builder gives it a closing
+    /// animation.</summary>
     static GameObject Screen(GameObject screen, params GameObject[] toDisable)
     {
         var close = screen.AddComponent<DestoryWithAnimation>();

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// No animation will call back, so it is destroyed at once; Destroy waits until frame end, so the
+/// With no animation to call back, it is destroyed at once; Destroy waits until frame end, so the
 /// disabling below still runs.
 /// </summary>
 public class DestoryWithAnimation : MonoBehaviour {

@@ -113,7 +113,7 @@ public class HudEffectJobTests : BattleTest
     }
 
     [Fact]
-    public void J114_ThePromptFadesInOnceAndTheNewButtonsPulse()
+    public void J114_ThePromptFadesInTheNewButtonsPulseRateUsSlidesOutAndTheRewardShinesAndPulses()
     {
         Level(1);
         Image panel = Find("TutorialPanel").GetComponent<Image>();
@@ -129,6 +129,18 @@ public class HudEffectJobTests : BattleTest
         Assert.Equal(1.2f, jump.localScale.x, 2);
         Run("wait 1");
         Assert.Equal(1, jump.localScale.x, 2);
+
+        Engine.LoadScene("Menu");
+        Run("wait 0.1", "tap RateUsBtn", "wait 0.1", "tap MayBeBtn", "wait 0.25");
+        Assert.InRange(Find("RateUsPanel").transform.localPosition.y, -1000, -200);
+        Run("wait 0.3");
+        Assert.Null(Find("RateUs(Clone)"));
+        MenuManager.Instance.LoadRewardScreen();
+        Run("wait 0.5");
+        Assert.InRange(Find("Shine").transform.eulerAngles.z, 265, 275);
+        Assert.Equal(Color.yellow, Find("RewardGems").GetComponent<Text>().color);
+        Run("wait 0.5");
+        Assert.Equal(Color.white, Find("RewardGems").GetComponent<Text>().color);
     }
 
     [Fact]

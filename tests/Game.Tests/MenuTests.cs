@@ -113,9 +113,11 @@ public class MenuTests : MenuTest
         Assert.Equal(new[] { "RateUs" }, Menus());
         Tap("YesBtn");
         Assert.Equal("market://details?id=" + Application.identifier, Application.openedURL);
+        Commands.Wait(0.5f);
         Assert.Equal(new[] { "CharacterSelection" }, Menus());
         Tap("RateUsBtn");
         Tap("DontShowBtn");
+        Commands.Wait(0.5f);
         Assert.Equal(new[] { "CharacterSelection" }, Menus());
     }
 
