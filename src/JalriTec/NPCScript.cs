@@ -52,6 +52,22 @@ namespace JalriTec
             return true;
         }
 
+        /// <summary>
+        /// The attack animation's hit event, its int the hit type and its float the extra damage: like
+        /// the player's, it lands through the top-down player's OnAttacked when he is in weapon reach.
+        /// </summary>
+        void AttackHitEvent(AnimationEvent e)
+        {
+            PlayerTopDown player = FindObjectOfType<PlayerTopDown>();
+            if (player == null || isDead || Vector3.Distance(position, player.transform.position) > stats.weapon_reach)
+            {
+                return;
+            }
+
+            bool blocking = false;
+            player.OnAttacked(this, e.intParameter, (int)e.floatParameter, ref blocking, gameObject);
+        }
+
         public void attack_end_notify(ICharacterProperties attacker, int attackType)
         {
             m_InCombat = false;

@@ -24,11 +24,17 @@ public class JalriTecTests : GameTest
         animator = player.GetComponent<Animator>();
     }
 
-    /// <summary>The NPC's blow landing on the player, as the NPC's attack calls it.</summary>
-    bool HitByNpc(int hitType, int extraDamage)
+    /// <summary>The NPC's blow: its attack animation's hit event with the hit type and extra damage.</summary>
+    static void HitByNpc(int hitType, int extraDamage)
     {
-        bool blocking = false;
-        return topDown.OnAttacked(npc.GetComponent<NPCScript>(), hitType, extraDamage, ref blocking, npc);
+        Commands.Run("send NPC AttackHitEvent " + hitType + " " + extraDamage);
+    }
+
+    /// <summary>The player jumps at the NPC (Fire1 aimed at it), into its reach.</summary>
+    void EngageNpc()
+    {
+        Commands.Run("mouse " + OnScreen(npc.transform.position));
+        Commands.Run("key Fire1");
     }
 
     static string OnScreen(Vector3 point)
@@ -83,21 +89,26 @@ public class JalriTecTests : GameTest
     }
 
     [Fact]
-    public void AHitHurtsABlockedOneDoesNotADiveIsMissedAndAKillingHitRagdolls()
+    public void TheNpcsBlowInReachHurtsABlockedOneDoesNotADiveIsMissedAndAKillingHitRagdolls()
     {
         int deaths = 0;
         control.OnDeath = () => deaths++;
-        Assert.True(HitByNpc(1, 0));
+        HitByNpc(1, 0);
+        Assert.Equal(100, control.stats.health);
+        EngageNpc();
+        HitByNpc(1, 0);
         Assert.Equal(90, control.stats.health);
         Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("TakeHit1"));
         Commands.Run("key Block");
-        Assert.True(HitByNpc(1, 0));
+        HitByNpc(1, 0);
         Assert.Equal(90, control.stats.health);
         Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("BlockHit1"));
         Commands.Run("key DiveRoll");
-        Assert.False(HitByNpc(1, 0));
+        HitByNpc(2, 0);
+        Assert.Equal(90, control.stats.health);
+        Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("BlockHit1"));
         Commands.Run("send TopDownPlayer OnDiveRollEndEvent");
-        Assert.True(HitByNpc(2, 85));
+        HitByNpc(2, 85);
         Assert.Equal(0, control.stats.health);
         Assert.Equal(RagdollManager.RagdollState.Ragdolled, control.ragdoll.state);
         Assert.Equal(1, deaths);
@@ -181,6 +192,7 @@ public class JalriTecTests : GameTest
     [Fact]
     public void TheTakeHitStateRaisesTakingHitUntilItsClipEnds()
     {
+        EngageNpc();
         HitByNpc(1, 0);
         Commands.Wait(0.5f);
         Assert.True(control.takingHit);
