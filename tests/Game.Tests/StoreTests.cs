@@ -46,9 +46,8 @@ public class StoreTests : MenuTest
         Assert.Contains("InAppHandler: billingSupportedEvent", start);
         Assert.Contains("queryInventorySucceededEvent. total purchases: 0", start);
 
-        string again = Log(Open);
-        Assert.Contains("InAppHandler: InApp Already initialized.", again);
-        Assert.DoesNotContain("after init", again);
+        // The handler kept across scenes is the only one: the menu opened again builds no other.
+        Assert.DoesNotContain("InAppHandler", Log(Open));
     }
 
     [Fact]
@@ -86,11 +85,12 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
-    public void J23_EachUnpaidGemPurchaseFailsOnce()
+    public void J23_EachUnpaidGemPurchaseFailsOnceAlsoInAMenuOpenedAgain()
     {
         Open();
+        Open();
         Tap("GemsBtn");
-        Tap("BuyGemsBtn");
+        Assert.Single(Log(() => Tap("BuyGemsBtn")).Split('\n'), line => line.Contains("purchaseFailedEvent"));
         Tap("BuyGemsBtn");
         Assert.Equal(2, Logged("Design:GetGems:IAP:Failed"));
         Assert.Equal(500, PreferenceManager.getGems());
@@ -162,20 +162,19 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
-    public void J27_TheDemosRewardedVideoPaysOnlyOnceLoadedAndOncePerLoad()
+    public void J27_TheDemosRewardedVideoPaysOnlyOnceLoadedAndItsLevelAdsReachTheGamesPlacements()
     {
-        Open();
-        var demo = new GameObject("TapdaqDemo").AddComponent<TapdaqDemoGUI>();
-        demo.rewardtxt = Scenes.Ui<Text>("RewardText", demo.transform);
-        Commands.Wait(0.02f);
-        demo.ShowRewardedVideo();
-        Assert.Equal("", demo.rewardtxt.text);
-        demo.LoadRewardedVideo();
-        demo.ShowRewardedVideo();
-        Assert.Equal("Reward:==100", demo.rewardtxt.text);
-        demo.rewardtxt.text = "";
-        demo.ShowRewardedVideo();
-        Assert.Equal("", demo.rewardtxt.text);
+        Commands.Run("load TapdaqDemo");
+        Tap("ShowRewardedVideoBtn");
+        Assert.Equal("", Text("RewardText"));
+        Tap("LoadRewardedVideoBtn");
+        Tap("ShowRewardedVideoBtn");
+        Assert.Equal("Reward:==100", Text("RewardText"));
+        Assert.False(AdManager.IsReady(TDAdType.RewardedVideo, "Rewarded"));
+        Assert.Contains("battle 2", Log(() => { Tap("LoadAdBtn"); Tap("LoadAdBtn"); }));
+        Assert.True(AdManager.IsReady(TDAdType.Interstitial, "Interstitial"));
+        Tap("ShowAdBtn");
+        Assert.False(AdManager.IsReady(TDAdType.Interstitial, "Interstitial"));
     }
 
     [Fact]
