@@ -85,6 +85,7 @@ public static partial class Scenes
         Btn("PopUpBtn", screen.transform, c.OnPopUp);
         Btn("RemoveAdsBtn", screen.transform, c.OnRemoveAds);
         Btn("AchievementsBtn", screen.transform, c.OnShowAchievements);
+        Btn("OnlineStartBtn", screen.transform, screen.AddComponent<Mainmenus>().onStart);
         return Screen(screen);
     }
 

@@ -97,6 +97,15 @@ public static partial class Scenes
         muc.p_points = new GameObject("LobbyPoints").AddComponent<PlanPoints>();
         muc.p_points.points = new Transform[4];
         for (int i = 0; i < 4; i++) muc.p_points.points[i] = Point(muc.p_points.transform, "LobbyPoint" + i, new Vector3(100 + 5 * i, 0, 100));
+        // The text panel with its six labels and its back button, which leaves the room for the menu
+        var texts = Ui<TextClass>("TextPanel", canvas);
+        texts.counterText = Label("CounterText", texts.transform);
+        texts.statusText = Label("StatusText", texts.transform);
+        texts.numberText = Label("NumberText", texts.transform);
+        texts.StringText = Label("StringText", texts.transform);
+        texts.floatText = Label("FloatText", texts.transform);
+        texts.boolText = Label("BoolText", texts.transform);
+        Btn("TextBackBtn", texts.transform, texts.BackButton);
         muc.p_pointsGamePlay = new GameObject("GamePlayPoints").AddComponent<PlanPoints>();
         muc.p_pointsGamePlay.points = new[] { Point(muc.p_pointsGamePlay.transform, "GamePlayPoint", new Vector3(0, 300, 0)) };
 

@@ -116,6 +116,7 @@ public static partial class Scenes
         enable.collider2 = tutorial.punchCol1 = TutorialZone(level2, "PunchTrigger1", new Vector3(0, 0, 8), false, menu, false).gameObject;
         tutorial.punchCol = TutorialZone(level2, "PunchTrigger2", new Vector3(0, 0, 12), false, menu, false).gameObject;
         enable.collider3 = tutorial.Gun = Pickup(levels.levels[3].transform, "Gun", WeaponInfo.weaponName.AK47, new Vector3(0, 0, 5), false).gameObject;
+        Btn("PickGunBtn", levels.levels[3].transform, tutorial.PickGun);
         Pickup(levels.levels[5].transform, "HealthKit", WeaponInfo.weaponName.HealthKit, new Vector3(2, 0, 5), true);
         for (int i = 6; i < levels.levels.Length; i++) Pickup(levels.levels[i].transform, "Pistol", WeaponInfo.weaponName.Pistol, new Vector3(0, 0, 5), true);
         Pickup(levels.levels[7].transform, "RocketLauncher", WeaponInfo.weaponName.RocketLauncher, new Vector3(3, 0, 5), true);

@@ -1,7 +1,7 @@
 // Stand-in for the character kit's TriggerManagement, which plays the level Triggers the character stands
 // in: a plain stand-in, as the animator states that time a trigger's action are not here. update starts
 // the trigger whose volume the character has entered when its condition holds and start takes the Use
-// input, and ends it at the next update.
+// input, and ends it at the next update or when it is broken, raising OnTriggerEnd either way.
 using UnityEngine;
 
 namespace JalriTec
@@ -35,12 +35,7 @@ namespace JalriTec
             TPCharacter character = GetComponent<TPCharacter>();
             if (m_Active)
             {
-                m_Active.end(character, null);
-                m_Active = null;
-                if (OnTriggerEnd != null)
-                {
-                    OnTriggerEnd();
-                }
+                breakTrigger();
             }
             else if (m_Entered && m_Entered.condition(character) && m_Entered.start(character, null, use, jump, v, h))
             {
@@ -58,6 +53,10 @@ namespace JalriTec
             {
                 m_Active.end(GetComponent<TPCharacter>(), null);
                 m_Active = null;
+                if (OnTriggerEnd != null)
+                {
+                    OnTriggerEnd();
+                }
             }
         }
 

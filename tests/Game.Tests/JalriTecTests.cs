@@ -187,6 +187,14 @@ public class JalriTecTests : GameTest
         Assert.False(animator.GetBool(HashIDs.JumpOverBool));
         Assert.False(motor.disableMove);
         Assert.False(topDown.disableInput);
+
+        // Broken (V on the test driver) before it ends: the driver takes input again at once.
+        PlayerThirdPerson tp = GameObject.Find("ThirdPersonPlayer").GetComponent<PlayerThirdPerson>();
+        Commands.Run("send ThirdPersonPlayer OnTriggerEnter Ledge");
+        Commands.Run("key Use");
+        Assert.True(tp.disableInput);
+        Commands.Run("key V");
+        Assert.False(tp.disableInput);
     }
 
     [Fact]

@@ -298,6 +298,15 @@ public class MenuTests : MenuTest
         Tap("MenuBtn");
         Assert.Equal("Menu", Engine.ActiveScene);
         Assert.Equal(new[] { "CharacterSelection" }, Menus());
+
+        Load(MenuManager.MenuStates.MAINMENU);
+        Tap("OnlineStartBtn");
+        Assert.Equal("Photon", Engine.ActiveScene);
+        Commands.Wait(3);
+        Assert.True(PhotonNetwork.connected);
+        Tap("TextBackBtn");
+        Assert.False(PhotonNetwork.connected);
+        Assert.Equal("Menu", Engine.ActiveScene);
     }
 
     [Fact]

@@ -268,6 +268,9 @@ public class TutorialTests : BattleTest
         Level(4);
         Assert.Equal("Pick up gun", Text("TutorialText"));
         Assert.Null(Find("InventoryPanel"));
+        Run("tap PickGunBtn");
+        Assert.Equal("Pick up the gun", Text("TutorialText"));
+        Assert.NotNull(Find("Gun"));
         Run("wait 2", "send Gun OnTriggerEnter Player(Clone)", "wait 0.1");
         Assert.Equal("Target is locked tap fire to shoot", Text("TutorialText"));
         Assert.NotNull(Find("InventoryPanel"));
