@@ -245,8 +245,8 @@ public class AiController : MonoBehaviour {
 		if(healthUI == null)
 			return;
 
-		// This branch applies the damage; the else branch handles a hit on something already at
-		// zero health.
+		// This branch applies the damage; the else branch handles a hit on something at zero health
+		// that has not died yet.
 		if (botStats.health > 0)
 		{
 			GameUtils.CalculateDamage(botStats, damage);
@@ -309,7 +309,7 @@ public class AiController : MonoBehaviour {
 			healthUI.scaleX = currentHealth;
 		}
 
-		else
+		else if (!isDead)
 		{
 			
 			if (characterRenderInCam != null) {
@@ -416,7 +416,7 @@ public class AiController : MonoBehaviour {
 		// A rocket takes 100 health, a full bar at the default starting health.
 		GameUtils.EnemyBulletDamage(GetComponent<Stats>(), 100);
 
-		if (botStats.health <= 0)
+		if (botStats.health <= 0 && !isDead)
 		{
 			if (characterRenderInCam != null) {
 				characterRenderInCam.enabled = false;
@@ -473,7 +473,7 @@ public class AiController : MonoBehaviour {
 		// A grenade takes 100 health too, the same as a rocket.
 		GameUtils.EnemyBulletDamage(GetComponent<Stats>(), 100);
 
-		if (botStats.health <= 0)
+		if (botStats.health <= 0 && !isDead)
 		{
 			if (characterRenderInCam != null) {
 				characterRenderInCam.enabled = false;
@@ -532,17 +532,18 @@ public class AiController : MonoBehaviour {
 			}
 
 			mapItem.HideItem();
+			isDead = true;
 			ragDoll.startRagdoll();
+			GetComponent<AiController>().enabled = false;
 			return;
 		}
 	}
 
 	/// <summary>
-	/// Runs for as long as the object lives, checking once a second whether the bot is outside the
-	/// safe radius.
+	/// Runs until the bot dies, checking once a second whether the bot is outside the safe radius.
 	/// </summary>
 	IEnumerator BotOutSideStorm()	{
-		while (true)
+		while (!isDead)
 		{
 			if (!isBotInRadius)
 			{

@@ -42,9 +42,9 @@ public class BotBehaviorController : MonoBehaviour {
         botCon.guardZone.addIntoNPC(this);
 
 
-		// Only the owner broadcasts. Remote copies call setTarget from targetSet, and because they
-		// are not owners they do not send it back.
-		if(p_view.isMine){
+		// Only the owner broadcasts a target it has. Remote copies call setTarget from targetSet, and
+		// because they are not owners they do not send it back.
+		if(p_view.isMine && target != null){
 			PhotonView p_v = target.GetComponent<PhotonView>();
 			int viewID = p_v.viewID;
 

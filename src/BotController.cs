@@ -71,9 +71,9 @@ public class BotController : MonoBehaviour
         for (int i = 0; i < botIDTargetPair.Count; i++)
         {
             Vector3 pos;
-            // If the pair or its transform is gone, the bot goes to a random spawn point instead
-            // of its saved position.
-            if (botIDTargetPair[i] == null || botIDTargetPair[i].transform == null)
+            // If the pair is gone, the bot goes to a random spawn point instead of its saved
+            // position.
+            if (botIDTargetPair[i] == null)
             {
                 getSpawnPosition();
                 pos = spawnPoint.position;
@@ -149,8 +149,9 @@ public class BotController : MonoBehaviour
 
         if (targetIsBothBotAndRealPlayers)
         {
-            // Gives even odds between targeting a bot and targeting a real player.
-            if (Random.Range(0, 2) == 1)
+            // Gives even odds between targeting a bot and targeting a real player; a lone bot has no
+            // other bot to target.
+            if (Random.Range(0, 2) == 1 && bots.Count > 1)
             {
                 index = Random.Range(0, bots.Count);
                 // Rerolls until the index differs from currentBot, so a bot never targets itself.
@@ -248,7 +249,7 @@ public class BotController : MonoBehaviour
 /// <summary>
 /// Holds the target's PhotonView id and the bot's position for a bot that is respawned later.
 /// </summary>
-public class BotIDtargetIDPair : MonoBehaviour
+public class BotIDtargetIDPair
 {
     public int targetPhotonId;
     public Vector3 botTrans;

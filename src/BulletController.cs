@@ -35,7 +35,7 @@ public class BulletController : MonoBehaviour
                 rpgExplode.GetComponent<AudioSource>().Play();
                 // Switches the hit object's animator instantly, with zero transition, before the
                 // damage call.
-                target.gameObject.GetComponent<Animator>().CrossFade(5, 0, 0, 0);
+                target.gameObject.GetComponent<Animator>().CrossFade("TakeHit0", 0, 0, 0);
                 target.gameObject.GetComponent<JalriTec.PlayerControl>().EnemyHitWithRpg(attackerObj, 100);
             }
             else
@@ -56,7 +56,7 @@ public class BulletController : MonoBehaviour
                 GameObject rpgExplode = Instantiate(explosionParticle, target.contacts[0].point, Quaternion.identity) as GameObject;
                 rpgExplode.GetComponent<AudioSource>().Play();
 
-                target.gameObject.GetComponent<Animator>().CrossFade(5, 0, 0, 0);
+                target.gameObject.GetComponent<Animator>().CrossFade("TakeHit0", 0, 0, 0);
                 target.gameObject.GetComponent<AiController>().EnemyHitWithRpg(attackerObj);
             }
             else

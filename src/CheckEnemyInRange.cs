@@ -11,8 +11,10 @@ public class CheckEnemyInRange : MonoBehaviour {
 	
 	public void OnTriggerExit(Collider col){
 		if(col.gameObject.tag.Equals("Enemy") || col.gameObject.tag.Equals("Player")){
-			// The target is kept once health is zero or less.
-			if(playerAnimatorController.botAiController != null && playerAnimatorController.PlayerStats.health > 0){
+			// Only the target's own collider leaving clears it; the target is kept once health is zero
+			// or less.
+			if(playerAnimatorController.botAiController != null && playerAnimatorController.PlayerStats.health > 0
+				&& col.GetComponentInParent<AiController>() == playerAnimatorController.botAiController){
 				playerAnimatorController.botAiController = null;
 			}
 		}

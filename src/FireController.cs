@@ -65,8 +65,8 @@ public class FireController : MonoBehaviour
 
     void Update()
     {
-        // Only the flamethrower tracks the button here. Releasing it clears flag, so the next
-        // fireBullets call starts UseFlameThrower again.
+        // Only the flamethrower tracks the button here. Releasing it clears flag, which ends
+        // UseFlameThrower, so the next fireBullets call starts it again.
         if (isFire)
         {
 
@@ -148,13 +148,6 @@ public class FireController : MonoBehaviour
                 ammoController.CrossBowAmmo--;
                 if (ammoController.CrossBowAmmo < 0)
                     ammoController.CrossBowAmmo = 0;               
-            }
-            if (isGernade)
-            {
-                // Each call starts a countdown that lowers gernadeTimer by 1 per second until it
-                // reaches 9. A throw sets it to 15, and the next throw is allowed only once it
-                // drops below gernadeTotalTime (10 by default).
-                StartCoroutine(GernadeTimeController());
             }
             if (isRocket)
             {
@@ -244,9 +237,10 @@ public class FireController : MonoBehaviour
                 else if (gernadeTimer < gernadeTotalTime)
                 {
                     firingSound.mute = false;
-                    // Setting 15 locks out further throws until the countdown brings it below
-                    // gernadeTotalTime.
+                    // Setting 15 locks out further throws until the countdown, which lowers it by 1
+                    // per second until it reaches 9, brings it below gernadeTotalTime (10 by default).
                     gernadeTimer = 15;
+                    StartCoroutine(GernadeTimeController());
                     bulletPrefab = Instantiate(rocketConstant, transform.position,
                     transform.rotation) as ConstantForce;
 
@@ -291,20 +285,24 @@ public class FireController : MonoBehaviour
     }
 
     /// <summary>
-    /// Loops for the object's lifetime. While the button is held it uses one unit of flame ammo per
-    /// flameUseRate seconds (1 s by default) and plays the reload every 5 units.
+    /// Loops until the button is released (Update clears flag). While the button is held it uses one
+    /// unit of flame ammo per flameUseRate seconds (1 s by default) and plays the reload every 5 units.
     /// </summary>
     IEnumerator UseFlameThrower()
     {
         while (true)
         {
             yield return new WaitForEndOfFrame();
+            if (!flag)
+                yield break;
             if (isPlayerUseFire && isFire)
             {
                 if (flameRate > flameUseRate)
                 {
                     flameRate = 0;
                     ammoController.flameThrowerAmmoCount--;
+                    if (ammoController.flameThrowerAmmoCount < 0)
+                        ammoController.flameThrowerAmmoCount = 0;
                     FireReloadCount--;
 
                     if (FireReloadCount <= 0)

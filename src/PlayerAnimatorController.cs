@@ -247,7 +247,7 @@ public class PlayerAnimatorController : MonoBehaviour {
 		CheckHealth (damage);
 	}
 
-	public void CheckHealth(float damage){
+	public void CheckHealth(float damage, GameObject attacker = null){
 		if(healthUI == null)
 			return;
 
@@ -275,14 +275,17 @@ public class PlayerAnimatorController : MonoBehaviour {
 			GameObject.FindObjectOfType<HudContol>().playerHealthImage.color = healthColour;
 		}
 
-		else
+		// The hit that takes the health to zero, and any later one, ends the player's match.
+		if (PlayerStats.health <= 0)
 		{
 			characterRenderInCam.SetActive (false);
 			pl_Controller.death.Play();
-			// Online, the death is credited to the bot that landed the blow; offline it ends the
-			// match.
+			// Online, the death is credited to the attacker given, else to the bot that landed the
+			// blow; offline it ends the match.
 			if(!GameConstants.isOffLineMode){
-				if(botAiController!=null){
+				if(attacker != null){
+					pl_Controller.PlayerDeath(attacker);
+				}else if(botAiController!=null){
 					pl_Controller.PlayerDeath(botAiController.gameObject);
 				}
 				
@@ -419,6 +422,7 @@ public class PlayerAnimatorController : MonoBehaviour {
 				healthColour.g = currentHealth;
 				healthColour.b = currentHealth;
 				GameObject.FindObjectOfType<HudContol>().playerHealth.localScale = playerHealthVector;
+				GameObject.FindObjectOfType<HudContol>().playerHealthImage.color = healthColour;
 
 
 			}
@@ -448,9 +452,10 @@ public class PlayerAnimatorController : MonoBehaviour {
 			Vector3 playerHealthVector = GameObject.FindObjectOfType<HudContol>().playerHealth.localScale;
 			playerHealthVector.x = currentHealth;
 			currentHealth -= 0.25f;
-			healthColour.g -= 100;
-			healthColour.b -= 100;
+			healthColour.g = currentHealth;
+			healthColour.b = currentHealth;
 			GameObject.FindObjectOfType<HudContol>().playerHealth.localScale = playerHealthVector;
+			GameObject.FindObjectOfType<HudContol>().playerHealthImage.color = healthColour;
 
 
 		}

@@ -252,6 +252,8 @@ public class PlayerController : MonoBehaviour
     void weaponsOnDeath(string name, string pos)
     {
         MultiplayerUIController mulContr = FindObjectOfType<MultiplayerUIController>();
+        weaponsList.Clear();
+        PosList.Clear();
         ConvertToList(name);
         ConvertToListPos(pos);
         for (int i = 0; i < weaponsList.Count; i++)

@@ -35,8 +35,8 @@ namespace JalriTec
 
         /// <summary>
         /// A dead player takes no more hits. PlayerAnimatorController.CheckHealth takes the damage,
-        /// updates the bars and ragdolls at 0; the killing hit then ends the player's match as its
-        /// death does: online the attacker is credited, offline the match is over.
+        /// updates the bars, and at 0 ends the player's match: online the attacker is credited,
+        /// offline the match is over.
         /// </summary>
         void takeHit(GameObject attacker, int damage)
         {
@@ -46,22 +46,7 @@ namespace JalriTec
                 return;
             }
 
-            pac.CheckHealth(damage);
-
-            if (pac.PlayerStats.health <= 0)
-            {
-                pac.pl_Controller.death.Play();
-                if (!GameConstants.isOffLineMode)
-                {
-                    pac.pl_Controller.PlayerDeath(attacker);
-                }
-                else
-                {
-                    MainMenuManger mainMenu = FindObjectOfType<MainMenuManger>();
-                    mainMenu.hud.SetActive(false);
-                    mainMenu.GameComplete();
-                }
-            }
+            pac.CheckHealth(damage, attacker);
         }
     }
 }

@@ -121,12 +121,16 @@ public class CombatJobTests : BattleTest
         Assert.Equal(70, Health("Enemy1"));
         Assert.Equal("TakeHit2", Anim("Enemy1").lastState);
         Assert.Equal(0.7f, Find("Enemy1").GetComponent<HealthUI>().scaleX, 3);
+        // Another enemy passing through the reach leaves the one in it the target.
+        Run("send NormalRange OnTriggerEnter Enemy2/Reach", "send NormalRange OnTriggerExit Enemy2/Reach",
+            "send Player(Clone) AttackHitEvent 1 30");
+        Assert.Equal(40, Health("Enemy1"));
         Run("send NormalRange OnTriggerExit Enemy1/Reach", "send Player(Clone) AttackHitEvent 1 30");
-        Assert.Equal(70, Health("Enemy1"));
+        Assert.Equal(40, Health("Enemy1"));
     }
 
     [Fact]
-    public void J56_AnEnemysBlowHurtsThePlayerAndTheOneToZeroLaysItDown()
+    public void J56_AnEnemysBlowHurtsThePlayerAndTheOneToZeroLaysItDownAndFailsTheLevel()
     {
         Level(3);
         Run("wait 2", "send Enemy1 AttackHitEvent 1 40");
@@ -138,9 +142,11 @@ public class CombatJobTests : BattleTest
         Assert.Equal(0, Health("Player(Clone)"));
         Assert.Equal(RagdollManager.RagdollState.Ragdolled, Player().GetComponent<RagdollManager>().state);
         Assert.False(Anim("Player(Clone)").enabled);
-        // The level and its enemies go off once the player's health is gone: no second blow ends the level.
+        // The level and its enemies go off once the player's health is gone; that blow fails the level.
         Assert.Null(Find("Level3"));
-        Assert.Empty(Player().GetComponent<PlayerController>().death.played);
+        Assert.Single(Player().GetComponent<PlayerController>().death.played);
+        Run("wait 0.1");
+        Assert.Equal(MenuManager.MenuStates.LEVELFAILED, Menu());
     }
 
     [Fact]

@@ -90,9 +90,10 @@ public class OnlineMatchTests : GameTest
         Assert.InRange(bot.botStats.health, 80, 90);
         Assert.NotEqual(Color.white, Object.FindObjectOfType<Light>().color);
 
-        Commands.Wait(18);
+        Commands.Wait(20);
         Assert.Equal("Fail(Clone)", Menu());
-        Assert.NotEmpty(bot.GetComponent<BotBehaviorController>().deathSound.played);
+        Assert.True(bot.isDead);
+        Assert.Single(bot.GetComponent<BotBehaviorController>().deathSound.played);
     }
 
     // ---- plane drop -----------------------------------------------------------------------------------
@@ -444,6 +445,8 @@ public class OnlineMatchTests : GameTest
         PlayerController player = Match(3);
         Commands.Wait(2);
         BotBehaviorController gone = Object.FindObjectOfType<BotBehaviorController>();
+        Vector3 left = new Vector3(5, 0, 7);
+        gone.transform.position = left;
         PhotonNetwork.Destroy(gone.p_view);
         Engine.Step();
         Assert.Equal(2, GameConstants.aliveCount);
@@ -453,6 +456,17 @@ public class OnlineMatchTests : GameTest
         BotBehaviorController[] bots = Object.FindObjectsOfType<BotBehaviorController>();
         Assert.Equal(2, bots.Length);
         Assert.All(bots, b => Assert.Same(player.gameObject, b.getTarget()));
+        Assert.Contains(bots, b => b.transform.position == left);
+    }
+
+    [Fact]
+    public void BotsWhosePlayerIsGoneLookForAnotherWithoutFailing()
+    {
+        PlayerController player = Match(3);
+        Commands.Wait(2);
+        PhotonNetwork.Destroy(player.p_view);
+        Commands.Wait(2);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -489,9 +503,6 @@ public class OnlineMatchTests : GameTest
         Commands.Send("NormalRange", "OnTriggerEnter", "Reach");
         Commands.Send("Bot(Clone)", "AttackHitEvent", "1", "100");
         Assert.Equal(0, player.GetComponent<Stats>().health);
-        Assert.False(player.AmIDead);
-
-        Commands.Send("Bot(Clone)", "AttackHitEvent", "1", "100");
         Commands.Wait(0.6f);
         Assert.Equal("Fail(Clone)", Menu());
         Assert.Equal("3", Rank());
@@ -526,7 +537,6 @@ public class OnlineMatchTests : GameTest
         Commands.Run("join Rival");
         Commands.Wait(2);
         Commands.Send("NormalRange", "OnTriggerEnter", "Rival/EnemyCollider");
-        Commands.Send("Rival", "AttackHitEvent", "1", "100");
         Commands.Send("Rival", "AttackHitEvent", "1", "100");
         Commands.Wait(0.6f);
 

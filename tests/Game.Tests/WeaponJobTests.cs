@@ -45,6 +45,14 @@ public class WeaponJobTests : BattleTest
         Assert.Equal(RagdollManager.RagdollState.Ragdolled, enemy.ragDoll.state);
         Assert.Equal(2, GameConstants.aliveCount);
         Assert.NotNull(Find("RocketExplosion(Clone)"));
+        // The next rocket, on an enemy already down, counts no second death.
+        KnockDown("Enemy2");
+        Run("wait 1", "send Rocket(Clone) OnCollisionEnter Enemy2");
+        Assert.Equal(1, GameConstants.aliveCount);
+        Assert.Equal(2, GameConstants.playerKillCount);
+        // A rocket on the player plays his hit.
+        Run("wait 1", "up FireButton", "wait 1.1", "send Rocket(Clone) OnCollisionEnter Player(Clone)");
+        Assert.Equal("TakeHit0", Player().GetComponent<Animator>().lastState);
     }
 
     [Fact]
@@ -175,16 +183,16 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J69_AGrenadeIsThrownAndTheNextOnlyAfterTheReload()
+    public void J69_AGrenadeIsThrownAndWhileFireIsHeldTheNextFiveSecondsLater()
     {
         Armed(9, "Gernade");
         Fire();
         Assert.NotNull(Find("Grenade(Clone)"));
         Assert.Equal(29, Ammo().GernadeAmmo);
         Assert.Equal("gReload", Player().GetComponent<Animator>().lastTrigger);
-        Run("wait 0.9");
+        Run("wait 4.8");
         Assert.Equal(29, Ammo().GernadeAmmo);
-        Run("wait 0.5");
+        Run("wait 0.4");
         Assert.Equal(28, Ammo().GernadeAmmo);
     }
 
@@ -258,8 +266,10 @@ public class WeaponJobTests : BattleTest
         Assert.Single(grenade.GetComponent<AudioSource>().played);
         Assert.Equal(11, grenade.GetComponent<BoxCollider>().size.x);
         Stats enemy = Find("Enemy1").GetComponent<Stats>(), player = Player().GetComponent<Stats>();
-        Run("send Grenade(Clone) OnTriggerEnter Enemy1/BlastTarget", "send Grenade(Clone) OnTriggerEnter Player(Clone)");
+        Run("send Grenade(Clone) OnTriggerEnter Enemy1/BlastTarget", "send Grenade(Clone) OnTriggerEnter Enemy1/BlastTarget",
+            "send Grenade(Clone) OnTriggerEnter Player(Clone)");
         Assert.Equal(0, enemy.health);
+        Assert.Equal(1, GameConstants.playerKillCount);
         Assert.Equal(0, player.health);
         Run("wait 1.5");
         Assert.Null(Find("Grenade(Clone)"));
