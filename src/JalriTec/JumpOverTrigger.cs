@@ -28,7 +28,7 @@ namespace JalriTec
                 return false;
             }
 
-            if (turnToLedge)
+            if (turnToLedge && Target)
             {
                 Vector3 fwd = character.transform.forward;
                

@@ -206,7 +206,7 @@ namespace JalriTec
             #endregion
 
 
-            if (Input.GetButtonDown("Crouch"))
+            if (Input.GetButtonDown("Crouch") && m_Player.triggers)
             {
                 m_Player.triggers.breakFromLedge();
             }
@@ -261,7 +261,8 @@ namespace JalriTec
             #endregion
 
             // Triggers are updated before control, with the same frame's input.
-            m_Player.triggers.update(inputHorizontal, inputVertical, inputUse, inputJump);
+            if (m_Player.triggers)
+                m_Player.triggers.update(inputHorizontal, inputVertical, inputUse, inputJump);
             m_Player.control(inputHorizontal, inputVertical,
                 inputJump, inputWalk, inputDiveRoll, inputCrouch);
         }

@@ -326,7 +326,8 @@ namespace JalriTec
 
 			bool useTrigger = use && allowSideInput;
 
-			m_Player.triggers.update (horizontal, vertical, useTrigger, sprint, allowSideInput);
+			if (m_Player.triggers)
+				m_Player.triggers.update (horizontal, vertical, useTrigger, sprint, allowSideInput);
 			
 			m_Player.control (horizontal, vertical, control, doubleClick, diveRoll, false, forward, direction2cursor);
 
@@ -555,8 +556,8 @@ namespace JalriTec
 
 
 
-			// The default equipment captures the starting controller, sounds, reach and attack
-			// speed. setEquipment(null) restores it.
+			// The default equipment captures the starting controller, sounds, reach, attack speed
+			// and damage. setEquipment(null) restores it.
 			m_DefaultEquipment = new Equipment();
 			m_DefaultEquipment.controller = m_Player.animator.runtimeAnimatorController;
 			
@@ -569,6 +570,8 @@ namespace JalriTec
 			m_DefaultEquipment.range = m_Stats.weapon_reach;
 
 			m_DefaultEquipment.attack_speed = m_Stats.attack_speed;
+
+			m_DefaultEquipment.damage = m_Stats.damage;
 
 
 			
@@ -607,7 +610,8 @@ namespace JalriTec
 			
 			m_Player.enableMove = false;
 			
-			m_Player.triggers.breakTrigger();
+			if (m_Player.triggers)
+				m_Player.triggers.breakTrigger();
 			
 			m_Player.ragdoll.startRagdoll ();
 
@@ -1449,6 +1453,8 @@ namespace JalriTec
 					
 
 					m_PrimaryTargetNPC = _getPrimaryTarget();
+
+					m_ChangeTarget = false;
 					
 				} //m_ChangeTarget
 				

@@ -175,7 +175,7 @@ namespace JalriTec
 
             // On a ledge this breaks from the ledge, and anywhere else it breaks the current
             // trigger.
-            if (Input.GetButtonDown("Crouch"))
+            if (Input.GetButtonDown("Crouch") && m_Player.triggers)
             {
                 if (m_Player.animator.GetBool(HashIDs.OnLedgeBool))
                 {
@@ -208,7 +208,8 @@ namespace JalriTec
             m_Player.strafing = aim;
             // The animator needs a bool parameter named AIM.
             m_Player.animator.SetBool("AIM", aim);
-            m_Player.triggers.update(inputHorizontal, inputVertical, inputUse, inputJump);
+            if (m_Player.triggers)
+                m_Player.triggers.update(inputHorizontal, inputVertical, inputUse, inputJump);
             m_Player.control(inputHorizontal, inputVertical,
                 inputJump, inputWalk, inputDiveRoll, inputCrouch);
 

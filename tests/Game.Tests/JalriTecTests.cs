@@ -37,6 +37,16 @@ public class JalriTecTests : GameTest
         Commands.Run("key Fire1");
     }
 
+    /// <summary>A kit player of its own, made as the scene makes its players but without the optional triggers.</summary>
+    static T Untriggered<T>(string name) where T : Player
+    {
+        var go = new GameObject(name, typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator), typeof(AudioManagerGAME),
+                                typeof(TPCharacter), typeof(RagdollManager), typeof(Stats));
+        T kit = go.AddComponent<T>();
+        kit.m_Camera = Object.FindObjectOfType<SmoothFollow2>();
+        return kit;
+    }
+
     static string OnScreen(Vector3 point)
     {
         Vector3 s = Camera.main.WorldToScreenPoint(point);
@@ -86,6 +96,13 @@ public class JalriTecTests : GameTest
         Assert.True(npc.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("TakeHit1"));
         Assert.Equal(new[] { "Swing", "Hit", "Swing" }, player.GetComponent<AudioSource>().played.Select(c => c.name));
         Assert.False(animator.GetBool(HashIDs.Attack1Bool));
+
+        // A further click without turning carries the next combo on at the same target, which stays engaged.
+        Commands.Run("key Fire1");
+        foreach (string c in combo.Take(2)) Commands.Run(c);
+        Commands.Run("key Fire1");
+        Commands.Run("send TopDownPlayer AttackStartEvent 2");
+        Assert.True(npc.GetComponent<NPCScript>().inCombat);
     }
 
     [Fact]
@@ -117,6 +134,13 @@ public class JalriTecTests : GameTest
     [Fact]
     public void APickUpArmsThePlayerOnceAndDropGivesBackTheDefaultKit()
     {
+        // The scene starts over with a player whose own blows do 15, as his stats say before he starts.
+        Engine.LoadScene(Scenes.JalriTecExample);
+        GameObject player = GameObject.Find("TopDownPlayer");
+        player.GetComponent<Stats>().damage = 15;
+        Engine.Step();
+        PlayerControlTopDown control = player.GetComponent<PlayerControlTopDown>();
+        Animator animator = player.GetComponent<Animator>();
         Transform sword = GameObject.Find("Sword").transform, pickup = GameObject.Find("Pickup").transform;
         Commands.Run("send Pickup OnTriggerEnter TopDownPlayer");
         Assert.Same(control.Weapon, sword.parent);
@@ -129,7 +153,7 @@ public class JalriTecTests : GameTest
         Assert.Same(pickup, sword.parent);
         Assert.Equal(player.transform.position + player.transform.right, pickup.position);
         Assert.Equal("Unarmed", animator.runtimeAnimatorController.name);
-        Assert.Equal(10, control.stats.damage);
+        Assert.Equal(15, control.stats.damage);
     }
 
     [Fact]
@@ -152,6 +176,28 @@ public class JalriTecTests : GameTest
         Assert.Equal(Vector3.zero, tp.transform.position);
         Commands.Run("axis Vertical 1");
         Assert.Equal(1, tp.animator.GetFloat(HashIDs.ForwardFloat));
+    }
+
+    [Fact]
+    public void EachDriverMovesAndCrouchesAPlayerWithoutTriggersAndAFallStillRagdolls()
+    {
+        PlayerThirdPerson tp = Untriggered<PlayerThirdPerson>("BareThirdPerson"), shooter = Untriggered<PlayerThirdPerson>("BareShooter");
+        PlayerTopDown bare = Untriggered<PlayerTopDown>("BareTopDown");
+        tp.gameObject.AddComponent<PlayerControlTEST>();
+        shooter.gameObject.AddComponent<ShooterTEST>().DBGUI = GameObject.Find("IKWeights").GetComponent<Text>();
+        bare.gameObject.AddComponent<PlayerControlTopDown>();
+        Commands.Run("axis Vertical 1");
+        foreach (Player p in new Player[] { tp, shooter, bare })
+            Assert.Equal(1, p.animator.GetFloat(HashIDs.ForwardFloat));
+        Commands.Run("key Crouch");
+        Assert.True(tp.character.isCrouching);
+        Assert.True(shooter.character.isCrouching);
+        // A fall from 12 still kills the top-down one on landing, as a ragdoll.
+        bare.animator.SetFloat(HashIDs.JumpFloat, -1);
+        bare.character.distanceFromGround = 12;
+        Commands.Wait(0.02f);
+        bare.character.OnLand();
+        Assert.Equal(RagdollManager.RagdollState.Ragdolled, bare.ragdoll.state);
     }
 
     [Fact]
