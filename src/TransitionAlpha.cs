@@ -105,7 +105,7 @@ public class TransitionAlpha : BaseTween
 				
 				// action is played in a loop (from first to last)
 				case TweenType.Loop:
-				t_ = 0;
+				t_ = (dir_ == 1) ? 0 : currentParam_.duration;
 				
 				temp_ = target;
 				temp_.a = (dir_ == 1) ? from : to;
@@ -125,9 +125,7 @@ public class TransitionAlpha : BaseTween
 				
 				// action is played in a ping pong fashion (best seen in tweening position)
 				case TweenType.PingPong:
-				// Uses the component's own duration, not currentParam_.duration, so a transition
-				// picked from transitionParams with a different length flips from the wrong time.
-				t_ = (dir_ == 1) ? duration : 0;
+				t_ = (dir_ == 1) ? currentParam_.duration : 0;
 				dir_ *= -1;
 				
 				completeAction.Invoke();
@@ -164,9 +162,7 @@ public class TransitionAlpha : BaseTween
 		}
 		else
 		{
-			// The delay used here is the component's field, while the check above used
-			// currentParam_.delay; with a chosen transitionParams entry the two can differ.
-			Invoke ("delayStart", delay);
+			Invoke ("delayStart", currentParam_.delay);
 		}
 	}
 	

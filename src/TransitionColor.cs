@@ -102,7 +102,7 @@ public class TransitionColor : BaseTween
 				
 				// action is played in a loop (from first to last)
 				case TweenType.Loop:
-				t_ = 0;
+				t_ = (dir_ == 1) ? 0 : currentParam_.duration;
 				// Loop jumps back to the start colour at once, then runs the same direction again
 				// with no delay.
 				target = (dir_ == 1) ? from : to;
@@ -113,9 +113,7 @@ public class TransitionColor : BaseTween
 				
 				// action is played in a ping pong fashion (best seen in tweening position)
 				case TweenType.PingPong:
-				// Uses the component's duration, not currentParam_.duration, so a different-length
-				// entry from transitionParams flips from the wrong time.
-				t_ = (dir_ == 1) ? duration : 0;
+				t_ = (dir_ == 1) ? currentParam_.duration : 0;
 				dir_ *= -1;
 				
 				completeAction.Invoke();
@@ -145,9 +143,7 @@ public class TransitionColor : BaseTween
 		}
 		else
 		{
-			// Waits for the component's delay field even when currentParam_ came from
-			// transitionParams.
-			Invoke ("delayStart", delay);
+			Invoke ("delayStart", currentParam_.delay);
 		}
 	}
 	

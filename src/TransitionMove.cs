@@ -34,8 +34,8 @@ public class TransitionMove : BaseTween
 	void Awake ()
 	{
 		rectTransform_ = GetComponent<RectTransform> ();
-		// Real time is taken as early as Awake, so the first unscaled step also counts any delay
-		// and the time before Start.
+		// Real time is taken again when a transition starts to run, so the first unscaled step
+		// counts neither the idle time nor the delay.
 		realTime = Time.realtimeSinceStartup;
 	}
 	
@@ -84,7 +84,7 @@ public class TransitionMove : BaseTween
 				
 				// action is played in a loop (from first to last)
 				case TweenType.Loop:
-				t_ = 0;
+				t_ = (dir_ == 1) ? 0 : currentParam_.duration;
 				rectTransform_.anchoredPosition = (dir_ == 1) ? from : to;
 				
 				completeAction.Invoke();
@@ -93,9 +93,7 @@ public class TransitionMove : BaseTween
 				
 				// action is played in a ping pong fashion (best seen in tweening position)
 				case TweenType.PingPong:
-				// Uses the component's duration, not currentParam_.duration, so an entry from
-				// transitionParams with another length flips from the wrong time.
-				t_ = (dir_ == 1) ? duration : 0;
+				t_ = (dir_ == 1) ? currentParam_.duration : 0;
 				dir_ *= -1;
 				
 				completeAction.Invoke();
@@ -115,6 +113,7 @@ public class TransitionMove : BaseTween
 	private void delayStart ()
 	{
 		isRunning_ = true;
+		realTime = Time.realtimeSinceStartup;
 	}
 	
 	private void startTransition ()
@@ -123,11 +122,11 @@ public class TransitionMove : BaseTween
 		{
 			currentParam_.delay = 0;
 			isRunning_ = true;
+			realTime = Time.realtimeSinceStartup;
 		}
 		else
 		{
-			// The component's delay field is used here, not currentParam_.delay.
-			Invoke ("delayStart", delay);
+			Invoke ("delayStart", currentParam_.delay);
 		}
 	}
 	

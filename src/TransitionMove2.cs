@@ -35,8 +35,8 @@ public class TransitionMove2 : BaseTween
 	void Awake ()
 	{
 		rectTransform_ = GetComponent<RectTransform> ();
-		// Real time is taken as early as Awake, so the first unscaled step also counts the time
-		// before Start and any delay.
+		// Real time is taken again when a transition starts to run, so the first unscaled step
+		// counts neither the idle time nor the delay.
 		realTime = Time.realtimeSinceStartup;
 	}
 	
@@ -85,7 +85,7 @@ public class TransitionMove2 : BaseTween
 				
 				// action is played in a loop (from first to last)
 				case TweenType.Loop:
-				t_ = 0;
+				t_ = (dir_ == 1) ? 0 : currentParam_.duration;
 				rectTransform_.anchoredPosition = (dir_ == 1) ? from : to;
 				
 				completeAction.Invoke();
@@ -94,9 +94,7 @@ public class TransitionMove2 : BaseTween
 				
 				// action is played in a ping pong fashion (best seen in tweening position)
 				case TweenType.PingPong:
-				// Uses the component's duration, not currentParam_.duration, so a transitionParams
-				// entry of another length flips from the wrong time.
-				t_ = (dir_ == 1) ? duration : 0;
+				t_ = (dir_ == 1) ? currentParam_.duration : 0;
 				dir_ *= -1;
 				
 				completeAction.Invoke();
@@ -115,6 +113,7 @@ public class TransitionMove2 : BaseTween
 	private void delayStart ()
 	{
 		isRunning_ = true;
+		realTime = Time.realtimeSinceStartup;
 	}
 	
 	private void startTransition ()
@@ -123,11 +122,11 @@ public class TransitionMove2 : BaseTween
 		{
 			currentParam_.delay = 0;
 			isRunning_ = true;
+			realTime = Time.realtimeSinceStartup;
 		}
 		else
 		{
-			// Waits for the component's delay field, not currentParam_.delay.
-			Invoke ("delayStart", delay);
+			Invoke ("delayStart", currentParam_.delay);
 		}
 	}
 	

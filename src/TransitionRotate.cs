@@ -72,7 +72,7 @@ public class TransitionRotate : BaseTween
 				
 				// action is played in a loop (from first to last)
 				case TweenType.Loop:
-				t_ = 0;
+				t_ = (dir_ == 1) ? 0 : currentParam_.duration;
 				// Loop jumps back to the start angle, so from 0 to 360 gives a continuous spin
 				// with no visible jump.
 				transform_.eulerAngles = (dir_ == 1) ? Vector3.forward * from : Vector3.forward * to;
@@ -91,9 +91,7 @@ public class TransitionRotate : BaseTween
 				
 				// action is played in a ping pong fashion (best seen in tweening position)
 				case TweenType.PingPong:
-				// Uses the component's duration, not currentParam_.duration, so a transitionParams
-				// entry of another length flips from the wrong time.
-				t_ = (dir_ == 1) ? duration : 0;
+				t_ = (dir_ == 1) ? currentParam_.duration : 0;
 				dir_ *= -1;
 				
 				completeAction.Invoke();
@@ -129,7 +127,7 @@ public class TransitionRotate : BaseTween
 		}
 		else
 		{
-			Invoke ("delayStart", delay);
+			Invoke ("delayStart", currentParam_.delay);
 		}
 	}
 	

@@ -70,7 +70,7 @@ public class TransitionScale : BaseTween
 				
 				// action is played in a loop (from first to last)
 				case TweenType.Loop:
-				t_ = 0;
+				t_ = (dir_ == 1) ? 0 : currentParam_.duration;
 				transform_.localScale = (dir_ == 1) ? from : to;
 				
 				completeAction.Invoke();
@@ -79,9 +79,7 @@ public class TransitionScale : BaseTween
 				
 				// action is played in a ping pong fashion (best seen in tweening position)
 				case TweenType.PingPong:
-				// Uses the component's duration, not currentParam_.duration, so a transitionParams
-				// entry of another length flips from the wrong time.
-				t_ = (dir_ == 1) ? duration : 0;
+				t_ = (dir_ == 1) ? currentParam_.duration : 0;
 				dir_ *= -1;
 				
 				completeAction.Invoke();
@@ -110,7 +108,7 @@ public class TransitionScale : BaseTween
 		}
 		else
 		{
-			Invoke ("delayStart", delay);
+			Invoke ("delayStart", currentParam_.delay);
 		}
 	}
 	
