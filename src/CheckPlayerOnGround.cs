@@ -23,7 +23,7 @@ public class CheckPlayerOnGround : MonoBehaviour {
 	}
 
 	public void OnCollisionEnter(Collision col){
-        // flag is false only once CheckPlayerOpenParachute arms landing. TurnMeOff sets it back,
+        // flag is false only once CheckPlayerOpenParachute arms landing. Landing sets it back,
         // so landing runs once.
         if (flag == false)
         {
@@ -52,6 +52,7 @@ public class CheckPlayerOnGround : MonoBehaviour {
 
             parachute.SetActive(false);
 			autoAim.SetActive(true);
+			flag = true;
 		}
 		
 	}

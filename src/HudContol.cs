@@ -128,14 +128,14 @@ public class HudContol : MonoBehaviour
             return;
         }
         OnDanceButtonUp();
+        CancelInvoke("Temp");
         InputManager.IsFiring = true;
     }
 
     public void OnFiringButtonUp()
     {
-        // Firing stays on 0.5 s after release. CancelInvoke with no arguments also cancels a
-        // pending LeaderBoardCall if release comes within 2 s of Start.
-        CancelInvoke();
+        // Firing stays on 0.5 s after release, unless the button is pressed again meanwhile.
+        CancelInvoke("Temp");
         Invoke("Temp", 0.5f);
     }
 

@@ -115,9 +115,10 @@ public class LevelController : MonoBehaviour
 				FindObjectOfType<TutorialScript>().LeaderBoard.SetActive(true);
 				hud.gameObject.SetActive(false);
 			}
-			if (playerHealth.health <= 0)
+			if (playerHealth.health <= 0 && GameConstants.selectedLevel < GameConstants.progressiveLevel)
 			{
-				// Later frames keep running this while health stays at or below zero.
+				// Later frames keep running this while health stays at or below zero; endless levels
+				// have no story level to turn off.
 				levels[GameConstants.selectedLevel - 1].SetActive(false);
 			}
 		}

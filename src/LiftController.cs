@@ -48,8 +48,8 @@ public class LiftController : MonoBehaviour {
 			// Parenting the rider to the cabin carries it along with the tween. PlayerRigidBody
 			// must already be set by OnTriggerEnter.
 			PlayerRigidBody.gameObject.transform.SetParent(parent.gameObject.transform,true);
-			// iTween.Stop with no arguments stops every tween in the scene.
-			iTween.Stop();
+			// Stops only this lift's own tween, so another lift moving at the same time goes on.
+			iTween.Stop(lift);
 			liftUp.Play();
 			// The move takes eight seconds, and DoorOpen runs on this object when it arrives.
 			iTween.MoveTo(lift,iTween.Hash("position",positions[currentFloor].position,"time",8,"oncomplete","DoorOpen","oncompletetarget",gameObject));
@@ -68,7 +68,7 @@ public class LiftController : MonoBehaviour {
 		setUpBtns();
 		if(currentFloor >= 0 && currentFloor <= FinalReachPoint){
 			PlayerRigidBody.gameObject.transform.SetParent(parent.gameObject.transform,true);
-			iTween.Stop();
+			iTween.Stop(lift);
 			liftUp.Play();
 			iTween.MoveTo(lift,iTween.Hash("position",positions[currentFloor].position,"time",8,"oncomplete","DoorOpen","oncompletetarget",gameObject));
 		}
@@ -89,12 +89,16 @@ public class LiftController : MonoBehaviour {
 		if(col.gameObject.tag.Equals("Player") || col.gameObject.tag.Equals("NPC")){
 			col.gameObject.GetComponent<PlayerLiftController>().Lift=gameObject;
 			PlayerRigidBody = col.gameObject.GetComponent<Rigidbody>();
+			enemy=null;
 			// An NPC rider hides the buttons and makes setUpBtns return early.
 			if(col.gameObject.tag.Equals("NPC")){
 				enemy=col.gameObject;
 				upBtn.SetActive(false);
 				downBtn.SetActive(false);
 			}
+			// A door run still going (the doors closing) ends first, or the two would hold the doors
+			// half open for good.
+			StopAllCoroutines();
             StartCoroutine(openDoors());
 		}
 	}
@@ -106,8 +110,8 @@ public class LiftController : MonoBehaviour {
         {
             upBtn.SetActive(false);
             downBtn.SetActive(false);
+            flag = false;
         }
-        flag = false;
     }
 
 	public IEnumerator openDoors(){
@@ -144,7 +148,8 @@ public class LiftController : MonoBehaviour {
 
 	public void setUpBtns(){
 		if(flag){
-			// The buttons stay hidden while the last NPC rider still carries the NPC tag.
+			// The buttons stay hidden while the last rider to enter is an NPC that still carries the
+			// NPC tag.
 			if(enemy!=null && enemy.gameObject.tag.Equals("NPC")){
 				return;
 			}

@@ -53,7 +53,7 @@ public class PlayerFallInEnvironment : MonoBehaviour {
 		temppos.z = 0f;
 		// The components are zeroed, so the player sits at the plane's origin.
 		playerObj.transform.localPosition = temppos;
-		playerObj.transform.rotation = new Quaternion(0, 0, 0, 0);
+		playerObj.transform.rotation = Quaternion.identity;
 		plane.SetActive(true);
 		smoothFollow=FindObjectOfType<SmoothFollow2>();
 		Camera.main.farClipPlane=1000f;

@@ -32,7 +32,10 @@ public class PlayerInputController : MonoBehaviour
         yield return new WaitForSeconds(1f);
         PhotonView p_view = this.gameObject.GetComponent<PhotonView>();
         isLocal = p_view.isMine;
-        listOfAxis = new List<InputManager.Axis>();
+        if (listOfAxis == null)
+        {
+            listOfAxis = new List<InputManager.Axis>();
+        }
     }
 
 

@@ -32,9 +32,7 @@ public class PlayerMovementController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Invoke is scheduled on every frame, so after the first second input is read once per
-        // frame, each read one second behind the frame that queued it.
-        Invoke("InputFromJoystick", 1f);
+        InputFromJoystick();
     }
     public void InputFromJoystick()
     {

@@ -40,8 +40,8 @@ public class RaycasrController : MonoBehaviour {
                 // read farther than the ray length.
                 distance = Vector3.Distance(this.gameObject.transform.position, hit.collider.gameObject.transform.position);
                 GameConstants.Hit = hit;
-                // Lock-on only under 8 units; 8 to 11 units tints the crosshair as a warning, and
-                // anything else is white.
+                // Lock-on only under 8 units; an opponent 8 to 11 units away tints the crosshair as a
+                // warning, and anything else is white.
                 if (hit.collider.gameObject.tag.Equals("NPC")&& distance<8f)
                 {
                     crossHair.SetActive(true);
@@ -58,7 +58,7 @@ public class RaycasrController : MonoBehaviour {
                 {
                     crossHair.transform.localScale = defaultPos.transform.localScale;
                     crossHair.transform.position = defaultPos.transform.position;
-                    if (distance > 8 && distance < 11)
+                    if (hit.collider.gameObject.tag.Equals("NPC") && distance > 8 && distance < 11)
                     {
                         crosshair.color = enemyComingInRange;
                     }

@@ -37,10 +37,10 @@ public class VaultDoorOpen : MonoBehaviour {
 		// The door waits 8 seconds and the lock 5 seconds after the animation trigger.
 		yield return new WaitForSeconds(8f);
 		doorOpenSound.Play();
-		for(;door.transform.localRotation.y<40;){
-			Quaternion temp = door.transform.localRotation;
-			temp.y+=0.01f;
-			door.transform.localRotation=temp;
+		for(;door.transform.localEulerAngles.y<40;){
+			Vector3 temp = door.transform.localEulerAngles;
+			temp.y+=1f;
+			door.transform.localEulerAngles=temp;
 			yield return new WaitForEndOfFrame();
 		}
 		yield return new WaitForEndOfFrame();

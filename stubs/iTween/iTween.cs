@@ -60,6 +60,16 @@ public class iTween : MonoBehaviour
         }
     }
 
+    /// <summary>Stops the tweens on that object.</summary>
+    public static void Stop(GameObject target)
+    {
+        foreach (iTween tween in target.GetComponents<iTween>())
+        {
+            tween.enabled = false;
+            Destroy(tween);
+        }
+    }
+
     static iTween Launch(GameObject target, Hashtable args)
     {
         iTween tween = target.AddComponent<iTween>();

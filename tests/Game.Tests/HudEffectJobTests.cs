@@ -32,7 +32,9 @@ public class HudEffectJobTests : BattleTest
         Assert.True(InputManager.IsFiring);
         Run("wait 0.2");
         Assert.False(InputManager.IsFiring);
-        Run("down FireButton", "send Player(Clone) gunTaken", "wait 0.7", "up FireButton", "wait 0.6");
+        Run("down FireButton", "up FireButton", "wait 0.3", "down FireButton", "wait 0.3");
+        Assert.True(InputManager.IsFiring);
+        Run("up FireButton", "wait 0.6", "down FireButton", "send Player(Clone) gunTaken", "wait 0.7", "up FireButton", "wait 0.6");
         Assert.True(GameConstants.isReload);
         Run("down FireButton");
         Assert.False(InputManager.IsFiring);

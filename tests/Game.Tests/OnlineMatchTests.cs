@@ -227,7 +227,36 @@ public class OnlineMatchTests : GameTest
     }
 
     [Fact]
-    public void ALiftOpensAndClosesItsDoorsForABotWithoutShowingThePlayersButtons()
+    public void ALiftOpensAgainForARiderWhoStepsInAsItsDoorsClose()
+    {
+        Lobby();
+        Commands.Send("Lift0", "OnTriggerEnter", "Player(Clone)");
+        Commands.Wait(3);
+        Commands.Send("Lift0", "OnTriggerExit", "Player(Clone)");
+        Commands.Send("Lift0", "OnTriggerEnter", "Player(Clone)");
+        Commands.Wait(4);
+        Assert.NotNull(GameObject.Find("UpButton"));
+        Assert.True(GameObject.Find("Lift0").GetComponent<LiftController>().doorCloseCol.enabled);
+    }
+
+    [Fact]
+    public void TwoLiftsRideAtOnceEachToItsFloor()
+    {
+        Lobby();
+        Commands.Send("Lift0", "OnTriggerEnter", "Player(Clone)");
+        Commands.Wait(3);
+        Commands.Tap("UpButton");
+        Commands.Send("Lift0", "OnTriggerExit", "Player(Clone)");
+        Commands.Send("Lift1", "OnTriggerEnter", "Player(Clone)");
+        Commands.Wait(3);
+        Commands.Tap("UpButton");
+        Commands.Wait(8);
+        Assert.Equal(6, GameObject.Find("Lift0").transform.position.y, 2);
+        Assert.Equal(6, GameObject.Find("Lift1").transform.position.y, 2);
+    }
+
+    [Fact]
+    public void ALiftOpensAndClosesItsDoorsForABotWithoutShowingThePlayersButtonsTillThePlayerComesIn()
     {
         Match();
         Commands.Wait(2);
@@ -240,6 +269,11 @@ public class OnlineMatchTests : GameTest
         Assert.True(lift.doorCloseCol.enabled);
         Assert.Single(lift.LiftClose.played);
         Assert.False(lift.upBtn.activeSelf || lift.downBtn.activeSelf);
+
+        Commands.Send("Lift1", "OnTriggerExit", "Bot(Clone)");
+        Commands.Send("Lift1", "OnTriggerEnter", "Player(Clone)");
+        Commands.Wait(3);
+        Assert.True(lift.upBtn.activeSelf);
     }
 
     [Fact]
@@ -256,7 +290,7 @@ public class OnlineMatchTests : GameTest
     }
 
     [Fact]
-    public void AVaultDoorUnlocksAfterFiveSecondsAndSwingsAfterEight()
+    public void AVaultDoorUnlocksAfterFiveSecondsAndSwingsFortyDegreesAfterEight()
     {
         PlayerController player = Lobby();
         Assert.NotNull(GameObject.Find("Environment"));
@@ -273,6 +307,8 @@ public class OnlineMatchTests : GameTest
         Commands.Wait(0.2f);
         Assert.Single(vault.doorOpenSound.played);
         Assert.True(vault.door.transform.localRotation.y > 0);
+        Commands.Wait(2);
+        Assert.InRange(vault.door.transform.localEulerAngles.y, 40, 41);
     }
 
     [Fact]

@@ -140,14 +140,26 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
-    public void J36_KnockingDownTheLastEnemyCompletesTheLevelThreeSecondsLater()
+    public void J35_AnEndlessLevelGoesOnCountingWhenThePlayerIsShotDown()
+    {
+        Level(11);
+        Run("wait 2.5");
+        for (int i = 0; i < 4; i++) Run("send GunEnemy(Clone) StartFiring", "send Bullet(Clone) OnCollisionEnter Player(Clone)");
+        Run("wait 0.1");
+        Assert.Equal(0, Find("Player(Clone)").GetComponent<JalriTec.Stats>().health);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J36_KnockingDownTheLastEnemyStopsThePlayerAndCompletesTheLevelThreeSecondsLater()
     {
         Level(3);
         Run("wait 2");
         KnockDown("Enemy1");
         Assert.Equal(1, GameConstants.aliveCount);
         KnockDown("Enemy2");
-        Run("wait 2.5");
+        Run("stick 1 0", "wait 2.5");
+        Assert.False(Find("Player(Clone)").GetComponent<Animator>().GetBool("isMove"));
         Assert.NotNull(Find("HUD"));
         Run("wait 0.6");
         Assert.Null(Find("HUD"));
