@@ -109,12 +109,16 @@ void Start ()
         LeanTween.moveLocalZ(players[selectedCharacter], 0f, 0.50f);
         playerAnim[selectedCharacter].SetTrigger("FightMode");
 
-        // Only the left neighbour is pushed back. After a wrap to 0 the last character is never
-        // pushed back or set idle.
+        // The left neighbour is pushed back; after a wrap to 0 that is the last character.
         if ((selectedCharacter != 0))
         {
             LeanTween.moveLocalZ(players[selectedCharacter - 1], 1.8f, 0.50f);
             playerAnim[selectedCharacter - 1].SetTrigger("idleMode");
+        }
+        else
+        {
+            LeanTween.moveLocalZ(players[players.Length - 1], 1.8f, 0.50f);
+            playerAnim[players.Length - 1].SetTrigger("idleMode");
         }
     }
 
@@ -134,6 +138,11 @@ void Start ()
         {
             LeanTween.moveLocalZ(players[selectedCharacter - 1], 1.8f, 0.50f);
             playerAnim[selectedCharacter - 1].SetTrigger("idleMode");
+        }
+        else
+        {
+            LeanTween.moveLocalZ(players[players.Length - 1], 1.8f, 0.50f);
+            playerAnim[players.Length - 1].SetTrigger("idleMode");
         }
     }
 

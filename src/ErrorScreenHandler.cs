@@ -35,20 +35,21 @@ public class ErrorScreenHandler : MonoBehaviour
 
     private void ErrorRetryPressed()
     {
-        // Runs the callback before hiding, so a retry that shows a new error has its callbacks
-        // cleared by the hide that follows.
-        retryCall();
+        // Hides before running the callback, so a retry that shows a new error keeps the new
+        // screen's callbacks.
+        Action retry = retryCall;
         HideErrorScreen();
+        retry();
     }
 
     public void CancelButtonPressed()
     {
-        if (cancelCall != null)
-        {
-            cancelCall();
-        }
-
+        Action cancel = cancelCall;
         HideErrorScreen();
+        if (cancel != null)
+        {
+            cancel();
+        }
     }
 
 }

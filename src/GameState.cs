@@ -15,9 +15,8 @@ public class GameState : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Time.time counts from app start, so the label reaches 100 at endTime but starts above 0
-        // when this scene opens late, e.g. 67 % when Start runs at 10 s.
-        loadingLabel.text = string.Format("Loading {0} %", Mathf.RoundToInt(Time.time / endTime * 100));
+        // Counts from 0 when the scene starts to 100 at endTime, 5 s later.
+        loadingLabel.text = string.Format("Loading {0} %", Mathf.RoundToInt((1 - (endTime - Time.time) / 5) * 100));
     }
 
     void LoadMenuScene()

@@ -106,7 +106,7 @@ public class LevelCompleteController : MonoBehaviour {
             iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", totalCoins, "delay", 5.0f, "time", 1.0f, "easetype", iTween.EaseType.linear, "onupdatetarget", gameObject, "onupdate", "TotalCoinsBonusAnimation"));
             // This always runs, even when the health and time drops are skipped. In that case it
             // uses a lower target index.
-            Invoke("DropCoinAfterDelay", 4.3f);
+            Invoke("DropCoinAfterDelay", 5.3f);
             Invoke("PlayCoinSound", 5.3f);
             iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", GameConstants.playerKillCount, "delay", 6.0f, "time", 1.0f, "easetype", iTween.EaseType.linear, "onupdatetarget", gameObject, "onupdate", "TotalKillBonusAnimation"));
             if(GameConstants.playerKillCount>0)

@@ -246,8 +246,9 @@ public class MultiplayerUIController : MonoBehaviour
         CentralVariables.GAME_TYPE = CentralVariables.gType.multi;
         CentralVariables.MULTIPLAYER_TYPE = CentralVariables.MP_TYPE.QuickMatch;
 
-        // Adds the handler on every connect, so calling onConnect several times adds
-        // MatchMakingCallbacks more than once.
+        // Removing the handler before adding it keeps one subscription however often onConnect
+        // or OnEnable ran.
+        PhotonEventHandler.myCallback -= MatchMakingCallbacks;
         PhotonEventHandler.myCallback += MatchMakingCallbacks;
         PhotonConnectionManager.instance.Connect();
         DisconnectButton.SetActive(true);
@@ -262,6 +263,9 @@ public class MultiplayerUIController : MonoBehaviour
         miniMapUI.SetActive(false);
         PhotonConnectionManager.instance.DisableConnection();
         DisconnectButton.SetActive(false);
+        ConnectButton.SetActive(true);
+        // The lobby countdown ends with the room; the next room joined starts it again.
+        StopCoroutine("countDownTimer");
         removePlayer();
     }
 
@@ -429,9 +433,8 @@ public class MultiplayerUIController : MonoBehaviour
         if (p_points.points.Length > 0)
         {
 
-            // The int maximum is excluded, so the last spawn point is never picked; with one point
-            // randomPos is always 0.
-            int randomPos = UnityEngine.Random.Range(0, p_points.points.Length - 1);
+            // The int maximum is excluded, so any spawn point may be picked.
+            int randomPos = UnityEngine.Random.Range(0, p_points.points.Length);
 
 
             string _pName = string.Empty;
@@ -708,17 +711,18 @@ public class MultiplayerUIController : MonoBehaviour
 
     public void ReadListItem(List<string> WpnName)
     {
+        WpnStr = string.Empty;
         foreach (string wpn in WpnName)
         {
 
-            // Appends to a field that is never cleared, so a second call also includes the earlier
-            // names; each entry ends with a comma.
+            // Each entry ends with a comma.
             WpnStr += wpn + ",";
         }
     }
 
     public void ReadListItemPos(List<Vector3> Pos)
     {
+        WpnPosStr = string.Empty;
         foreach (Vector3 pos in Pos)
         {
 

@@ -637,5 +637,13 @@ public class OnlineMatchTests : GameTest
         Assert.Null(PhotonNetwork.room);
         Assert.Null(GameObject.FindGameObjectWithTag("Player"));
         Assert.Null(GameObject.Find("DisconnectButton"));
+
+        // Connecting again joins once: one lobby player, a countdown of a second a second.
+        Commands.Tap("ConnectButton");
+        Commands.Wait(2.2f);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Player"));
+        int left = GameConstants.gameStartTime;
+        Commands.Wait(2);
+        Assert.Equal(left - 2, GameConstants.gameStartTime);
     }
 }

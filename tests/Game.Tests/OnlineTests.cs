@@ -88,5 +88,12 @@ public class OnlineTests : GameTest
         WeaponInfo[] dropped = Object.FindObjectsOfType<WeaponInfo>();
         Assert.Contains(dropped, w => w.name == WeaponInfo.weaponName.AK47 && w.transform.position == places[0]);
         Assert.Contains(dropped, w => w.name == WeaponInfo.weaponName.Pistol && w.transform.position == places[1]);
+
+        // A second drop, to the same copy, drops only its own weapons at its own places.
+        Object.FindObjectOfType<MultiplayerUIController>().spawnAllWeapons(new[] { new Vector3(4, 0, 4) });
+        Engine.Step();
+        dropped = Object.FindObjectsOfType<WeaponInfo>();
+        Assert.Single(dropped, w => w.transform.position == places[0]);
+        Assert.Equal(2, dropped.Count(w => w.transform.position == new Vector3(4, 0, 4)));
     }
 }
