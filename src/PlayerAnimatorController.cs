@@ -255,12 +255,6 @@ public class PlayerAnimatorController : MonoBehaviour {
 		{
 			GameUtils.CalculateDamage(PlayerStats, damage);
 			m_AudioMan.playAttackHitSound();
-			if (PlayerStats.health <= 0)
-			{
-				characterRenderInCam.SetActive (false);
-				playerAnim.enabled = false;
-				ragDoll.startRagdoll();
-			}
 
 			// Health 60 of 100 gives 0.6; the colour's green and blue become 0.35, so the bar
 			// turns redder as health drops.

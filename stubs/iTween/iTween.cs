@@ -50,16 +50,6 @@ public class iTween : MonoBehaviour
         tween.points = list.ToArray();
     }
 
-    /// <summary>Stops every tween in the scene.</summary>
-    public static void Stop()
-    {
-        foreach (iTween tween in FindObjectsOfType<iTween>())
-        {
-            tween.enabled = false;
-            Destroy(tween);
-        }
-    }
-
     /// <summary>Stops the tweens on that object.</summary>
     public static void Stop(GameObject target)
     {
