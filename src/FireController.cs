@@ -63,6 +63,12 @@ public class FireController : MonoBehaviour
 
     }
 
+    // Switching the weapon off stops its coroutines; a throw's countdown goes on once it is back.
+    void OnEnable()
+    {
+        StartCoroutine("GernadeTimeController");
+    }
+
     void Update()
     {
         // Only the flamethrower tracks the button here. Releasing it clears flag, which ends
@@ -239,8 +245,10 @@ public class FireController : MonoBehaviour
                     firingSound.mute = false;
                     // Setting 15 locks out further throws until the countdown, which lowers it by 1
                     // per second until it reaches 9, brings it below gernadeTotalTime (10 by default).
+                    // The last throw's countdown is stopped first, so only one runs.
                     gernadeTimer = 15;
-                    StartCoroutine(GernadeTimeController());
+                    StopCoroutine("GernadeTimeController");
+                    StartCoroutine("GernadeTimeController");
                     bulletPrefab = Instantiate(rocketConstant, transform.position,
                     transform.rotation) as ConstantForce;
 

@@ -183,7 +183,7 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J69_AGrenadeIsThrownAndWhileFireIsHeldTheNextFiveSecondsLater()
+    public void J69_AGrenadeIsThrownAndWhileFireIsHeldOneEveryFiveSecondsAndLettingGoPausesTheCountdown()
     {
         Armed(9, "Gernade");
         Fire();
@@ -194,6 +194,15 @@ public class WeaponJobTests : BattleTest
         Assert.Equal(29, Ammo().GernadeAmmo);
         Run("wait 0.4");
         Assert.Equal(28, Ammo().GernadeAmmo);
+        Run("wait 4.6");
+        Assert.Equal(28, Ammo().GernadeAmmo);
+        Run("wait 0.4");
+        Assert.Equal(27, Ammo().GernadeAmmo);
+        // Letting go puts the grenade away mid-countdown; pressed again, the countdown goes on.
+        Run("up FireButton", "wait 10");
+        Fire();
+        Run("wait 4");
+        Assert.Equal(26, Ammo().GernadeAmmo);
     }
 
     [Fact]
