@@ -56,7 +56,7 @@ public class FireController : MonoBehaviour
     public float gunFireRate = 0.07f;
     float flameRate, flameUseRate = 1f;
     public bool isPlayerUseFire;
-    private bool flag;
+    private bool flameThrowerRunning;
 
     void Start()
     {
@@ -71,7 +71,7 @@ public class FireController : MonoBehaviour
 
     void Update()
     {
-        // Only the flamethrower tracks the button here. Releasing it clears flag, which ends
+        // Only the flamethrower tracks the button here. Releasing it clears flameThrowerRunning, which ends
         // UseFlameThrower, so the next fireBullets call starts it again.
         if (isFire)
         {
@@ -79,7 +79,7 @@ public class FireController : MonoBehaviour
             if (!UnityStandardAssets.Utility.InputManager.IsFiring)
             {
                 isPlayerUseFire = false;
-                flag = false;
+                flameThrowerRunning = false;
 
             }
             else
@@ -293,7 +293,7 @@ public class FireController : MonoBehaviour
     }
 
     /// <summary>
-    /// Loops until the button is released (Update clears flag). While the button is held it uses one
+    /// Loops until the button is released (Update clears flameThrowerRunning). While the button is held it uses one
     /// unit of flame ammo per flameUseRate seconds (1 s by default) and plays the reload every 5 units.
     /// </summary>
     IEnumerator UseFlameThrower()
@@ -301,7 +301,7 @@ public class FireController : MonoBehaviour
         while (true)
         {
             yield return new WaitForEndOfFrame();
-            if (!flag)
+            if (!flameThrowerRunning)
                 yield break;
             if (isPlayerUseFire && isFire)
             {
@@ -381,10 +381,10 @@ public class FireController : MonoBehaviour
             // falls through to bulletFiring, which stays blocked.
             if(isFire && !GameConstants.isReload)
             {
-                if (!flag)
+                if (!flameThrowerRunning)
                 {
                     StartCoroutine(UseFlameThrower());
-                    flag = true;
+                    flameThrowerRunning = true;
                 }
                 throwFire();
             }                
