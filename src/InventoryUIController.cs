@@ -96,27 +96,26 @@ public class InventoryUIController : MonoBehaviour
 		if (category == WeaponInfo.weaponCategory.Gun)
 		{
 			menuManager.gunController.weaponCategoryChanged(name);
-			PhotonView component = menuManager.gunController.GetComponent<PhotonView>();
-			if ((bool)component)
+			PhotonView gunView = menuManager.gunController.GetComponent<PhotonView>();
+			if (gunView)
 			{
 				string data = JsonController.GetJSONFromObject(name);
-				component.RPC("weaponChanged", PhotonTargets.OthersBuffered, data);
+				gunView.RPC("weaponChanged", PhotonTargets.OthersBuffered, data);
 			}
 		}
 	}
 
 	public void SetPlayerHealthInOffline(int health)
 	{
-		Stats component = GetComponent<Stats>();
-		Stats component2 = menuManager.gunController.GetComponent<Stats>();
-		if ((bool)component2 && component2.health < 100)
+		Stats playerStats = menuManager.gunController.GetComponent<Stats>();
+		if (playerStats && playerStats.health < 100)
 		{
-			component2.health += health;
-			if (component2.health > 100)
+			playerStats.health += health;
+			if (playerStats.health > 100)
 			{
-				component2.health = 100;
+				playerStats.health = 100;
 			}
-			float scaleX = (float)component2.health / 100f;
+			float scaleX = playerStats.health / 100f;
 			Vector3 localScale = Object.FindObjectOfType<HudContol>().playerHealth.localScale;
 			localScale.x = scaleX;
 			Object.FindObjectOfType<HudContol>().playerHealth.localScale = localScale;
@@ -126,21 +125,21 @@ public class InventoryUIController : MonoBehaviour
 	public int getPlayerHealth()
 	{
 		int result = 100;
-		Stats component = menuManager.gunController.GetComponent<Stats>();
-		if ((bool)component)
+		Stats playerStats = menuManager.gunController.GetComponent<Stats>();
+		if (playerStats)
 		{
-			result = component.health;
+			result = playerStats.health;
 		}
 		return result;
 	}
 
 	public void onHealthSelected(float health)
 	{
-		PhotonView component = menuManager.gunController.GetComponent<PhotonView>();
-		if ((bool)component)
+		PhotonView gunView = menuManager.gunController.GetComponent<PhotonView>();
+		if (gunView)
 		{
 			string data = JsonController.GetJSONFromObject(health);
-			component.RPC("increaseHealth", PhotonTargets.AllBuffered, data);
+			gunView.RPC("increaseHealth", PhotonTargets.AllBuffered, data);
 		}
 	}
 
