@@ -151,12 +151,12 @@ public class InventoryGunController : MonoBehaviour
 		float health = JsonController.GetValueFromJSON<float>(data);
 		Stats stats = GetComponent<Stats>();
 		GameUtils.IncreaseHealth(stats, health);
-		if ((bool)healthUI)
+		if (healthUI)
 		{
-			float num = (float)stats.health / (float)GetComponent<PlayerAnimatorController>().initialHealth;
-			healthUI.scaleX = num;
+			float healthFraction = (float)stats.health / (float)GetComponent<PlayerAnimatorController>().initialHealth;
+			healthUI.scaleX = healthFraction;
 			Vector3 localScale = Object.FindObjectOfType<HudContol>().playerHealth.localScale;
-			localScale.x = num;
+			localScale.x = healthFraction;
 			Object.FindObjectOfType<HudContol>().playerHealth.localScale = localScale;
 		}
 	}
