@@ -48,11 +48,11 @@ public class WeaponInfo : MonoBehaviour
 
 	private void OnTriggerEnter(Collider col)
 	{
-		if ((bool)col.gameObject.CompareTag("Player"))
+		if (col.gameObject.CompareTag("Player"))
 		{
 			MainMenuManger mainMenuManger = Object.FindObjectOfType<MainMenuManger>();
 			fireController.player = col.gameObject;
-			if ((bool)mainMenuManger)
+			if (mainMenuManger)
 			{
 				mainMenuManger.inventoryController.weaponPickup(this);
 				SingeltonBase<AchievementsManager>.Instance.IncrementAchievement(AchievementInfo.AchievementType.PICKUPS, 1);
@@ -140,9 +140,9 @@ public class WeaponInfo : MonoBehaviour
 				{
 					col.gameObject.GetComponentInParent<PlayerController>().gunPickUp.Play();
 				}
-				Vector3 position2 = col.gameObject.transform.position;
-				position2.y += 1f;
-				Object.Instantiate(Resources.Load("pickUp"), position2, Quaternion.identity);
+				Vector3 position = col.gameObject.transform.position;
+				position.y += 1f;
+				Object.Instantiate(Resources.Load("pickUp"), position, Quaternion.identity);
 			}
 			base.gameObject.SetActive(false);
 		}
@@ -150,8 +150,7 @@ public class WeaponInfo : MonoBehaviour
 
 	public static weaponName StringToWeaponName(string weaponNameString)
 	{
-		weaponName[] array = weaponNames;
-		foreach (weaponName result in array)
+		foreach (weaponName result in weaponNames)
 		{
 			if (result.ToString().Equals(weaponNameString))
 			{
