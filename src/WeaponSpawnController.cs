@@ -38,7 +38,7 @@ public class WeaponSpawnController : MonoBehaviour
 
     public void randomize()
     {
-        int amount = (int)((float)percentPointsToCover / 100f * points.Length);
+        int amount = (int)(percentPointsToCover / 100f * points.Length);
         List<int> used = new List<int>();
         int counter = 0;
         int randpoint = 0;
@@ -80,6 +80,6 @@ public class WeaponSpawnController : MonoBehaviour
     {
         Vector3 position = points[positionNum].transform.position;
         Quaternion rotation = points[positionNum].transform.rotation;
-        GameObject weaponClone = (GameObject)Instantiate(weapons[weaponNum], position, weapons[weaponNum].transform.rotation);
+        GameObject weaponClone = Instantiate(weapons[weaponNum], position, weapons[weaponNum].transform.rotation);
     }
 }
