@@ -10,8 +10,8 @@ public class FlameEffect : MonoBehaviour{
 	public void OnTriggerEnter(Collider other){
 		if ((other.CompareTag("NPC") || other.CompareTag("Player"))) {
 			if (!other.GetComponent<AiController> ().isEnemy) {
-				PlayerAnimatorController stats = other.gameObject.GetComponent<PlayerAnimatorController> ();
-				if (stats && attackerObj != null) {
+				PlayerAnimatorController playerAnimator = other.gameObject.GetComponent<PlayerAnimatorController> ();
+				if (playerAnimator && attackerObj != null) {
 				}
 			} else {
 				other.gameObject.GetComponent<AiController> ().EnemyHitWithBullet (attackerObj);
@@ -20,9 +20,9 @@ public class FlameEffect : MonoBehaviour{
 	}
 	public void OnTriggerExit(Collider other){
 		if ((other.CompareTag("NPC") || other.CompareTag("Player"))) {
-			PlayerControl stats = other.gameObject.GetComponent<PlayerControl> ();
-			if(stats){
-				stats.stopFlameEffect ();
+			PlayerControl playerControl = other.gameObject.GetComponent<PlayerControl> ();
+			if(playerControl){
+				playerControl.stopFlameEffect ();
 			}
 		}
 	}
