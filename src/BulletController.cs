@@ -31,7 +31,7 @@ public class BulletController : MonoBehaviour
         {
             if (isRpg)
             {
-                GameObject rpgExplode = Instantiate(explosionParticle, target.contacts[0].point, Quaternion.identity) as GameObject;
+                GameObject rpgExplode = Instantiate(explosionParticle, target.contacts[0].point, Quaternion.identity);
                 rpgExplode.GetComponent<AudioSource>().Play();
                 // Switches the hit object's animator instantly, with zero transition, before the
                 // damage call.
@@ -53,7 +53,7 @@ public class BulletController : MonoBehaviour
             
             if (isRpg)
             {
-                GameObject rpgExplode = Instantiate(explosionParticle, target.contacts[0].point, Quaternion.identity) as GameObject;
+                GameObject rpgExplode = Instantiate(explosionParticle, target.contacts[0].point, Quaternion.identity);
                 rpgExplode.GetComponent<AudioSource>().Play();
 
                 target.gameObject.GetComponent<Animator>().CrossFade("TakeHit0", 0, 0, 0);
@@ -75,7 +75,7 @@ public class BulletController : MonoBehaviour
             // vanish.
             if (isRpg)
             {
-                GameObject rpgExplode = Instantiate(explosionParticle, target.contacts[0].point, Quaternion.identity) as GameObject;
+                GameObject rpgExplode = Instantiate(explosionParticle, target.contacts[0].point, Quaternion.identity);
                 rpgExplode.GetComponent<AudioSource>().Play();
 
             }

@@ -172,7 +172,7 @@ public class FireController : MonoBehaviour
                     // Every weapon type spawns from the rocketConstant prefab. Its
                     // BulletController gets damage and shooter below.
                     bulletPrefab = Instantiate(rocketConstant, transform.position,
-                    transform.rotation) as ConstantForce;
+                    transform.rotation);
 
                     Vector3 relativePos = GameConstants.Hit.point - transform.position;
 
@@ -191,8 +191,7 @@ public class FireController : MonoBehaviour
 
                     if (isAssult || isPistle)
                     {
-                        GameObject shellPrefab = Instantiate(shell, shellPos.transform.position, Quaternion.Euler(shellPos.transform.localRotation.eulerAngles))
-                        as GameObject;
+                        GameObject shellPrefab = Instantiate(shell, shellPos.transform.position, Quaternion.Euler(shellPos.transform.localRotation.eulerAngles));
                                                 
                         // The shell is kicked upward and removed after 2 s.
                         shellPrefab.GetComponent<Rigidbody>().AddForce(Vector3.up * 80);
@@ -250,7 +249,7 @@ public class FireController : MonoBehaviour
                     StopCoroutine("GernadeTimeController");
                     StartCoroutine("GernadeTimeController");
                     bulletPrefab = Instantiate(rocketConstant, transform.position,
-                    transform.rotation) as ConstantForce;
+                    transform.rotation);
 
                     bulletPrefab.relativeForce = new Vector3(0f, 0f, bulletSpeed);
 
@@ -401,7 +400,7 @@ public class FireController : MonoBehaviour
     public void EnemyFiring()
     {
         bulletPrefab = Instantiate(rocketConstant, transform.position,
-             transform.rotation) as ConstantForce;
+             transform.rotation);
 
         bulletPrefab.relativeForce = new Vector3(0f, 0f, bulletSpeed);
 
@@ -411,8 +410,7 @@ public class FireController : MonoBehaviour
 
         bulletPrefab.GetComponent<Rigidbody>().velocity = new Vector3(x * bulletSpeed, 0f, z * bulletSpeed);
 
-        GameObject shellPrefab = Instantiate(shell, shellPos.transform.position, Quaternion.Euler(shellPos.transform.localRotation.eulerAngles))
-            as GameObject;
+        GameObject shellPrefab = Instantiate(shell, shellPos.transform.position, Quaternion.Euler(shellPos.transform.localRotation.eulerAngles));
         shellPrefab.GetComponent<Rigidbody>().AddForce(Vector3.up * 80);
 
         bullet = bulletPrefab.gameObject.GetComponent<
