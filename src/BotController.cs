@@ -48,7 +48,7 @@ public class BotController : MonoBehaviour
             getSpawnPosition();
             // Each spawned bot raises GameConstants.aliveCount, which the observer loop and the
             // retry rule in findTarget both read.
-            GameObject botTemp = PhotonNetwork.Instantiate(botPrefab.name, spawnPoint.transform.position, Quaternion.identity, 0) as GameObject;
+            GameObject botTemp = PhotonNetwork.Instantiate(botPrefab.name, spawnPoint.transform.position, Quaternion.identity, 0);
             bots.Add(botTemp.GetComponent<BotBehaviorController>());
             GameConstants.aliveCount++;
         }
@@ -82,7 +82,7 @@ public class BotController : MonoBehaviour
             {
                 pos = botIDTargetPair[i].botTrans;
             }
-            GameObject bot = PhotonNetwork.Instantiate(botPrefab.name, pos, Quaternion.identity, 0) as GameObject;
+            GameObject bot = PhotonNetwork.Instantiate(botPrefab.name, pos, Quaternion.identity, 0);
             GameConstants.aliveCount++;
             bots.Add(bot.GetComponent<BotBehaviorController>());
             // bots was cleared at the top, so bots[i] is the bot just added for pair i.
@@ -196,11 +196,11 @@ public class BotController : MonoBehaviour
     /// Counts as alive only with an MLSpace.Stats whose health is above zero. A null object or one
     /// without Stats counts as dead.
     /// </summary>
-    bool hasSomeHealth(GameObject obj)
+    bool hasSomeHealth(GameObject target)
     {
-        if (obj != null)
+        if (target != null)
         {
-            JalriTec.Stats stats = obj.GetComponent<JalriTec.Stats>();
+            JalriTec.Stats stats = target.GetComponent<JalriTec.Stats>();
             if (stats)
             {
                 if (stats.health > 0)
