@@ -45,8 +45,8 @@ public class BotBehaviorController : MonoBehaviour {
 		// Only the owner broadcasts a target it has. Remote copies call setTarget from targetSet, and
 		// because they are not owners they do not send it back.
 		if(p_view.isMine && target != null){
-			PhotonView p_v = target.GetComponent<PhotonView>();
-			int viewID = p_v.viewID;
+			PhotonView targetView = target.GetComponent<PhotonView>();
+			int viewID = targetView.viewID;
 
 			string jsonViewID = JsonController.GetJSONFromObject(viewID);
 
