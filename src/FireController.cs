@@ -56,7 +56,7 @@ public class FireController : MonoBehaviour
     public float gunFireRate = 0.07f;
     float flameRate, flameUseRate = 1f;
     public bool isPlayerUseFire;
-    private bool flag;
+    private bool flameThrowerRunning;
 
     void Start()
     {
@@ -71,7 +71,7 @@ public class FireController : MonoBehaviour
 
     void Update()
     {
-        // Only the flamethrower tracks the button here. Releasing it clears flag, which ends
+        // Only the flamethrower tracks the button here. Releasing it clears flameThrowerRunning, which ends
         // UseFlameThrower, so the next fireBullets call starts it again.
         if (isFire)
         {
@@ -79,7 +79,7 @@ public class FireController : MonoBehaviour
             if (!UnityStandardAssets.Utility.InputManager.IsFiring)
             {
                 isPlayerUseFire = false;
-                flag = false;
+                flameThrowerRunning = false;
 
             }
             else
@@ -172,7 +172,7 @@ public class FireController : MonoBehaviour
                     // Every weapon type spawns from the rocketConstant prefab. Its
                     // BulletController gets damage and shooter below.
                     bulletPrefab = Instantiate(rocketConstant, transform.position,
-                    transform.rotation) as ConstantForce;
+                    transform.rotation);
 
                     Vector3 relativePos = GameConstants.Hit.point - transform.position;
 
@@ -191,8 +191,7 @@ public class FireController : MonoBehaviour
 
                     if (isAssult || isPistle)
                     {
-                        GameObject shellPrefab = Instantiate(shell, shellPos.transform.position, Quaternion.Euler(shellPos.transform.localRotation.eulerAngles))
-                        as GameObject;
+                        GameObject shellPrefab = Instantiate(shell, shellPos.transform.position, Quaternion.Euler(shellPos.transform.localRotation.eulerAngles));
                                                 
                         // The shell is kicked upward and removed after 2 s.
                         shellPrefab.GetComponent<Rigidbody>().AddForce(Vector3.up * 80);
@@ -250,7 +249,7 @@ public class FireController : MonoBehaviour
                     StopCoroutine("GernadeTimeController");
                     StartCoroutine("GernadeTimeController");
                     bulletPrefab = Instantiate(rocketConstant, transform.position,
-                    transform.rotation) as ConstantForce;
+                    transform.rotation);
 
                     bulletPrefab.relativeForce = new Vector3(0f, 0f, bulletSpeed);
 
@@ -293,7 +292,7 @@ public class FireController : MonoBehaviour
     }
 
     /// <summary>
-    /// Loops until the button is released (Update clears flag). While the button is held it uses one
+    /// Loops until the button is released (Update clears flameThrowerRunning). While the button is held it uses one
     /// unit of flame ammo per flameUseRate seconds (1 s by default) and plays the reload every 5 units.
     /// </summary>
     IEnumerator UseFlameThrower()
@@ -301,7 +300,7 @@ public class FireController : MonoBehaviour
         while (true)
         {
             yield return new WaitForEndOfFrame();
-            if (!flag)
+            if (!flameThrowerRunning)
                 yield break;
             if (isPlayerUseFire && isFire)
             {
@@ -381,10 +380,10 @@ public class FireController : MonoBehaviour
             // falls through to bulletFiring, which stays blocked.
             if(isFire && !GameConstants.isReload)
             {
-                if (!flag)
+                if (!flameThrowerRunning)
                 {
                     StartCoroutine(UseFlameThrower());
-                    flag = true;
+                    flameThrowerRunning = true;
                 }
                 throwFire();
             }                
@@ -401,7 +400,7 @@ public class FireController : MonoBehaviour
     public void EnemyFiring()
     {
         bulletPrefab = Instantiate(rocketConstant, transform.position,
-             transform.rotation) as ConstantForce;
+             transform.rotation);
 
         bulletPrefab.relativeForce = new Vector3(0f, 0f, bulletSpeed);
 
@@ -411,8 +410,7 @@ public class FireController : MonoBehaviour
 
         bulletPrefab.GetComponent<Rigidbody>().velocity = new Vector3(x * bulletSpeed, 0f, z * bulletSpeed);
 
-        GameObject shellPrefab = Instantiate(shell, shellPos.transform.position, Quaternion.Euler(shellPos.transform.localRotation.eulerAngles))
-            as GameObject;
+        GameObject shellPrefab = Instantiate(shell, shellPos.transform.position, Quaternion.Euler(shellPos.transform.localRotation.eulerAngles));
         shellPrefab.GetComponent<Rigidbody>().AddForce(Vector3.up * 80);
 
         bullet = bulletPrefab.gameObject.GetComponent<
