@@ -131,7 +131,7 @@ public class MenuManager : SingeltonBase<MenuManager>
         {
             if (menu.state == state)
             {
-                menu.intentiatedMenu = (GameObject)Instantiate(menu.menuPrefab, Vector3.zero, Quaternion.identity);
+                menu.intentiatedMenu = Instantiate(menu.menuPrefab, Vector3.zero, Quaternion.identity);
                 menu.intentiatedMenu.transform.SetParent(this.gameObject.transform, false);
 
                 menuStack.Push(menu);
@@ -172,7 +172,7 @@ public class MenuManager : SingeltonBase<MenuManager>
         {
             if (menu.state == currentState)
             {
-                menu.intentiatedMenu = (GameObject)Instantiate(menu.menuPrefab, Vector3.zero, Quaternion.identity);
+                menu.intentiatedMenu = Instantiate(menu.menuPrefab, Vector3.zero, Quaternion.identity);
                 menu.intentiatedMenu.transform.SetParent(this.gameObject.transform, false);
                 break;
             }
@@ -203,7 +203,7 @@ public class MenuManager : SingeltonBase<MenuManager>
 
     public void PlayKillAnimation()
     {
-        GameObject go = (GameObject)Instantiate(killAnimation, Vector3.zero, Quaternion.identity);
+        GameObject go = Instantiate(killAnimation, Vector3.zero, Quaternion.identity);
         // Without worldPositionStays false, so the parent's scale and rotation can change the
         // effect; the position is forced to the centre next.
         go.transform.SetParent(gameObject.transform);
@@ -217,7 +217,7 @@ public class MenuManager : SingeltonBase<MenuManager>
     /// </summary>
     public void LoadIAPScreen()
     {
-        IapGO = (GameObject)Instantiate(IapScreen, Vector3.zero, Quaternion.identity);
+        IapGO = Instantiate(IapScreen, Vector3.zero, Quaternion.identity);
         IapGO.transform.SetParent(transform, false);
     }
 
@@ -231,7 +231,7 @@ public class MenuManager : SingeltonBase<MenuManager>
 
     public void LoadRewardScreen()
     {
-        RewardGO = (GameObject)Instantiate(RewardScreen, Vector3.zero, Quaternion.identity);
+        RewardGO = Instantiate(RewardScreen, Vector3.zero, Quaternion.identity);
         RewardGO.transform.SetParent(transform, false);
     }
 
