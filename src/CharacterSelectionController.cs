@@ -379,10 +379,10 @@ void Start ()
         //get current price of gems   
         int currentGems = System.Int32.Parse(gemsCount.text);
         //add the currentGems with player gems
-        int temp = currentGems + PreferenceManager.getGems();
+        int newTotalGems = currentGems + PreferenceManager.getGems();
         // The number shown in gemsCount is parsed and added to the stored total; text that is not
         // a number makes Int32.Parse throw.
-        PreferenceManager.setGems(temp);
+        PreferenceManager.setGems(newTotalGems);
         //display the player gems
         gemsCount.text = PreferenceManager.getGems().ToString();
         IAPsource.Play();
@@ -438,7 +438,7 @@ void Start ()
         {
             int currentTotalGems = PreferenceManager.getGems();
             // Target value of the counting animation, for example 250 gems counts down to 150.
-            int sceneChargesGems = currentTotalGems - 100;
+            int gemsAfterCharge = currentTotalGems - 100;
             // The button is disabled before the gem check, so it stays off even when the gem
             // screen opens for too few gems.
             OnlineBtn.GetComponent<Button>().interactable = false;
@@ -450,7 +450,7 @@ void Start ()
                 // GemsAnimation, then LoadScene runs; both are found by name.
                 iTween.ValueTo(gameObject, iTween.Hash(
                         "from", currentTotalGems,
-                        "to", sceneChargesGems,
+                        "to", gemsAfterCharge,
                         "delay", 1f,
                         "time", 1f,
                         "easetype", iTween.EaseType.linear,
