@@ -126,7 +126,7 @@ public class ModeSelectionController : MonoBehaviour
     /// <summary>
     /// Pass true when closing after a reward, so the close is not logged as a cancel.
     /// </summary>
-    public void OnBack(bool flag = false)
+    public void OnBack(bool afterReward = false)
     {
         LeanTween.moveLocalY(gameObject, -1227f, 1.0f);
         CharacterSelectionController characterSelection = FindObjectOfType<CharacterSelectionController>();
@@ -135,7 +135,7 @@ public class ModeSelectionController : MonoBehaviour
             characterSelection.OnlineBtn.GetComponent<Button>().interactable = true;
         }
 
-        if (!flag)
+        if (!afterReward)
         {
             SingeltonBase<GAManager>.Instance.LogDesignEvent("GetGems:Cancel");
         }
