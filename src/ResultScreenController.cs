@@ -25,10 +25,10 @@ public class ResultScreenController : MonoBehaviour {
         GameObject Player = GameObject.FindGameObjectWithTag("Player");
         if (Player)
         {
-            PlayerController data = Player.GetComponent<PlayerController>();
-            rankLabel.text = data.playerData.pRank.ToString();
+            PlayerController playerController = Player.GetComponent<PlayerController>();
+            rankLabel.text = playerController.playerData.pRank.ToString();
             previousScore = PlayerPrefs.GetInt("PlayerScore", 0);
-            totalScore = data.playerData.pScore;
+            totalScore = playerController.playerData.pScore;
             // Score is added to the saved kill total. PlayerScore and TotalKills always end up
             // equal.
             PlayerPrefs.SetInt("PlayerScore", (totalScore + previousScore));
@@ -37,27 +37,27 @@ public class ResultScreenController : MonoBehaviour {
 
             // Gems by rank: 1 gets 50, 2 gets 40, 3 gets 30, 4 gets 20, 5 gets 10, and any other
             // rank gets 5.
-            if (data.playerData.pRank == 1)
+            if (playerController.playerData.pRank == 1)
             {
                 PreferenceManager.setGems(PreferenceManager.getGems() + 50);
                 gems.text = "+50";
             }
-            else if (data.playerData.pRank == 2)
+            else if (playerController.playerData.pRank == 2)
             {
                 PreferenceManager.setGems(PreferenceManager.getGems() + 40);
                 gems.text = "+40";
             }
-            else if (data.playerData.pRank == 3)
+            else if (playerController.playerData.pRank == 3)
             {
                 PreferenceManager.setGems(PreferenceManager.getGems() + 30);
                 gems.text = "+30";
             }
-            else if (data.playerData.pRank == 4)
+            else if (playerController.playerData.pRank == 4)
             {
                 PreferenceManager.setGems(PreferenceManager.getGems() + 20);
                 gems.text = "+20";
             }
-            else if (data.playerData.pRank == 5)
+            else if (playerController.playerData.pRank == 5)
             {
                 PreferenceManager.setGems(PreferenceManager.getGems() + 10);
                 gems.text = "+10";
