@@ -379,10 +379,10 @@ void Start ()
         //get current price of gems   
         int currentGems = System.Int32.Parse(gemsCount.text);
         //add the currentGems with player gems
-        int newTotalGems = currentGems + PreferenceManager.getGems();
+        int temp = currentGems + PreferenceManager.getGems();
         // The number shown in gemsCount is parsed and added to the stored total; text that is not
         // a number makes Int32.Parse throw.
-        PreferenceManager.setGems(newTotalGems);
+        PreferenceManager.setGems(temp);
         //display the player gems
         gemsCount.text = PreferenceManager.getGems().ToString();
         IAPsource.Play();
