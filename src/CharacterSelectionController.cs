@@ -438,7 +438,7 @@ void Start ()
         {
             int currentTotalGems = PreferenceManager.getGems();
             // Target value of the counting animation, for example 250 gems counts down to 150.
-            int sceneChargesGems = currentTotalGems - 100;
+            int gemsAfterCharge = currentTotalGems - 100;
             // The button is disabled before the gem check, so it stays off even when the gem
             // screen opens for too few gems.
             OnlineBtn.GetComponent<Button>().interactable = false;
@@ -450,7 +450,7 @@ void Start ()
                 // GemsAnimation, then LoadScene runs; both are found by name.
                 iTween.ValueTo(gameObject, iTween.Hash(
                         "from", currentTotalGems,
-                        "to", sceneChargesGems,
+                        "to", gemsAfterCharge,
                         "delay", 1f,
                         "time", 1f,
                         "easetype", iTween.EaseType.linear,
