@@ -336,9 +336,9 @@ public class MultiplayerUIController : MonoBehaviour
 
         // The prefab is looked up by name, so the character prefab must be loadable by that name
         // for PhotonNetwork.Instantiate.
-        GameObject p1 = PhotonNetwork.Instantiate(SingeltonBase<CharacterInfoManager>.Instance.characters[PreferenceManager.SelectedCharacter].Player.name, new Vector3(player.x_position, player.y_position, player.z_position), Quaternion.identity, 0);
+        GameObject spawnedPlayer = PhotonNetwork.Instantiate(SingeltonBase<CharacterInfoManager>.Instance.characters[PreferenceManager.SelectedCharacter].Player.name, new Vector3(player.x_position, player.y_position, player.z_position), Quaternion.identity, 0);
 
-        GameConstants.playerObj = p1;
+        GameConstants.playerObj = spawnedPlayer;
 
         // Helicopter players start frozen in the air by PlayerFallInEnvironment; others get the
         // fall alert and, 1 s later, a blast.
@@ -346,15 +346,15 @@ public class MultiplayerUIController : MonoBehaviour
         {
 
 
-            PhotonView p_view = p1.GetComponent<PhotonView>();
+            PhotonView p_view = spawnedPlayer.GetComponent<PhotonView>();
 
-            playerFallInEnvironment.playerObj = p1;
+            playerFallInEnvironment.playerObj = spawnedPlayer;
 
-            playerFallInEnvironment.playerControl = p1.GetComponent<PlayerMovementController>();
-            playerFallInEnvironment.movePlayerInAir = p1.GetComponent<MovePlayerInAir>();
-            playerFallInEnvironment.playerRigidBody = p1.GetComponent<Rigidbody>();
+            playerFallInEnvironment.playerControl = spawnedPlayer.GetComponent<PlayerMovementController>();
+            playerFallInEnvironment.movePlayerInAir = spawnedPlayer.GetComponent<MovePlayerInAir>();
+            playerFallInEnvironment.playerRigidBody = spawnedPlayer.GetComponent<Rigidbody>();
 
-            playerFallInEnvironment.playerAnimator = p1.GetComponent<Animator>();
+            playerFallInEnvironment.playerAnimator = spawnedPlayer.GetComponent<Animator>();
             playerFallInEnvironment.StopPlayerMovement();
 
 
@@ -365,10 +365,10 @@ public class MultiplayerUIController : MonoBehaviour
             if (PhotonNetwork.isMasterClient)
             {
 
-                string _d = JsonController.GetJSONFromObject(UnityEngine.Random.Range(0, 4).ToString());
+                string vaultIdJson = JsonController.GetJSONFromObject(UnityEngine.Random.Range(0, 4).ToString());
 
-                PhotonView pp_view = p1.GetComponent<PhotonView>();
-                pp_view.RPC("EnvironmentVaultEnable", PhotonTargets.AllBuffered, _d);
+                PhotonView pp_view = spawnedPlayer.GetComponent<PhotonView>();
+                pp_view.RPC("EnvironmentVaultEnable", PhotonTargets.AllBuffered, vaultIdJson);
             }
         }
         else
@@ -378,25 +378,25 @@ public class MultiplayerUIController : MonoBehaviour
 
         if (!GameConstants.isOffLineMode)
         {
-            FindObjectOfType<TouchController>().player = p1;
+            FindObjectOfType<TouchController>().player = spawnedPlayer;
         }
 
-        p1.GetComponent<PlayerController>().SetPlayer(player);
-        p1.GetComponent<PlayerController>().SetPlayerTexture();
-        PlayerBehaviorController pb = p1.GetComponent<PlayerBehaviorController>();
-        if (pb)
+        spawnedPlayer.GetComponent<PlayerController>().SetPlayer(player);
+        spawnedPlayer.GetComponent<PlayerController>().SetPlayerTexture();
+        PlayerBehaviorController behaviorController = spawnedPlayer.GetComponent<PlayerBehaviorController>();
+        if (behaviorController)
         {
-            pb.setPlayerBehavior();
-            pb.setDefaultBehavior();
+            behaviorController.setPlayerBehavior();
+            behaviorController.setDefaultBehavior();
         }
-        miniMap.m_Target = p1;
+        miniMap.m_Target = spawnedPlayer;
         miniMapUI.SetActive(true);
 
         SmoothFollow2 smoothFollow = PlayerWithCamGO.GetComponentInChildren<SmoothFollow2>();
 
         if (smoothFollow)
         {
-            smoothFollow.target = p1.transform;
+            smoothFollow.target = spawnedPlayer.transform;
         }
         PhotonListContainer pListContainer = FindObjectOfType<PhotonListContainer>();
         if (pListContainer)
@@ -512,7 +512,7 @@ public class MultiplayerUIController : MonoBehaviour
 
 
             // The match always uses the first gameplay spawn point.
-            int randomPos = 0;
+            int spawnIndex = 0;
 
 
             string _pName = string.Empty;
@@ -524,7 +524,7 @@ public class MultiplayerUIController : MonoBehaviour
             }
             playerName.text = _pName;
 
-            PlayerInfo _playerInfo = new PlayerInfo(_pName, p_pointsGamePlay.points[randomPos].position.x, p_pointsGamePlay.points[randomPos].position.y, p_pointsGamePlay.points[randomPos].position.z, randomPos, PreferenceManager.SelectedCharacter, SingeltonBase<CharacterInfoManager>.Instance.characters[PreferenceManager.SelectedCharacter].specialAbilityType);
+            PlayerInfo _playerInfo = new PlayerInfo(_pName, p_pointsGamePlay.points[spawnIndex].position.x, p_pointsGamePlay.points[spawnIndex].position.y, p_pointsGamePlay.points[spawnIndex].position.z, spawnIndex, PreferenceManager.SelectedCharacter, SingeltonBase<CharacterInfoManager>.Instance.characters[PreferenceManager.SelectedCharacter].specialAbilityType);
             _playerInfo.isSandBoxPl = false;
 
             InstantiatePhotonObject(_playerInfo, true);
