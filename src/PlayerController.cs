@@ -139,12 +139,12 @@ public class PlayerController : MonoBehaviour
             case CharacterInfo.SpecialAbility.NONE:
                 break;
             case CharacterInfo.SpecialAbility.HEALTHBONUS:
-                int h = this.gameObject.GetComponent<JalriTec.Stats>().health;
-                this.gameObject.GetComponent<JalriTec.Stats>().health += h;
+                int baseHealth = this.gameObject.GetComponent<JalriTec.Stats>().health;
+                this.gameObject.GetComponent<JalriTec.Stats>().health += baseHealth;
                 break;
             case CharacterInfo.SpecialAbility.DAMAGEBONUS:
-                int d = this.gameObject.GetComponent<JalriTec.Stats>().damage;
-                this.gameObject.GetComponent<JalriTec.Stats>().damage += d;
+                int baseDamage = this.gameObject.GetComponent<JalriTec.Stats>().damage;
+                this.gameObject.GetComponent<JalriTec.Stats>().damage += baseDamage;
                 break;
             case CharacterInfo.SpecialAbility.FLASHPUNCH:
                 this.gameObject.GetComponent<PlayerAnimatorController>().normalRangeCollider.SetActive(false);
@@ -272,11 +272,11 @@ public class PlayerController : MonoBehaviour
             weaponsList.Add(wInfo);
         }
     }
-    public void ConvertToListPos(string name)
+    public void ConvertToListPos(string positions)
     {
         // Each Vector3 text ends at ')'. The piece after the last one pairs with the empty name that
         // ConvertToList makes after the last comma, so PosList keeps step with weaponsList.
-        foreach (string wPos in name.Split(')'))
+        foreach (string wPos in positions.Split(')'))
         {
             string[] xyz = wPos.TrimStart(',', '(').Split(',');
             PosList.Add(xyz.Length < 3 ? Vector3.zero : new Vector3(float.Parse(xyz[0], CultureInfo.InvariantCulture),
@@ -566,18 +566,18 @@ public class PlayerController : MonoBehaviour
     void EnvironmentVaultEnable(string data)
     {
         int id = Convert.ToInt32(JsonController.GetValueFromJSON<string>(data));
-        VaultController cont = FindObjectOfType<VaultController>();
-        cont.VaultOn(id);
+        VaultController vault = FindObjectOfType<VaultController>();
+        vault.VaultOn(id);
     }
     #endregion
     //When this gameObject is destroyed as the player has just left the game
     void OnDestroy()
     {
         miniMapItem.HideItem();
-        JalriTec.HealthUI temp_UI = this.GetComponent<JalriTec.HealthUI>();
-        if(temp_UI && temp_UI.m_Image != null)
+        JalriTec.HealthUI healthUI = this.GetComponent<JalriTec.HealthUI>();
+        if(healthUI && healthUI.m_Image != null)
         {
-            temp_UI.m_Image.gameObject.SetActive(false);
+            healthUI.m_Image.gameObject.SetActive(false);
         }
 
         if (!AmIDead && PhotonNetwork.isMasterClient)
