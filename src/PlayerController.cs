@@ -198,15 +198,13 @@ public class PlayerController : MonoBehaviour
     {
         miniMapItem.HideItem();
         miniMapItem.DestroyItem(true);
-        string data = killerName;
-        p_view.RPC("GameEndWhenBotKillPlayer", PhotonTargets.AllViaServer, data);
+        p_view.RPC("GameEndWhenBotKillPlayer", PhotonTargets.AllViaServer, killerName);
     }
     void GameEndCall()
     {
         miniMapItem.HideItem();
         miniMapItem.DestroyItem(true);
-        string data = killerName;
-        p_view.RPC("GameEnd", PhotonTargets.AllViaServer, data);
+        p_view.RPC("GameEnd", PhotonTargets.AllViaServer, killerName);
     }
     #endregion
 
