@@ -19,13 +19,13 @@ public class PhotonListContainer : MonoBehaviour {
 		GameObject[] playerGameObjects = GameObject.FindGameObjectsWithTag ("Player");
 		foreach (GameObject p in playerGameObjects) {
 			// Objects without a PhotonView add a null entry here.
-			PhotonView temp_p = p.GetComponent<PhotonView> ();
-			p_views.Add (temp_p);
+			PhotonView view = p.GetComponent<PhotonView> ();
+			p_views.Add (view);
 		}
 		GameObject[] NPCGameObjects = GameObject.FindGameObjectsWithTag ("NPC");
 		foreach (GameObject p in NPCGameObjects) {
-			PhotonView temp_p = p.GetComponent<PhotonView> ();
-			p_views.Add(temp_p);
+			PhotonView view = p.GetComponent<PhotonView> ();
+			p_views.Add(view);
 			p.GetComponent<bl_MiniMapItem>().SetIcon(marker);
 		}
 	}
@@ -50,10 +50,10 @@ public class PhotonListContainer : MonoBehaviour {
 			if(p_views[i].viewID.ToString()==p_viewId)
 			{
 				smoothFol.target = (p_views[i].gameObject).transform;
-				PlayerController temp_p = (p_views[i].gameObject).GetComponent<PlayerController>();
-				if(temp_p)
+				PlayerController controller = (p_views[i].gameObject).GetComponent<PlayerController>();
+				if(controller)
 				{
-					pName = temp_p.playerData.playerName;
+					pName = controller.playerData.playerName;
 				}
 			}
 		}
