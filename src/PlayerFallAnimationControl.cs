@@ -9,7 +9,7 @@ public class PlayerFallAnimationControl : MonoBehaviour {
 	public GameObject parachute;
 	public GameObject clouds;
 	public AudioSource jumpSound;
-	bool value=true;
+	bool isFirstJump=true;
 	public GameObject arrow;
 
 	// Use this for initialization
@@ -37,12 +37,12 @@ public class PlayerFallAnimationControl : MonoBehaviour {
 	}
 
 	public void PlayJumpSound(){
-		// value makes this run only once, and later calls do nothing.
-		if(value){
+		// isFirstJump makes this run only once, and later calls do nothing.
+		if(isFirstJump){
 			arrow.SetActive(false);
 			clouds.SetActive(true);
 			jumpSound.Play();
-			value=false;
+			isFirstJump=false;
 		}
 		else{
 			return;
