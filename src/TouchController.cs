@@ -41,7 +41,7 @@ public class TouchController : MonoBehaviour {
             }
             Vector3 euler = this.player.transform.eulerAngles;
             // Eases toward the drag offset, then adds a fixed 3 degree step in the drag direction.
-            this.player.transform.rotation = Quaternion.Lerp(this.player.transform.rotation, Quaternion.Euler(euler.x, euler.y + gesture.DeltaMove.x, euler.z), Time.fixedDeltaTime * 10f);
+            this.player.transform.rotation = Quaternion.Lerp(this.player.transform.rotation, Quaternion.Euler(euler.x, euler.y + gesture.DeltaMove.x, euler.z), Time.fixedDeltaTime * swipeOffSet);
             if(gesture.DeltaMove.x > 0f)
             {
                 this.player.transform.Rotate(Vector3.up * 3f);
