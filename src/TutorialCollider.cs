@@ -61,7 +61,7 @@ public class TutorialCollider : MonoBehaviour
                     Invoke("DisablePlayer", 1);
                 }
             }
-            if (GameConstants.selectedLevel == 2)
+            if (GameConstants.selectedLevel == GameConstants.punchTutorial)
             {
                 // At two enemies alive the first punch prompt shows, and at one the second.
                 if (GameConstants.aliveCount == 2)

@@ -33,14 +33,14 @@ public class TutorialScript : MonoBehaviour
             Tutorial1Text();
         }
         // punch tutorial
-        if(GameConstants.selectedLevel == 2)
+        if(GameConstants.selectedLevel == GameConstants.punchTutorial)
         {
             PunchBtn.SetActive(true);
             tutorialText.transform.parent.gameObject.SetActive(true);
             tutorialText.text = "Tap punch button to knock down enemy";
         }
         // firing tutorial
-        if(GameConstants.selectedLevel == 4)
+        if(GameConstants.selectedLevel == GameConstants.firingTutorial)
         {
             tutorialText.transform.parent.gameObject.SetActive(true);
             tutorialText.text = "Pick up gun";
