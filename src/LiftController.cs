@@ -20,11 +20,11 @@ public class LiftController : MonoBehaviour {
 	public GameObject parent;
 	public BoxCollider liftCloseCollider;
 	public BoxCollider doorCloseCol;
-	private GameObject enemy;
+	private GameObject npcRider;
 	public AudioSource liftUp;
 	public AudioSource LiftOpen;
 	public AudioSource LiftClose;
-	bool flag=true;
+	bool riderInside=true;
 
 	// Use this for initialization
 	void Start () {
@@ -84,15 +84,15 @@ public class LiftController : MonoBehaviour {
 	}
 
 	public void OnTriggerEnter(Collider col){
-		// flag marks something inside, and setUpBtns acts only while it is true.
-		flag=true;
+		// riderInside marks something inside, and setUpBtns acts only while it is true.
+		riderInside=true;
 		if(col.gameObject.tag.Equals("Player") || col.gameObject.tag.Equals("NPC")){
 			col.gameObject.GetComponent<PlayerLiftController>().Lift=gameObject;
 			PlayerRigidBody = col.gameObject.GetComponent<Rigidbody>();
-			enemy=null;
+			npcRider=null;
 			// An NPC rider hides the buttons and makes setUpBtns return early.
 			if(col.gameObject.tag.Equals("NPC")){
-				enemy=col.gameObject;
+				npcRider=col.gameObject;
 				upBtn.SetActive(false);
 				downBtn.SetActive(false);
 			}
@@ -110,7 +110,7 @@ public class LiftController : MonoBehaviour {
         {
             upBtn.SetActive(false);
             downBtn.SetActive(false);
-            flag = false;
+            riderInside = false;
         }
     }
 
@@ -147,10 +147,10 @@ public class LiftController : MonoBehaviour {
 	}
 
 	public void setUpBtns(){
-		if(flag){
+		if(riderInside){
 			// The buttons stay hidden while the last rider to enter is an NPC that still carries the
 			// NPC tag.
-			if(enemy!=null && enemy.gameObject.tag.Equals("NPC")){
+			if(npcRider!=null && npcRider.gameObject.tag.Equals("NPC")){
 				return;
 			}
 			// The bottom floor offers only up, the top floor only down, and middle floors both.
