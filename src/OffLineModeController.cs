@@ -8,7 +8,7 @@ public class OffLineModeController : MonoBehaviour
 
 	public PlayerInputController playerInputController;
 	public Text enemyCount, killCount;
-	bool flag = true;
+	bool matchRunning = true;
 	// Use this for initialization
 	IEnumerator Start()
 	{
@@ -33,7 +33,7 @@ public class OffLineModeController : MonoBehaviour
 	IEnumerator UpdateDelay()
 	{
 		yield return new WaitForEndOfFrame();
-		while (flag)
+		while (matchRunning)
 		{
 			yield return new WaitForSeconds(1);
 			enemyCount.text = GameConstants.aliveCount.ToString();
@@ -48,7 +48,7 @@ public class OffLineModeController : MonoBehaviour
 				menu.hud.SetActive(false);
 				menu.GameComplete();
 				// Clearing the flag stops the loop so GameComplete is called only once.
-				flag = false;
+				matchRunning = false;
 			}
 		}
 	}
