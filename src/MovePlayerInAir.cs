@@ -20,12 +20,12 @@ public class MovePlayerInAir : MonoBehaviour {
 		joystickY=inputController.GetAxis("Vertical");
 
 		// Takes the raw quaternion x, y and z components, not Euler angles.
-		Vector3 bird = new Vector3(transform.rotation.x,transform.rotation.y,transform.rotation.z);
+		Vector3 rotationXyz = new Vector3(transform.rotation.x,transform.rotation.y,transform.rotation.z);
 
-		Vector3 action = bird -  new Vector3(joystickX,0,joystickY);
+		Vector3 force = rotationXyz -  new Vector3(joystickX,0,joystickY);
 
 		// Input is subtracted, so pushing forward pushes toward negative z.
-		playerRigidBody.AddForce(action*500);
+		playerRigidBody.AddForce(force*500);
 
 	}
 }
