@@ -167,8 +167,8 @@ public class LevelController : MonoBehaviour
 		if (FindObjectOfType<InventoryButtonData> () != null) {
 			FindObjectOfType<InventoryButtonData> ().gunInventory = mainMenuManager.gunController;	
 		}
-		Quaternion r = levelDef.player.transform.rotation;
-		follow.transform.rotation = r;
+		Quaternion spawnRotation = levelDef.player.transform.rotation;
+		follow.transform.rotation = spawnRotation;
 		EnableEnemies();
 		StartCoroutine(EnableTimer());
 		// Movement starts two seconds after the level is enabled, giving the entry sound time to
@@ -213,12 +213,12 @@ public class LevelController : MonoBehaviour
 	{
 		int rand = Random.Range(0, playerProgressiveLevelPos.points.Length);
 		float y = Random.Range(0, 360);
-		Quaternion r = playerProgressiveLevelPos.points[rand].localRotation;
-		// Assigning to r.y changes a raw quaternion component, but only the value is reused, as a
+		Quaternion rotation = playerProgressiveLevelPos.points[rand].localRotation;
+		// Assigning to rotation.y changes a raw quaternion component, but only the value is reused, as a
 		// Euler yaw between 0 and 359.
-		r.y = y;
+		rotation.y = y;
 		playerInScene = Instantiate(SingeltonBase<CharacterInfoManager>.Instance.characters[PreferenceManager.SelectedCharacter].Player,
-			playerProgressiveLevelPos.points[rand].position, Quaternion.Euler(0, r.y, 0)) as GameObject;
+			playerProgressiveLevelPos.points[rand].position, Quaternion.Euler(0, rotation.y, 0)) as GameObject;
 		miniMap.SetTarget (playerInScene);
 		SetPlayerData(playerInScene, true);
 	}
@@ -231,9 +231,9 @@ public class LevelController : MonoBehaviour
 		camFollow.target = player.transform;
 		playerInputController = player.GetComponent<PlayerInputController>();
 		playerHealth = player.GetComponent<JalriTec.Stats>();
-		foreach(SkinnedMeshRenderer tempRenderer in playerController.mainMeshRederer)
+		foreach(SkinnedMeshRenderer meshRenderer in playerController.mainMeshRederer)
 		{
-			tempRenderer.material = SingeltonBase<CharacterInfoManager>.Instance.characters[PreferenceManager.SelectedCharacter].p_material;
+			meshRenderer.material = SingeltonBase<CharacterInfoManager>.Instance.characters[PreferenceManager.SelectedCharacter].p_material;
 		}
 		if (isInfinite)
 		{
@@ -278,22 +278,22 @@ public class LevelController : MonoBehaviour
 			int rand = Random.Range(0, enemiesProgressiveLevelPos.points.Length);
 			float y = Random.Range(0, 360);
 			Quaternion r = enemiesProgressiveLevelPos.points[rand].localRotation;
-			GameObject p;
+			GameObject enemy;
 			// Two out of five draws use spawnEnemy and the rest use spawnEnemy2. The Y angle drawn
 			// just above is not used, since spawns get identity rotation.
 			if (Random.Range(0, 5) < 2)
 			{
-				p = Instantiate(spawnEnemy, enemiesProgressiveLevelPos.points[rand].position, Quaternion.identity) as GameObject;
+				enemy = Instantiate(spawnEnemy, enemiesProgressiveLevelPos.points[rand].position, Quaternion.identity) as GameObject;
 			}
 			else
 			{
-				p = Instantiate(spawnEnemy2, enemiesProgressiveLevelPos.points[rand].position, Quaternion.identity) as GameObject;
+				enemy = Instantiate(spawnEnemy2, enemiesProgressiveLevelPos.points[rand].position, Quaternion.identity) as GameObject;
 			}
-			p.GetComponent<JalriTec.Stats>().health += healthIncrease;
+			enemy.GetComponent<JalriTec.Stats>().health += healthIncrease;
 			// Damage rises by one for each +10 of health.
-			p.GetComponent<JalriTec.Stats>().damage += (healthIncrease / 10);
-			p.GetComponent<bl_MiniMapItem>().enabled = true;
-			p.GetComponent<AiController>().mapItem = p.GetComponent<bl_MiniMapItem>();
+			enemy.GetComponent<JalriTec.Stats>().damage += (healthIncrease / 10);
+			enemy.GetComponent<bl_MiniMapItem>().enabled = true;
+			enemy.GetComponent<AiController>().mapItem = enemy.GetComponent<bl_MiniMapItem>();
 		}
 	}
 
