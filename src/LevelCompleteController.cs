@@ -260,10 +260,10 @@ public class LevelCompleteController : MonoBehaviour {
 
     public void DeatroyHealthBars()
     {
-        GameObject[] Healthbars = GameObject.FindGameObjectsWithTag("HealthBars");
-        foreach(GameObject HB in Healthbars)
+        GameObject[] healthBars = GameObject.FindGameObjectsWithTag("HealthBars");
+        foreach(GameObject healthBar in healthBars)
         {
-            Destroy(HB);
+            Destroy(healthBar);
         }
     }
 

@@ -20,9 +20,9 @@ public class LevelSelectionController : MonoBehaviour
 	void Start ()
     {
         // Past the last button (endless levels played), every button is unlocked.
-        int n = Mathf.Min(PreferenceManager.getLevelsPlayed(), lockBtn.Length - 1);
+        int lastUnlocked = Mathf.Min(PreferenceManager.getLevelsPlayed(), lockBtn.Length - 1);
         // Starts at 1, so level 1 at index 0 is never unlocked here.
-        for(int i=1; i<=n;i++)
+        for(int i=1; i<=lastUnlocked;i++)
         {
             lockBtn[i].SetActive(false);
             lvlNum[i].SetActive(true);
@@ -31,7 +31,7 @@ public class LevelSelectionController : MonoBehaviour
 
         // Highlights the button at the played count, which is the next level after the last one
         // played.
-        lockBtn[n].GetComponentInParent<Image>().sprite = selectedSprit;
+        lockBtn[lastUnlocked].GetComponentInParent<Image>().sprite = selectedSprit;
 
         // Infinite mode unlocks after 10 levels played.
         if(PreferenceManager.getLevelsPlayed()>=10)
