@@ -218,7 +218,7 @@ public class LevelController : MonoBehaviour
 		// Euler yaw between 0 and 359.
 		rotation.y = y;
 		playerInScene = Instantiate(SingeltonBase<CharacterInfoManager>.Instance.characters[PreferenceManager.SelectedCharacter].Player,
-			playerProgressiveLevelPos.points[rand].position, Quaternion.Euler(0, rotation.y, 0)) as GameObject;
+			playerProgressiveLevelPos.points[rand].position, Quaternion.Euler(0, rotation.y, 0));
 		miniMap.SetTarget (playerInScene);
 		SetPlayerData(playerInScene, true);
 	}
@@ -283,11 +283,11 @@ public class LevelController : MonoBehaviour
 			// just above is not used, since spawns get identity rotation.
 			if (Random.Range(0, 5) < 2)
 			{
-				enemy = Instantiate(spawnEnemy, enemiesProgressiveLevelPos.points[rand].position, Quaternion.identity) as GameObject;
+				enemy = Instantiate(spawnEnemy, enemiesProgressiveLevelPos.points[rand].position, Quaternion.identity);
 			}
 			else
 			{
-				enemy = Instantiate(spawnEnemy2, enemiesProgressiveLevelPos.points[rand].position, Quaternion.identity) as GameObject;
+				enemy = Instantiate(spawnEnemy2, enemiesProgressiveLevelPos.points[rand].position, Quaternion.identity);
 			}
 			enemy.GetComponent<JalriTec.Stats>().health += healthIncrease;
 			// Damage rises by one for each +10 of health.
