@@ -51,17 +51,17 @@ namespace JalriTec
 
         bool createUI()
         {
-            GameObject obj = (GameObject)Instantiate(Resources.Load("HealthUI"));
-            if (!obj)
+            GameObject healthBar = (GameObject)Instantiate(Resources.Load("HealthUI"));
+            if (!healthBar)
             {
                 Debug.LogError("cannot find object 'Resources/HealthUI' -  < " + ToString() + ">");
             }
 
-            m_Image = obj.GetComponent<Image>();
+            m_Image = healthBar.GetComponent<Image>();
             // The prefab's first child must hold the fill Image that FixedUpdate scales and
             // recolours.
-            GameObject c = m_Image.gameObject.transform.GetChild(0).gameObject;
-            childImage = c.GetComponent<Image>();
+            GameObject fill = m_Image.gameObject.transform.GetChild(0).gameObject;
+            childImage = fill.GetComponent<Image>();
             if (!m_Image)
             {
                 Debug.LogError("cannot find component 'UnityEngine.UI.Image' -  < " + ToString() + ">");
