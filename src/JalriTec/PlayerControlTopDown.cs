@@ -207,10 +207,10 @@ namespace JalriTec
 
 					Vector3 targetPoint = hit.point;
 
-					NavMeshHit hit2;
+					NavMeshHit navMeshHit;
 
-					if (NavMesh.SamplePosition (hit.point, out hit2, System.Single.MaxValue, NavMesh.AllAreas)) {
-						targetPoint = hit2.position;
+					if (NavMesh.SamplePosition (hit.point, out navMeshHit, System.Single.MaxValue, NavMesh.AllAreas)) {
+						targetPoint = navMeshHit.position;
 					}
 
 					direction2cursor = targetPoint - this.transform.position;
@@ -650,9 +650,9 @@ namespace JalriTec
 			if (m_Equipment) {
 
 				// Previous equipment is dropped one unit to the player's right.
-				Vector3 bottom = transform.position + transform.right;
+				Vector3 dropPosition = transform.position + transform.right;
 
-				m_Equipment.drop (bottom);
+				m_Equipment.drop (dropPosition);
 
 			}
 
@@ -863,14 +863,14 @@ namespace JalriTec
 				
 				m_PrevAttackDirection = m_AttackDirection;
 				
-				bool currentState = m_Player.animator.GetCurrentAnimatorStateInfo (0).IsName ("AttackCombo");
+				bool inComboState = m_Player.animator.GetCurrentAnimatorStateInfo (0).IsName ("AttackCombo");
 				
 				
 				
 				// A new combo starts only when none is flagged, Attack1Bool is off and the
 				// AttackCombo state is not playing. Any other click just keeps the running combo
 				// alive.
-				if (m_Attack_combo_started == false && inAttack == false && currentState == false) {
+				if (m_Attack_combo_started == false && inAttack == false && inComboState == false) {
 					
 					ICharacterProperties last = m_PrimaryTargetNPC;
 					
@@ -1056,9 +1056,9 @@ namespace JalriTec
 					
 					// This is the plain distance, not squared, so it compares directly with
 					// reachDist.
-					float sqr_dist = local_point.magnitude;
+					float distance = local_point.magnitude;
 					
-					if (reachDist < sqr_dist) {
+					if (reachDist < distance) {
 						continue;
 					}
 					
@@ -1203,9 +1203,9 @@ namespace JalriTec
 						
 						Vector3 local_point = script.position - this.transform.position;
 						
-						float sqr_dist = local_point.magnitude;
+						float distance = local_point.magnitude;
 						
-						if (reachDist < sqr_dist) {
+						if (reachDist < distance) {
 							continue;
 						}
 						

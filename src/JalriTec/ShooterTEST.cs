@@ -266,11 +266,11 @@ namespace JalriTec
             // The look-at point is 100 units along the camera forward, turned by
             // additionalYrotation. For example, 10 swings it 10 degrees about the character's up
             // axis.
-            Quaternion qq = Quaternion.AngleAxis(additionalYrotation, transform.up);
-            Vector3 upVector = Camera.main.transform.forward * 100.0f;
-            upVector = qq * upVector;
+            Quaternion yawTurn = Quaternion.AngleAxis(additionalYrotation, transform.up);
+            Vector3 lookOffset = Camera.main.transform.forward * 100.0f;
+            lookOffset = yawTurn * lookOffset;
 
-            Vector3 point = Camera.main.transform.position + upVector;
+            Vector3 point = Camera.main.transform.position + lookOffset;
 
             // Look-at weight 1, body 1.5, head 0.15, eyes 0. Clamp 0 leaves the look-at
             // unrestrained.
