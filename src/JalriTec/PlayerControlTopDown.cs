@@ -398,7 +398,7 @@ namespace JalriTec
 
 			m_Materials = m_Player.character.physicsMaterials;
 			
-			AudioManagerGAME audioMan = m_Player.character.audioManager as AudioManagerGAME;
+			AudioManagerGAME audioMan = m_Player.character.audioManager;
 			
 			if (! audioMan) {
 				
@@ -670,7 +670,7 @@ namespace JalriTec
 				m_Player.animator.runtimeAnimatorController = m_Equipment.controller;
 			}
 
-			AudioManagerGAME audioMan = m_Player.character.audioManager as AudioManagerGAME;
+			AudioManagerGAME audioMan = m_Player.character.audioManager;
 
 			audioMan.attack1Sounds = eq.attackSounds;
 
