@@ -273,9 +273,7 @@ namespace JalriTec
             Vector3 pt1 = trigger.position - (trigger.right * hwidth);
             Vector3 pt2 = trigger.position + (trigger.right * hwidth);
 
-            Vector3 closestPt = MathUtils.GetClosestPoint2Line(pt1, pt2, ref toPoint);
-
-            return closestPt;
+            return MathUtils.GetClosestPoint2Line(pt1, pt2, ref toPoint);
         }
 
         //--------------------------------------------
