@@ -1,4 +1,4 @@
-// The rules the combat jobs rest on that the scene tests do not reach, through the game's scripts: the
+// The combat rules that the scene tests do not reach, through the game's scripts: the
 // online health kit's healing (InventoryGunController.increaseHealth) and the HashIDs weapon selectors
 // against PlayerAnimatorController.onFire.
 using System;

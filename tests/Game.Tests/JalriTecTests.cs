@@ -1,4 +1,4 @@
-// The character kit's own jobs, through its example scene as the host drives it: the top-down melee player,
+// The character kit's own parts, through its example scene as the host drives it: the top-down melee player,
 // the test drivers, the jump-over trigger, the equipment pick-up and the take-hit flag.
 using System.Globalization;
 using System.Linq;

@@ -39,7 +39,7 @@ public abstract class MenuTest : GameTest
 public class MenuTests : MenuTest
 {
     [Fact]
-    public void J2_EachScreenOpensOverTheLastAndBackReopensTheOneBelow()
+    public void EachScreenOpensOverTheLastAndBackReopensTheOneBelow()
     {
         Open();
         Assert.Equal(new[] { "CharacterSelection" }, Menus());
@@ -58,7 +58,7 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void J3_FirstRunGivesFiveHundredGemsAndALaterStartKeepsTheCount()
+    public void FirstRunGivesFiveHundredGemsAndALaterStartKeepsTheCount()
     {
         Open();
         Assert.Equal(500, PlayerPrefs.GetInt("TotalGems"));
@@ -71,7 +71,7 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void J4_PickingALevelStopsTheMusicAndOnlyAnOpenLevelLoads()
+    public void PickingALevelStopsTheMusicAndOnlyAnOpenLevelLoads()
     {
         Scene("TutorialMode");
         PlayerPrefs.SetInt("LevelsPlayed", 1);
@@ -89,7 +89,7 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void J6_MainMenuPlayGoesToTheTutorialUntilFiveLevelsArePlayed()
+    public void MainMenuPlayGoesToTheTutorialUntilFiveLevelsArePlayed()
     {
         Scene("TutorialMode");
         Open();
@@ -108,7 +108,7 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void J7_RateUsOpensTheStorePageAndEveryAnswerGoesBack()
+    public void RateUsOpensTheStorePageAndEveryAnswerGoesBack()
     {
         Open();
         Tap("RateUsBtn");
@@ -124,7 +124,7 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void J8_KillsUnlockTheirCharactersAndTheScreenOpensOnTheSelection()
+    public void KillsUnlockTheirCharactersAndTheScreenOpensOnTheSelection()
     {
         PlayerPrefs.SetInt("TotalKills", 25);
         PlayerPrefs.SetInt("SelectedCharacter", 2);
@@ -141,7 +141,7 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void J9_ButtonsAndSwipesBrowseTheCharacters()
+    public void ButtonsAndSwipesBrowseTheCharacters()
     {
         Open();
         Tap("NextBtn");
@@ -164,7 +164,7 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void J10_OnlyAnUnlockedCharacterCanBeSelected()
+    public void OnlyAnUnlockedCharacterCanBeSelected()
     {
         PlayerPrefs.SetInt("TotalKills", 10);
         Open();
@@ -181,7 +181,7 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void J11_AnOnlineMatchCostsAHundredGemsThenLoadsPhoton()
+    public void AnOnlineMatchCostsAHundredGemsThenLoadsPhoton()
     {
         Scene("Photon");
         PreferenceManager.setIsOnlineMode();
@@ -196,7 +196,7 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void J11_WithoutOnlineModeOrGemsTheMatchDoesNotStart()
+    public void WithoutOnlineModeOrGemsTheMatchDoesNotStart()
     {
         Scene("Photon");
         Open();
@@ -218,7 +218,7 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void J12_AFirstOfflineGameStartsTheFirstTutorialLevel()
+    public void AFirstOfflineGameStartsTheFirstTutorialLevel()
     {
         Scene("TutorialMode");
         Open();
@@ -230,7 +230,7 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void J13_TheGemsPanelSlidesInAndOutBattleOpensModeSelectionAndBackGoesBack()
+    public void TheGemsPanelSlidesInAndOutBattleOpensModeSelectionAndBackGoesBack()
     {
         Open();
         Tap("GemsBtn");
@@ -254,7 +254,7 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void J14_CancelOnThePopUpSlidesItAwayAndStopsTheMusic()
+    public void CancelOnThePopUpSlidesItAwayAndStopsTheMusic()
     {
         Open();
         Load(MenuManager.MenuStates.MAINMENU);
@@ -266,7 +266,7 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void J15_ContinueOnThePopUpBringsTheMusicBackThreeSecondsLater()
+    public void ContinueOnThePopUpBringsTheMusicBackThreeSecondsLater()
     {
         Open();
         Manager.stopBgSound();
@@ -279,7 +279,7 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void J16_AnOfflineVictoryOpensTheResultScreen()
+    public void AnOfflineVictoryOpensTheResultScreen()
     {
         GameConstants.isOffLineMode = true;
         Open();
@@ -290,7 +290,7 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void J17_MenuOnTheResultScreenReloadsTheMenuScene()
+    public void MenuOnTheResultScreenReloadsTheMenuScene()
     {
         GameConstants.isOffLineMode = true;
         Open();
@@ -310,7 +310,7 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void J18_TheErrorScreenRunsItsCancelOnce()
+    public void TheErrorScreenRunsItsCancelOnce()
     {
         var screen = new GameObject("ErrorScreen").AddComponent<ErrorScreenHandler>();
         TextMesh text = screen.gameObject.AddComponent<TextMesh>();
@@ -324,7 +324,7 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
-    public void J19_TheManagersOfTheFirstSceneAreKeptAcrossScenes()
+    public void TheManagersOfTheFirstSceneAreKeptAcrossScenes()
     {
         Scene("Photon");
         Open();

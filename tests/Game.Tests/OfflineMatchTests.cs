@@ -1,4 +1,4 @@
-// The offline match against ten bots (J47) and an offline enemy's death (J48), through the scenes as the
+// The offline match against ten bots and an offline enemy's death, through the scenes as the
 // host builds them, driven as a player would.
 using System.Linq;
 using UnityEngine;
@@ -7,7 +7,7 @@ using Xunit;
 public class OfflineMatchTests : BattleTest
 {
     [Fact]
-    public void J47_KnockingDownAllTenBotsWinsTheOfflineMatch()
+    public void KnockingDownAllTenBotsWinsTheOfflineMatch()
     {
         Engine.LoadScene("OffLineMode");
         PlayerController player = Find("Player(Clone)").GetComponent<PlayerController>();
@@ -30,7 +30,7 @@ public class OfflineMatchTests : BattleTest
     }
 
     [Fact]
-    public void J16_LeavingTheOfflineMatchFillsTheFailedScreenWhoseButtonsLeadOn()
+    public void LeavingTheOfflineMatchFillsTheFailedScreenWhoseButtonsLeadOn()
     {
         Engine.LoadScene("OffLineMode");
         Run("wait 2.1");
@@ -44,7 +44,7 @@ public class OfflineMatchTests : BattleTest
     }
 
     [Fact]
-    public void J48_AKnockedDownEnemyCountsOnceAndIsGoneTwoSecondsLater()
+    public void AKnockedDownEnemyCountsOnceAndIsGoneTwoSecondsLater()
     {
         Level(3);
         Run("wait 2");

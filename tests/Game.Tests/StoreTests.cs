@@ -27,7 +27,7 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
-    public void J5_TheRewardScreenShowsTheVideosGemsUntilThanks()
+    public void TheRewardScreenShowsTheVideosGemsUntilThanks()
     {
         Open();
         Tap("GemsBtn");
@@ -40,7 +40,7 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
-    public void J20_BillingStartsOnceAndRestoresThePurchasesItOwns()
+    public void BillingStartsOnceAndRestoresThePurchasesItOwns()
     {
         string start = Log(Open);
         Assert.Contains("InAppHandler: billingSupportedEvent", start);
@@ -51,7 +51,7 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
-    public void J21_APaidGemPurchaseIsRefusedByTheServerAndGrantsNothing()
+    public void APaidGemPurchaseIsRefusedByTheServerAndGrantsNothing()
     {
         Open();
         Tap("GemsBtn");
@@ -72,7 +72,7 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
-    public void J22_AnUnpaidCharacterPurchaseLeavesItLocked()
+    public void AnUnpaidCharacterPurchaseLeavesItLocked()
     {
         Open();
         Commands.Pointer("PlayerTouch", true);
@@ -85,7 +85,7 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
-    public void J23_EachUnpaidGemPurchaseFailsOnceAlsoInAMenuOpenedAgain()
+    public void EachUnpaidGemPurchaseFailsOnceAlsoInAMenuOpenedAgain()
     {
         Open();
         Open();
@@ -98,7 +98,7 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
-    public void J24_AWatchedVideoUnlocksAndSelectsTheCharacterOnceAnAdIsLoaded()
+    public void AWatchedVideoUnlocksAndSelectsTheCharacterOnceAnAdIsLoaded()
     {
         Open();
         Tap("NextBtn");
@@ -115,7 +115,7 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
-    public void J25_AWatchedVideoGivesAHundredGemsOnceAnAdIsLoaded()
+    public void AWatchedVideoGivesAHundredGemsOnceAnAdIsLoaded()
     {
         Open();
         Tap("GemsBtn");
@@ -134,7 +134,7 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
-    public void J25_OnTheModeScreenAVideoGivesAHundredGemsAndThePanelSlidesOut()
+    public void OnTheModeScreenAVideoGivesAHundredGemsAndThePanelSlidesOut()
     {
         Open();
         PreferenceManager.setGems(50);
@@ -149,7 +149,7 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
-    public void J26_TheBattlesInterstitialShowsShortlyAfterTheResultScreen()
+    public void TheBattlesInterstitialShowsShortlyAfterTheResultScreen()
     {
         GameConstants.isOffLineMode = true;
         Open();
@@ -162,7 +162,7 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
-    public void J27_TheDemosRewardedVideoPaysOnlyOnceLoadedAndItsLevelAdsReachTheGamesPlacements()
+    public void TheDemosRewardedVideoPaysOnlyOnceLoadedAndItsLevelAdsReachTheGamesPlacements()
     {
         Commands.Run("load TapdaqDemo");
         Tap("ShowRewardedVideoBtn");
@@ -178,7 +178,7 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
-    public void J28_TheLeaderboardFillsThePlayersRowWithHisBestScore()
+    public void TheLeaderboardFillsThePlayersRowWithHisBestScore()
     {
         Open();
         SingeltonBase<LeaderBoardManager>.Instance.OnAddScoreToLeaderBorad(5000);
@@ -194,7 +194,7 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
-    public void J29_AnAchievementTypeAddsStepsToEachOfItsAchievements()
+    public void AnAchievementTypeAddsStepsToEachOfItsAchievements()
     {
         Open();
         SingeltonBase<AchievementsManager>.Instance.IncrementAchievement(AchievementInfo.AchievementType.DISTANCE, 30);
@@ -207,7 +207,7 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
-    public void J30_AnalyticsLogsEachUnlockOnceAndTheMenuSteps()
+    public void AnalyticsLogsEachUnlockOnceAndTheMenuSteps()
     {
         PlayerPrefs.SetInt("TotalKills", 10);
         Open();
@@ -220,7 +220,7 @@ public class StoreTests : MenuTest
     }
 
     [Fact]
-    public void J31_ServerRequestsCarryTheBuildAppAndPage()
+    public void ServerRequestsCarryTheBuildAppAndPage()
     {
         request login = RequestBuilder.GetLoginRequestObject();
         Assert.Equal("gw3d_login.aspx", login.call_params["PageName"]);

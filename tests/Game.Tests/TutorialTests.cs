@@ -1,4 +1,4 @@
-// The offline story levels and the tutorial (J32 to J46), through the "TutorialMode" scene as the host
+// The offline story levels and the tutorial, through the "TutorialMode" scene as the host
 // builds it, driven as a player would: taps, holds, the stick, and the trigger, collision and animation
 // messages that the engine would send.
 using System.Linq;
@@ -54,7 +54,7 @@ public abstract class BattleTest : GameTest
 public class TutorialTests : BattleTest
 {
     [Fact]
-    public void J32_TheLevelsPlayedAreOpenAndPickingOneStartsIt()
+    public void TheLevelsPlayedAreOpenAndPickingOneStartsIt()
     {
         PreferenceManager.setLevelsPlayed(2);
         Engine.LoadScene("Menu");
@@ -74,7 +74,7 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
-    public void J32_AfterAnEndlessLevelEveryLevelIsOpenAndEndlessStartsFromTheMenu()
+    public void AfterAnEndlessLevelEveryLevelIsOpenAndEndlessStartsFromTheMenu()
     {
         PreferenceManager.setLevelsPlayed(11);
         Engine.LoadScene("Menu");
@@ -89,7 +89,7 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
-    public void J33_AfterReplayingAnEarlyLevelTheLoadingScreenStartsTheFirstUnplayedOne()
+    public void AfterReplayingAnEarlyLevelTheLoadingScreenStartsTheFirstUnplayedOne()
     {
         PreferenceManager.setLevelsPlayed(3);
         Level(1);
@@ -102,7 +102,7 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
-    public void J34_AStoryLevelPutsTheChosenCharacterAtItsStartAndHandsOverTheControlsAfterTwoSeconds()
+    public void AStoryLevelPutsTheChosenCharacterAtItsStartAndHandsOverTheControlsAfterTwoSeconds()
     {
         PreferenceManager.setLevelsPlayed(5);
         PreferenceManager.SelectedCharacter = 3;
@@ -126,7 +126,7 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
-    public void J35_AnEndlessLevelSpawnsTwelveStrongerEnemiesAtMostTwoSecondsIn()
+    public void AnEndlessLevelSpawnsTwelveStrongerEnemiesAtMostTwoSecondsIn()
     {
         Level(25);
         Assert.NotNull(Find("Player(Clone)"));
@@ -140,7 +140,7 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
-    public void J35_AnEndlessLevelGoesOnCountingWhenThePlayerIsShotDown()
+    public void AnEndlessLevelGoesOnCountingWhenThePlayerIsShotDown()
     {
         Level(11);
         Run("wait 2.5");
@@ -151,7 +151,7 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
-    public void J36_KnockingDownTheLastEnemyStopsThePlayerAndCompletesTheLevelThreeSecondsLater()
+    public void KnockingDownTheLastEnemyStopsThePlayerAndCompletesTheLevelThreeSecondsLater()
     {
         Level(3);
         Run("wait 2");
@@ -171,7 +171,7 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
-    public void J37_TheResultScreenPaysTheBonusesOnceAndShowsThemAgainWhenReopened()
+    public void TheResultScreenPaysTheBonusesOnceAndShowsThemAgainWhenReopened()
     {
         PlayerPrefs.SetInt("TotalCoins", 50);
         Level(3);
@@ -194,7 +194,7 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
-    public void J38_WinningTheFifthLevelOpensOnlinePlayAndLeadsToCharacterSelection()
+    public void WinningTheFifthLevelOpensOnlinePlayAndLeadsToCharacterSelection()
     {
         PreferenceManager.setLevelsPlayed(4);
         Level(5);
@@ -209,7 +209,7 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
-    public void J39_TheMovementLessonShowsItsPromptAndTriggerUntilItIsDone()
+    public void TheMovementLessonShowsItsPromptAndTriggerUntilItIsDone()
     {
         Level(1);
         Assert.Equal("Use joystick to move forward", Text("TutorialText"));
@@ -223,7 +223,7 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
-    public void J40_ReachingTheTurnShowsTheSwipeHintThenMarksTheMovementLessonDone()
+    public void ReachingTheTurnShowsTheSwipeHintThenMarksTheMovementLessonDone()
     {
         Level(1);
         Run("stick 0 1", "wait 2", "send MoveTrigger OnTriggerEnter Player(Clone)");
@@ -238,7 +238,7 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
-    public void J41_TheEscapePointEndsTheFirstLevel()
+    public void TheEscapePointEndsTheFirstLevel()
     {
         Level(1);
         Run("wait 2", "send VictoryTrigger OnTriggerEnter Player(Clone)");
@@ -253,7 +253,7 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
-    public void J42_ThePunchLessonPromptsAtEachEnemyAndIsDoneTwoSecondsAfterTheLast()
+    public void ThePunchLessonPromptsAtEachEnemyAndIsDoneTwoSecondsAfterTheLast()
     {
         Level(2);
         Assert.Equal("Tap punch button to knock down enemy", Text("TutorialText"));
@@ -275,7 +275,7 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
-    public void J43_AfterTheGunIsPickedUpShootingBothEnemiesEndsTheShootingLesson()
+    public void AfterTheGunIsPickedUpShootingBothEnemiesEndsTheShootingLesson()
     {
         Level(4);
         Assert.Equal("Pick up gun", Text("TutorialText"));
@@ -303,7 +303,7 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
-    public void J44_EachLevelShowsTheButtonsLearntSoFarAndPulsesTheNewOnes()
+    public void EachLevelShowsTheButtonsLearntSoFarAndPulsesTheNewOnes()
     {
         Level(3);
         foreach (string name in new[] { "JumpButton", "DiveButton" })
@@ -324,7 +324,7 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
-    public void J45_TheTutorialOverScreenShowsAnAdThenTheLoadingScreen()
+    public void TheTutorialOverScreenShowsAnAdThenTheLoadingScreen()
     {
         PreferenceManager.setLevelsPlayed(3);
         Level(2);
@@ -339,7 +339,7 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
-    public void J46_LeavingALevelFromThePauseMenuGoesToCharacterSelection()
+    public void LeavingALevelFromThePauseMenuGoesToCharacterSelection()
     {
         PreferenceManager.setLevelsPlayed(5);
         Level(6);

@@ -1,4 +1,4 @@
-// Weapons in play (J58, J62 to J75): picking up, selecting, firing each weapon with its ammo and reload,
+// Weapons in play: picking up, selecting, firing each weapon with its ammo and reload,
 // projectiles and blasts, through the "TutorialMode" scene as the host builds it (levels 4 and 7 to 10 hold
 // the weapons), driven as a player would.
 using JalriTec;
@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.Utility;
 using Xunit;
 
-public class WeaponJobTests : BattleTest
+public class WeaponTests : BattleTest
 {
     static GameObject Player() { return Find("Player(Clone)"); }
 
@@ -31,7 +31,7 @@ public class WeaponJobTests : BattleTest
     static void Fire() { Run("down FireButton", "send Player(Clone) gunTaken", "wait 0.1"); }
 
     [Fact]
-    public void J58_ARocketTakesAWholeEnemyDownAndItLeavesTheLevel()
+    public void ARocketTakesAWholeEnemyDownAndItLeavesTheLevel()
     {
         Armed(8, "RocketLauncher");
         Fire();
@@ -56,7 +56,7 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J62_WalkingIntoAWeaponTakesItWithItsAmmoAnEnemyOnlyKnocksItAwayAFriendlyBodyTakesTheAmmo()
+    public void WalkingIntoAWeaponTakesItWithItsAmmoAnEnemyOnlyKnocksItAwayAFriendlyBodyTakesTheAmmo()
     {
         Armed(7, "Pistol");
         Assert.Null(Find("Level7/Pistol"));
@@ -79,7 +79,7 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J63_EachWeaponTakesAFreeSlotWithItsAmmoLabelButASecondOfAHeldOneGetsNone()
+    public void EachWeaponTakesAFreeSlotWithItsAmmoLabelButASecondOfAHeldOneGetsNone()
     {
         Armed(10, "Pistol", "FireExtinguisher", "SparePistol");
         Assert.Equal("Pistol", Slot(0));
@@ -92,7 +92,7 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J64_TappingASlotSelectsItsGunButNotDuringAReload()
+    public void TappingASlotSelectsItsGunButNotDuringAReload()
     {
         Armed(9, "Pistol", "Gernade");
         Run("tap Slot1");
@@ -110,7 +110,7 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J65_AHealthKitHealsTwentyOnceButNotAtFullHealth()
+    public void AHealthKitHealsTwentyOnceButNotAtFullHealth()
     {
         Armed(6, "HealthKit");
         Assert.Equal("HealthKit", Slot(0));
@@ -127,7 +127,7 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J66_ThePlayerHoldsTheEmptyHandUntilTheFirstGunIsTaken()
+    public void ThePlayerHoldsTheEmptyHandUntilTheFirstGunIsTaken()
     {
         Level(7);
         Run("wait 0.1");
@@ -141,7 +141,7 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J67_FireShowsTheGunInHandWhileHeldAndNothingFiresOnceTheAmmoIsGone()
+    public void FireShowsTheGunInHandWhileHeldAndNothingFiresOnceTheAmmoIsGone()
     {
         Armed(8, "RocketLauncher");
         GameObject hand = Player().transform.Find("Hand/RocketLauncher").gameObject;
@@ -162,7 +162,7 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J68_APistolShootsOnlyOnceTheGunIsTakenAndReloadsAfterSixShots()
+    public void APistolShootsOnlyOnceTheGunIsTakenAndReloadsAfterSixShots()
     {
         Armed(7, "Pistol");
         Run("down FireButton", "wait 0.3");
@@ -183,7 +183,7 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J69_AGrenadeIsThrownAndWhileFireIsHeldOneEveryFiveSecondsAndLettingGoPausesTheCountdown()
+    public void AGrenadeIsThrownAndWhileFireIsHeldOneEveryFiveSecondsAndLettingGoPausesTheCountdown()
     {
         Armed(9, "Gernade");
         Fire();
@@ -206,7 +206,7 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J70_TheFlamethrowerBurnsEnemiesInItsFlameAndUsesAUnitASecond()
+    public void TheFlamethrowerBurnsEnemiesInItsFlameAndUsesAUnitASecond()
     {
         Armed(10, "FireExtinguisher");
         Fire();
@@ -219,7 +219,7 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J71_AReloadMutesTheGunAndHoldsFireForItsAnimation()
+    public void AReloadMutesTheGunAndHoldsFireForItsAnimation()
     {
         Level(4);
         Run("wait 2", "send Gun OnTriggerEnter Player(Clone)", "wait 0.1");
@@ -239,7 +239,7 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J72_AGunnersBulletsHurtThePlayerAndTheFourthEndsTheLevelOnce()
+    public void AGunnersBulletsHurtThePlayerAndTheFourthEndsTheLevelOnce()
     {
         Level(7);
         Run("wait 2", "send Enemy2 StartFiring", "wait 2.9");
@@ -261,7 +261,7 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J73_AGrenadeOrRocketBurstsAfterItsFuseAndItsGrowingBlastTakesDownWhatItReaches()
+    public void AGrenadeOrRocketBurstsAfterItsFuseAndItsGrowingBlastTakesDownWhatItReaches()
     {
         Armed(9, "Gernade");
         Fire();
@@ -294,7 +294,7 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J74_TheWeaponsAnimationEventsPlayTheirSoundsAndTurnTheMuzzleOffAndOn()
+    public void TheWeaponsAnimationEventsPlayTheirSoundsAndTurnTheMuzzleOffAndOn()
     {
         Armed(7, "Pistol");
         Run("send Player(Clone) GernadeSound", "send Player(Clone) RocketLauncherSound");
@@ -309,7 +309,7 @@ public class WeaponJobTests : BattleTest
     }
 
     [Fact]
-    public void J75_ARemotePlayersFiringMessagesTakeItsGunOffItsBackAndPutItAway()
+    public void ARemotePlayersFiringMessagesTakeItsGunOffItsBackAndPutItAway()
     {
         Armed(7, "Pistol");
         GameObject back = Player().transform.Find("Back/Pistol").gameObject;

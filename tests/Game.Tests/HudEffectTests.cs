@@ -1,4 +1,4 @@
-// The HUD, cameras, tweens, effects, sounds and health bars in play (J108 to J119), through the
+// The HUD, cameras, tweens, effects, sounds and health bars in play, through the
 // "TutorialMode" scene as the host builds it, driven as a player would.
 using JalriTec;
 using UnityEngine;
@@ -6,12 +6,12 @@ using UnityEngine.UI;
 using UnityStandardAssets.Utility;
 using Xunit;
 
-public class HudEffectJobTests : BattleTest
+public class HudEffectTests : BattleTest
 {
     static GameObject Player() { return Find("Player(Clone)"); }
 
     [Fact]
-    public void J108_TheHudButtonsHoldTheirActionsAndFireIsRefusedDuringAReload()
+    public void TheHudButtonsHoldTheirActionsAndFireIsRefusedDuringAReload()
     {
         PreferenceManager.setLevelsPlayed(6);
         PreferenceManager.setShootingTutorial();
@@ -41,7 +41,7 @@ public class HudEffectJobTests : BattleTest
     }
 
     [Fact]
-    public void J109_TheCrosshairTurnsRedAboveAnEnemyAheadAndWhiteWithNoneInSight()
+    public void TheCrosshairTurnsRedAboveAnEnemyAheadAndWhiteWithNoneInSight()
     {
         Level(3);
         SpriteRenderer crosshair = Find("Player(Clone)/CrossHair").GetComponent<SpriteRenderer>();
@@ -54,7 +54,7 @@ public class HudEffectJobTests : BattleTest
     }
 
     [Fact]
-    public void J110_ASidewaysSwipePastItsThresholdTurnsTheCamera()
+    public void ASidewaysSwipePastItsThresholdTurnsTheCamera()
     {
         Level(3);
         SmoothFollow2 camera = Object.FindObjectOfType<SmoothFollow2>();
@@ -72,7 +72,7 @@ public class HudEffectJobTests : BattleTest
     }
 
     [Fact]
-    public void J111_TheMouseTurnsTheOrbitCameraTheMinimapFollowsAndTheNameFacesTheCamera()
+    public void TheMouseTurnsTheOrbitCameraTheMinimapFollowsAndTheNameFacesTheCamera()
     {
         Level(3);
         Run("wait 2", "axis Mouse Y 10");
@@ -88,7 +88,7 @@ public class HudEffectJobTests : BattleTest
     }
 
     [Fact]
-    public void J112_AnEnemyIsAnimatedOnlyWhileSeenOrWithSomeoneNear()
+    public void AnEnemyIsAnimatedOnlyWhileSeenOrWithSomeoneNear()
     {
         Level(3);
         Run("wait 0.1");
@@ -104,7 +104,7 @@ public class HudEffectJobTests : BattleTest
     }
 
     [Fact]
-    public void J113_TheGuidingArrowPointsToTheEscapeAndColoursByTheDistanceLeft()
+    public void TheGuidingArrowPointsToTheEscapeAndColoursByTheDistanceLeft()
     {
         Level(1);
         Run("wait 0.1");
@@ -115,7 +115,7 @@ public class HudEffectJobTests : BattleTest
     }
 
     [Fact]
-    public void J114_ThePromptFadesInTheNewButtonsPulseRateUsSlidesOutAndTheRewardShinesAndPulses()
+    public void ThePromptFadesInTheNewButtonsPulseRateUsSlidesOutAndTheRewardShinesAndPulses()
     {
         Level(1);
         Image panel = Find("TutorialPanel").GetComponent<Image>();
@@ -146,7 +146,7 @@ public class HudEffectJobTests : BattleTest
     }
 
     [Fact]
-    public void J115_TheHandFlipsItsFramesThePickupFlashGoesAndTheHealGlowGoesOut()
+    public void TheHandFlipsItsFramesThePickupFlashGoesAndTheHealGlowGoesOut()
     {
         Level(1);
         Run("stick 0 1", "wait 2", "send MoveTrigger OnTriggerEnter Player(Clone)", "wait 0.15");
@@ -169,7 +169,7 @@ public class HudEffectJobTests : BattleTest
     }
 
     [Fact]
-    public void J116_PickupsSpinTheHealthKitPulsesAndTheHandSlidesToAndFro()
+    public void PickupsSpinTheHealthKitPulsesAndTheHandSlidesToAndFro()
     {
         Level(6);
         Transform kit = Find("Level6/HealthKit").transform;
@@ -188,7 +188,7 @@ public class HudEffectJobTests : BattleTest
     }
 
     [Fact]
-    public void J117_FootstepsSoundAndTheDistanceWalkedIsReportedWhenTheLevelIsLeft()
+    public void FootstepsSoundAndTheDistanceWalkedIsReportedWhenTheLevelIsLeft()
     {
         PreferenceManager.setLevelsPlayed(5);
         Level(6);
@@ -201,7 +201,7 @@ public class HudEffectJobTests : BattleTest
     }
 
     [Fact]
-    public void J118_EndlessEnemiesShoutTheClickSoundsTheMusicStaysAndTheFrameRateShows()
+    public void EndlessEnemiesShoutTheClickSoundsTheMusicStaysAndTheFrameRateShows()
     {
         Engine.LoadScene("Menu");
         Engine.Step();
@@ -220,7 +220,7 @@ public class HudEffectJobTests : BattleTest
     }
 
     [Fact]
-    public void J119_AHealthBarFillsAndReddensWithTheHealthLeft()
+    public void AHealthBarFillsAndReddensWithTheHealthLeft()
     {
         Level(3);
         Run("wait 2");

@@ -1,4 +1,4 @@
-// The player's movement and melee, the enemies' AI and aim (J49 to J61), through the "TutorialMode" scene as
+// The player's movement and melee, the enemies' AI and aim, through the "TutorialMode" scene as
 // the host builds it, driven as a player would: holds, the stick, drags, and the trigger, collision and
 // animation messages that the engine would send.
 using System.Linq;
@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityStandardAssets.Utility;
 using Xunit;
 
-public class CombatJobTests : BattleTest
+public class CombatSceneTests : BattleTest
 {
     static GameObject Player() { return Find("Player(Clone)"); }
 
@@ -17,7 +17,7 @@ public class CombatJobTests : BattleTest
     static int Health(string name) { return Find(name).GetComponent<Stats>().health; }
 
     [Fact]
-    public void J49_ThePlayersInputFollowsTheHudAndStickOnlyOnceTheLevelHandsItOver()
+    public void ThePlayersInputFollowsTheHudAndStickOnlyOnceTheLevelHandsItOver()
     {
         Level(3);
         PlayerInputController input = Player().GetComponent<PlayerInputController>();
@@ -32,7 +32,7 @@ public class CombatJobTests : BattleTest
     }
 
     [Fact]
-    public void J50_TheStickTurnsThePlayerTheWayItPointsFromTheCameraAndMovesIt()
+    public void TheStickTurnsThePlayerTheWayItPointsFromTheCameraAndMovesIt()
     {
         Level(3);
         Run("wait 2", "stick 1 0", "wait 3");
@@ -46,7 +46,7 @@ public class CombatJobTests : BattleTest
     }
 
     [Fact]
-    public void J51_DraggingOnTheScreenTurnsThePlayerOnlyWhileTouchingIt()
+    public void DraggingOnTheScreenTurnsThePlayerOnlyWhileTouchingIt()
     {
         Level(3);
         Run("wait 3", "down TouchArea", "drag TouchArea 10 0");
@@ -60,7 +60,7 @@ public class CombatJobTests : BattleTest
     }
 
     [Fact]
-    public void J52_AJumpLeapsFallsAndTheNextComesHalfASecondAfterLanding()
+    public void AJumpLeapsFallsAndTheNextComesHalfASecondAfterLanding()
     {
         Level(3);
         Run("wait 2", "down JumpButton");
@@ -78,7 +78,7 @@ public class CombatJobTests : BattleTest
     }
 
     [Fact]
-    public void J53_DiveBlockAndDanceHoldTheirMovesAndABlockedBlowDoesNothing()
+    public void DiveBlockAndDanceHoldTheirMovesAndABlockedBlowDoesNothing()
     {
         PreferenceManager.setLevelsPlayed(5);
         Level(5);
@@ -100,7 +100,7 @@ public class CombatJobTests : BattleTest
     }
 
     [Fact]
-    public void J54_AnEnemyInFrontStartsThePunchesUntilItLeavesAndTheComboEnds()
+    public void AnEnemyInFrontStartsThePunchesUntilItLeavesAndTheComboEnds()
     {
         Level(3);
         Animator anim = Anim("Player(Clone)");
@@ -112,7 +112,7 @@ public class CombatJobTests : BattleTest
     }
 
     [Fact]
-    public void J55_APunchLandsItsDamageOnlyOnTheEnemyInReach()
+    public void APunchLandsItsDamageOnlyOnTheEnemyInReach()
     {
         Level(3);
         Run("wait 2", "down PunchButton", "send Player(Clone) AttackHitEvent 1 30");
@@ -130,7 +130,7 @@ public class CombatJobTests : BattleTest
     }
 
     [Fact]
-    public void J56_AnEnemysBlowHurtsThePlayerAndTheOneToZeroLaysItDownAndFailsTheLevel()
+    public void AnEnemysBlowHurtsThePlayerAndTheOneToZeroLaysItDownAndFailsTheLevel()
     {
         Level(3);
         Run("wait 2", "send Enemy1 AttackHitEvent 1 40");
@@ -150,7 +150,7 @@ public class CombatJobTests : BattleTest
     }
 
     [Fact]
-    public void J57_AnEnemyChasesThePlayerInItsRangeAndStrikesAlongWorldForward()
+    public void AnEnemyChasesThePlayerInItsRangeAndStrikesAlongWorldForward()
     {
         Level(3);
         Run("wait 2", "send Enemy1 OnTriggerEnter Player(Clone)");
@@ -170,7 +170,7 @@ public class CombatJobTests : BattleTest
     }
 
     [Fact]
-    public void J59_AGunnerShootsWhenItsAnimationSaysAndFallsSilentOnceDown()
+    public void AGunnerShootsWhenItsAnimationSaysAndFallsSilentOnceDown()
     {
         Level(7);
         AudioSource gun = Find("Enemy2/Gun").GetComponent<AudioSource>();
@@ -189,7 +189,7 @@ public class CombatJobTests : BattleTest
     }
 
     [Fact]
-    public void J60_AutoAimLocksAnEnemyInRangeAndTurnsThePlayerToItWhileFiring()
+    public void AutoAimLocksAnEnemyInRangeAndTurnsThePlayerToItWhileFiring()
     {
         Level(4);
         Run("wait 2", "send Gun OnTriggerEnter Player(Clone)", "wait 0.1",
@@ -205,7 +205,7 @@ public class CombatJobTests : BattleTest
     }
 
     [Fact]
-    public void J61_TheChestAimsAtItsTargetAfterTheAnimation()
+    public void TheChestAimsAtItsTargetAfterTheAnimation()
     {
         Level(3);
         Run("wait 0.1");
