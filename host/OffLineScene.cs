@@ -11,7 +11,7 @@ public static partial class Scenes
         new GameObject("LoadGamePlayScreens").AddComponent<LoadGamePlayScreens>();
         SmoothFollow2 camera = FollowCamera();
         MainMenuManger menu = Hud(Mode.Offline);
-        GameObject player = (GameObject)Object.Instantiate(PlayerPrefab(), Vector3.zero, Quaternion.identity);
+        GameObject player = Object.Instantiate(PlayerPrefab(), Vector3.zero, Quaternion.identity);
         camera.target = camera.Target = player.transform;
         menu.miniMap.GetComponent<bl_MiniMap>().SetTarget(player);
         menu.gunController = player.GetComponent<InventoryGunController>();

@@ -76,7 +76,7 @@ public static class PhotonNetwork
             view.viewID = ++handler.lastViewID;
             view.isMine = true;
         }
-        GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab, position, rotation);
+        GameObject go = UnityEngine.Object.Instantiate(prefab, position, rotation);
         foreach (PhotonView view in views)
         {
             view.viewID = 0;
@@ -89,7 +89,7 @@ public static class PhotonNetwork
     /// view ids, not owned here; the room's buffered RPCs of those views reach it in the next frame.</summary>
     public static GameObject InstantiateCopy(GameObject original)
     {
-        GameObject copy = (GameObject)UnityEngine.Object.Instantiate(original);
+        GameObject copy = UnityEngine.Object.Instantiate(original);
         foreach (PhotonView view in copy.GetComponentsInChildren<PhotonView>(true))
         {
             view.isMine = false;
