@@ -40,7 +40,7 @@ namespace JalriTec
         /// </summary>
         public static implicit operator bool(TriggerInfo exists)
         {
-            return exists == null == false;
+            return exists != null;
         }
     }
 }
